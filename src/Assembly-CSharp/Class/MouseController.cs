@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum MouseTouchPhase { Began, Moved, Ended, Canceled, None };

@@ -1,0 +1,6 @@
+public enum Enum_Quality
+{
+    Low,
+    Medium,
+    High
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum Enum_ViewModel
+{
+    Base = 0,
+    HuanJing
+}

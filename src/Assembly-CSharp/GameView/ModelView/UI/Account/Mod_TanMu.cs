@@ -1,0 +1,6 @@
+public enum Enum_TanMuType
+{
+	BossWarning = 0,
+	StageClear,
+	QTEWarning
+};

@@ -1,0 +1,6 @@
+public class GameEnum 
+{
+	public GameEnum ()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace dradevan.Tools
+{
+	public class Information {
+
+		public Information ()
+		{
+		}
+	}
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class Domob_Imp : OC2UCallBackBase {
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BodyManager : MonoBehaviour 
+{
+    public Transform transGuadian_Heart;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ChaoLiuPo : HeroSkill
+{
+    void OnSpawned()
+    {
+        fDeleteDelay = 8;
+        fDistanceTotal = 0;
+        base.OnSpawned();
+    }
+}

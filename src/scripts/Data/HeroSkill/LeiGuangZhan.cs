@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LeiGuangZhan : HeroSkill
+{
+    void OnSpawned()
+    {
+        fDeleteDelay = 8f;
+        fDistanceTotal = 0;
+        base.OnSpawned();
+    }
+}
