@@ -98,6 +98,10 @@ public class PlayerInput
         }
 
         HandleControls_touch();      
+        if (Input.GetKeyDown(KeyCode.LeftArrow)) HandleSwipe(SwipeDir.Left);
+        if (Input.GetKeyDown(KeyCode.RightArrow)) HandleSwipe(SwipeDir.Right);
+        if (Input.GetKeyDown(KeyCode.UpArrow)) HandleSwipe(SwipeDir.Up);
+        if (Input.GetKeyDown(KeyCode.DownArrow)) HandleSwipe(SwipeDir.Down);
     }
 
     private void FixedUpdate()

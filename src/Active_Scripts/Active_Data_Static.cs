@@ -38,7 +38,7 @@ public class Active_Data_Static
     //开启游戏获得金币活动要求星数
     public int starsNum_Need;
 
-    private DaoJu_Node[] array_Daoju;
+    private DaoJu_Node_33[] array_Daoju;
     
     //重置---加载相关
     [HideInInspector]

@@ -46,10 +46,10 @@ public class ME_ItemNodeUsed : MonoBehaviour
     public static int iIndex = 0;   // 给Item唯一的索引的自增长变量
 
     // 触发器类型字符串表
-    public static string[] arrTriggerType = new string[] { "无", "摄像机停止", "显示胜利界面", "触发BOSS模式", "条件触发器", "退出幻境", "教学基础操作", "教学结束开启操作", "增加怒气", "显示对话", "完成教学", "设置TimeScale", "暂停游戏", "显示弹幕", "显示QTE", "QTE吃箭头(无用)", "屏蔽接力", "允许接力", "不可用,否则出错", "教学-暂停游戏", "QTE胜利后显示", "教学-记录仪" };
+    public static string[] arrTriggerType = new string[] { "无", "摄像机停止", "显示胜利界面", "触发BOSS模式", "条件触发器", "退出幻境", "教学基础操作", "教学结束开启操作", "增加怒气", "显示对话", "完成教学", "设置TimeScale", "暂停游戏", "显示弹幕", "显示QTE", "QTE吃箭头(无用)", "屏蔽接力", "允许接力", "不可用,否则出错", "教学-暂停游戏", "QTE胜利后显示", "教学-记录仪", "手势开始", "手势结束", "强制显示结算" };
 
     // 触发器效果索引的含义
-    private static string[] arrTriggerIndexType = new string[] { "无", "无", "无", "Boss ID", "触发器ID", "无", "动作ID", "无", "怒气增加量", "对话ID", "无", "TimeScale值(100倍)", "无", "弹幕ID", "QTE难度", "无", "无", "无", "无", "无", "无", "无" };
+    private static string[] arrTriggerIndexType = new string[] { "无", "无", "无", "Boss ID", "触发器ID", "无", "动作ID", "无", "怒气增加量", "对话ID", "无", "TimeScale值(100倍)", "无", "弹幕ID", "QTE难度", "无", "无", "无", "无", "无", "无", "无", "无", "无", "无" };
 
     void Awake()
     {

@@ -83,7 +83,7 @@ public partial class PaiHangRoot : MonoBehaviour
         string nowLogin = DateTime.Now.ToShortDateString();
         if (lastLogin != nowLogin)
         {
-            ResetMyPaihang();
+            InitMyPaihang();
         }
     }
 

@@ -46,7 +46,7 @@ public class AchieveLine : MonoBehaviour
 			int.TryParse(spl[0],out enumIndex);
 			int.TryParse(spl[1],out daojuNum);
 			
-			DaoJu_Node i1 = GodBLL.publicData.Get_DaoJu_Node(enumIndex);
+			DaoJu_Node_33 i1 = GodBLL.publicData.Get_DaoJu_Node(enumIndex);
 			if(i1 != null)
             {
 				icon_daoju.spriteName = i1.iconName;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using dradevan.Tools;
 using dradevan.Item;
-using dradevan.View;
 using dradevan.Event;
 using Debug = dradevan.Tools.Debug;
 
@@ -190,7 +189,7 @@ public class GameMainBLL : ParentBLL
 	void SetBloomAndLensFlares()
 	{
 		BloomAndLensFlares bloom = this.mainCamera.GetComponent<BloomAndLensFlares>();
-		if(GodBLL.quality >= Enum_Quality.medium)
+		if(GodBLL.quality >= Enum_Quality.Medium)
 		{
 			bloom.enabled = false;
 		}
@@ -1369,7 +1368,7 @@ public class GameMainBLL : ParentBLL
 	
 	public void LoadViewers(bool bStartScene, ref Transform trans1, ref Transform trans2)
 	{
-		if(GodBLL.quality == Enum_Quality.low)
+		if(GodBLL.quality == Enum_Quality.Low)
 			return;
 		
 		GameObject[] objView = null;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using dradevan.Tools;
-using dradevan.Effect;
 using System.Collections.Generic;
 using dradevan.Item;
 using System.Text;
@@ -32,6 +31,7 @@ public class PublicData : EncryptionData
     {
         InitData();
         liBaoPushBLL = new LiBaoPushBLL();
+        Read_Data_33.Read_All();
     }
 
     public enum Enum_RoleAttrIndex
@@ -659,6 +659,7 @@ public class PublicData : EncryptionData
 
     public string GetWeaponData(int ID, int hang, int lie)
     {
+        if (lie == 7) return GodBLL.roleData[ID / 100 - 1].hp.ToString();// 护甲(ID x02)的生命列：角色的生命数
         return "0";
     }
 
@@ -1196,7 +1197,7 @@ public class PublicData : EncryptionData
         Debug.Log(temp + "试用: " + formType + "  isHaved: " + isHaved + "------level: " + getTimesHave);
     }
 
-    public string GetRoleAttr(RoleData.NSNS_FormType roleType, Enum_RoleAttrIndex index, int level)
+    public string GetRoleAttr(RoleData.NSNS_FormType roleType, Enum_RoleAttrIndex index, int level = 0)
     {
         if (index == Enum_RoleAttrIndex.Price_LevelUp ||
             index == Enum_RoleAttrIndex.SpeedUp_Time ||
@@ -1370,7 +1371,7 @@ public class PublicData : EncryptionData
 
         for (int i = 0; i < GodBLL.missionData.listChengJiu.Count; i++)
         {
-            if (tempCheck[i].enumChengJiuState == MissionMainData.Enum_ChengJiuState.Get)
+            if (tempCheck[i].enumChengJiuState == MissionCondition.Enum_ChengJiuState.Finished)
             {
                 return true;
             }

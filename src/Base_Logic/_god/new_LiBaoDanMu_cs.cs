@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using dradevan.Item;
 using dradevan.Tools;
-using dradevan.UI;
-using GR;
 public class ChongCi_CS : MonoBehaviour
 {
 

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using dradevan;
 using dradevan.Tools;
-using dradevan.Action;
-using GameRanking.Pack;
+using productions = dradevan.productions;
 
 public class ProductionsMoneyMgr
 {

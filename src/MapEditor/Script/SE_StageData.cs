@@ -18,15 +18,15 @@ public class SE_StageData : MonoBehaviour
     //加载方式
     public Enum_RenderSetting renderSetting = Enum_RenderSetting.CityCloudy;
     public string strRenderType = string.Empty;
-    string[] arrRenderType = { "选择主角", "城市阴天", "乡村阴天", "幻境", "选择关卡", "城市晴天" };
+    string[] arrRenderType = { "选择主角", "城市阴天", "乡村阴天", "幻境", "选择关卡", "城市晴天", "NSNS晴天" };
 
     //地五拼接方式
-    public Enum_StageJointModel stageJointModel = Enum_StageJointModel.Default;
+    public Enum_StageJointModel stageJointModel = Enum_StageJointModel.Fixed;
     public string strStageJointModel = string.Empty;
     string[] arrStageJointModel = { "固定模式", "随机模式" };
 
     //胜利模式
-    public Enum_WinType winType = Enum_WinType.None;
+    public Enum_WinType winType = Enum_WinType.Base;
     public string strWinType = string.Empty;
     string[] arrWinType = { "触发器", "跑动距离", "杀死指定敌人", "获得物品", "杀敌总数" };
 

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using dradevan.Road;
 using dradevan.Tools;
-using StageSet;
 
 public class SE_StraightManager : MonoBehaviour {
 

@@ -43,11 +43,11 @@ public class ME_MoneyList : MonoBehaviour {
     void OnDespawned() {
         int i = 0;
         for (i = listMoney.Count - 1; i >= 0; --i) {
-            if (listMoney[i].enumDeleteState == dradevan.Item.ItemNode.EnumDeleteState.NULL)
+            if (listMoney[i].enumDeleteState == dradevan.Item.Enum_DeleteState.None)
                 listMoney[i].AddToBuffer(true);
         }
         for (i = listEnery.Count - 1; i >= 0; --i) {
-            if (listEnery[i].enumDeleteState == dradevan.Item.ItemNode.EnumDeleteState.NULL)
+            if (listEnery[i].enumDeleteState == dradevan.Item.Enum_DeleteState.None)
                 listEnery[i].AddToBuffer(true);
         }
         listMoney.Clear();

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Telratix.Common.ByteUtil;
 using System.Collections.Generic;
 using UnityEngine;
 

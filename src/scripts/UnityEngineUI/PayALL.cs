@@ -129,7 +129,7 @@ public class PayALL
     /// 主要为了测试判断用==========最后期限的程序处理==========
     /// </summary>
     public static void Pay_New(SomeCode.Enum_PayCodeType ID_SomeCode,
-                                            CallBack callBack, CallBack_Fail callBack_Fail)
+                                            CallBack callBack, CallBack_Fail callBack_Fail = null)
     {
         if (ID_SomeCode != SomeCode.Enum_PayCodeType.None)
         {

@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine;
-using dradevan.BLL.Enum_BLL;
 using dradevan.Item;
-using dradevan.Role;
 using dradevan.Tools;
-using dradevan.Task;
-using dradevan.Achieve;
 using dradevan.Tools;
 using Debug = dradevan.Tools.Debug;
 

@@ -18,7 +18,7 @@ public class ParentBLL : MonoBehaviour
 	[HideInInspector]
 	public Enum_StageJointModel jointModel = Enum_StageJointModel.Fixed;
 	[HideInInspector]
-	public Enum_Sky skyboxType = Enum_Sky.None;
+	public Enum_Sky skyboxType = Enum_Sky.CityCloudy;
     [HideInInspector]
     public Enum_SoundBack soundBackType = Enum_SoundBack.None;
 	[HideInInspector]
@@ -271,7 +271,7 @@ public class ParentBLL : MonoBehaviour
         }
 
 
-        if (GameMainBLL.viewModel == Enum_ViewModel.Endless)
+        if (ConstValue.isEndless)
         {
             LoadSkybox();
         }

@@ -8,13 +8,4 @@ namespace dradevan.Item
     {
     }
   }
-
-  /// <summary>
-  /// 物件飞行类型
-  /// </summary>
-  public enum Enum_ItemFlyType
-  {
-    FlyToDefault,
-    FlyToPlayer,
-  }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using RoleData;
+using static RoleData;
 using dradevan.Tools;
 using Debug = dradevan.Tools.Debug;
 // ReSharper disable InconsistentNaming

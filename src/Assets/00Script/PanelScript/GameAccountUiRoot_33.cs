@@ -3,9 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic; 
 using dradevan.Tools;
-using dradevan.Global;
 using dradevan.Item;
-using dradevan.Stage;
 using Debug = dradevan.Tools.Debug;
 
 public class GameAccountUiRoot_33 : MonoBehaviour
@@ -991,7 +989,7 @@ public class GameAccountUiRoot_33 : MonoBehaviour
     #region 教学系统
     private void CheckTeach()
     {
-        if (ConstValue.attrStageMode != Enum_StageMode.正常模式 && ConstValue.attrStageMode != Enum_StageMode.答题模式)
+        if (ConstValue.attrStageMode != Enum_StageMode.普通关卡 && ConstValue.attrStageMode != Enum_StageMode.答题模式)
         {
             return;
         }

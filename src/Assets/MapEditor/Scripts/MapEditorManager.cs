@@ -301,7 +301,7 @@ public class MapEditorManager : MonoBehaviour
 			int index = FileName.IndexOf("Random_");
 			if (index == -1)
 			{
-				FileName = "Random_" + FileName;
+				inputFileName.value = FileName = "Random_" + FileName;
 			}
 		}
 

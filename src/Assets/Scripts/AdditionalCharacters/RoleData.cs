@@ -226,6 +226,7 @@ public class RoleData : EncryptionData {
 			PlayerPrefs.Save() ;
 		}
 
+		iHeart = Encode(iHeart);
 		Load( type.ToString() + Enum_PlayerPrefsKey.KeyWeaponLevel.ToString() , ref iLevelWeapon );
 		if( levelWeapon <= 0 || levelWeapon > iLevelWeaponMax )
 		{ dradevan.Tools.Debug.LogError("数据发生错误，iLevelWeapon的值等于 " + iLevelWeapon ); }

@@ -11,7 +11,7 @@ public class ME_Info : MonoBehaviour
     public Enum_RoadTypeOfRandom roadType;
     public int level = 1;
 	public string strRoadType = string.Empty;
-    string[] arrRoadType = new string[5] { "随机路段", "Boss路段", "奖励路段", "过度-城市2乡村", "过度-乡村2城市" };
+    string[] arrRoadType = new string[7] { "随机路段", "Boss路段", "奖励路段", "无", "无", "过度-城市2乡村", "过度-乡村2城市" };
     Hashtable tableRoadGroup = new Hashtable();
 
     public Enum_RoadGroupName roadGroupName = Enum_RoadGroupName.City01;

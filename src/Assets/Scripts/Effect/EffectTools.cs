@@ -1,6 +1,5 @@
 using UnityEngine ;
 using dradevan.Item;
-using enemyOperation ;
 
 public class EffectTools : MonoBehaviour
 {

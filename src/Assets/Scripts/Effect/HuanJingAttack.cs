@@ -1,6 +1,5 @@
 using UnityEngine;
 using dradevan.Item;
-using enemyOperation ;
 using dradevan.Tools;
 
 public class HuanJingAttack : HeroSkill {
@@ -63,7 +62,7 @@ public class HuanJingAttack : HeroSkill {
 		bool bFinish = false ;
 		switch (item.type)
 		{
-		case Enum_ItemType.Coin://金币
+		case Enum_ItemType.JinBi://金币
     		break;
 		case Enum_ItemType.ZhangAi://障碍物
 			trigger.ItemFly() ;
@@ -97,9 +96,7 @@ public class HuanJingAttack : HeroSkill {
 		case Enum_ItemType.Collider:
 			//这是触发器的类型，不会进入触发器的检测
             break;
-		case Enum_ItemType.JinBi:
-			break;
-		case Enum_ItemType.Props:
+		case Enum_ItemType.DaoJu:
 			break;
 
 		default:

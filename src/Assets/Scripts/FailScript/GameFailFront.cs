@@ -1,7 +1,6 @@
 using dradevan.Tools;
 using UnityEngine;
 using System.Collections.Generic;
-using evmenex33;
 
 public class GameFailFront : MonoBehaviour 
 {

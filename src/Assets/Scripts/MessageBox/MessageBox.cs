@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using dradevan;
-using dradevan.Scenes;
 using dradevan.Tools;
 
 public class MessageBox : MonoBehaviour 
@@ -261,9 +260,9 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     /// <param name="trans"></param>
     /// <param name="flashType"></param>
-    public static void SetMessageBox(Transform trans, Enum_ButtonFlash flashType, string leftMiddleText, string rightText,
-        string leftMiddleImage1, string leftMiddleImage2,
-        string rightImage1, string rightImage2)
+    public static void SetMessageBox(Transform trans, Enum_ButtonFlash flashType, string leftMiddleText, string rightText = "",
+        string leftMiddleImage1 = "", string leftMiddleImage2 = "",
+        string rightImage1 = "", string rightImage2 = "")
     {
         if (trans == null)
             return;
@@ -503,7 +502,7 @@ public class MessageBox : MonoBehaviour
     /// <param name="yesEvent"></param>
     /// <param name="noEvent"></param>
     public static Transform ShowMessageBox(Enum_Type type, string info, ButtonYesEvent yesEvent, ButtonNoEvent noEvent, 
-                                            List<object> yesParam, List<object> noParam)
+                                            List<object> yesParam = null, List<object> noParam = null)
     {
         Transform trans = ObjectManager.LoadPrefab(Enum_PoolName.God.ToString(), "MessageBox");
         if (trans != null)
@@ -533,7 +532,7 @@ public class MessageBox : MonoBehaviour
     /// <param name="info"></param>
     /// <param name="yesEvent"></param>
     /// <param name="noEvent"></param>
-    public static Transform ShowMessageBox( Enum_Type type, string info, ButtonYesEvent1 yesEvent, ButtonNoEvent1 noEvent)
+    public static Transform ShowMessageBox( Enum_Type type, string info, ButtonYesEvent1 yesEvent = null, ButtonNoEvent1 noEvent = null)
     {
         Transform trans = ObjectManager.LoadPrefab(Enum_PoolName.God.ToString(), "MessageBox");
         if (trans != null)

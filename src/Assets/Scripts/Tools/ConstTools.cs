@@ -91,6 +91,11 @@ namespace dradevan.Tools
             return localTrans;
         }
 
+        public static Transform NewPrefab(string name)
+        {
+            return NewPrefab(name, Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
+        }
+
         public static string GetPrefabPath(string name, Enum_PrefabType type)
         {
             StringBuilder ss = new StringBuilder();

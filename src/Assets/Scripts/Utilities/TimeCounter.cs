@@ -154,7 +154,7 @@ public class TimeCounter : MonoBehaviour
         return AddTimeData(needTime, delegateEvent, listParam, needPause);
     }
 
-    public static int SetTimeData(int key, float needTime, TimeData.TimeOut delegateEvent, List<object> listParam, bool needPause)
+    public static int SetTimeData(int key, float needTime, TimeData.TimeOut delegateEvent, List<object> listParam = null, bool needPause = true)
     {
         if (needTime < 0.00001f) { return key; }
         TimeData td = listData.FirstOrDefault(n => n.iIndex == key);
@@ -172,7 +172,7 @@ public class TimeCounter : MonoBehaviour
         TimeData td = GetTimeData(needTime, delegateEvent, listParam, needPause, false);
         return td.iIndex;
     }
-    public static int AddTimeData(float needTime, TimeData.TimeOut delegateEvent, List<object> listParam, bool needPause)
+    public static int AddTimeData(float needTime, TimeData.TimeOut delegateEvent, List<object> listParam = null, bool needPause = true)
     {
         if (needTime < 0.00001f) { return -1; }
         TimeData td = GetTimeData(needTime, delegateEvent, listParam, needPause, false);

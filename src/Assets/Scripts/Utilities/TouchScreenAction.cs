@@ -83,7 +83,7 @@ public class TouchScreenAction : MonoBehaviour
 
     void OnDrag(Vector2 current)
     {
-        if (GodBLL.quality >= Quality.normal)
+        if (GodBLL.quality >= Enum_Quality.Medium)
         {
             posNow = current;
             ShowPoint(posNow);

@@ -30,7 +30,7 @@ namespace dradevan.Item
     /// </summary>
     public void RunEvent(ref int num)
     {
-      if (GameMainBLL.viewModel != Enum_ViewModel.Adventure) {
+      if (GameMainBLL.viewModel != Enum_ViewModel.Base) {
         return;
       }
 

@@ -346,7 +346,7 @@ namespace dradevan.Item
       //组物件的位移
       node.transform.position = m.MultiplyPoint3x4 (node.transform.position);
       //增加敌人节点位置
-      if (type == Enum_ItemType.Enemy && model == Enum_ViewModel.Adventure) {
+      if (type == Enum_ItemType.Enemy && model == Enum_ViewModel.Base) {
         this.iEnemyIndex++;
         int length = ConstValue.arrEnemySpace.GetLength (1);
         if (this.iEnemyIndex >= length) {
@@ -416,7 +416,7 @@ namespace dradevan.Item
         this.iShowNum = this.bChildNum;
       }
       //enemy item do not have own position, calculate by speed
-      if (type == Enum_ItemType.Enemy && model == Enum_ViewModel.Adventure) {
+      if (type == Enum_ItemType.Enemy && model == Enum_ViewModel.Base) {
         objParent.AddComponent<EnemyListManager> ();
       } else {
         this.v3DeltaPosition = Vector3.forward * this.fChildNodeDistance;

@@ -154,7 +154,7 @@ public class NSNSSelectStageNode : MonoBehaviour
             }
 
 
-            Enum_StageType _stageType = GodBLL.publicData.Get_StageType(stage);   //获得这个关卡的类型
+            Enum_StageType _stageType = (Enum_StageType)GodBLL.publicData.Get_StageType(stage);   //获得这个关卡的类型
 
 
             if (_stageType == Enum_StageType.New)
@@ -242,7 +242,7 @@ public class NSNSSelectStageNode : MonoBehaviour
             
 
 
-            Enum_StageType _stageType = GodBLL.publicData.Get_StageType(stage);   //获得这个关卡的类型
+            Enum_StageType _stageType = (Enum_StageType)GodBLL.publicData.Get_StageType(stage);   //获得这个关卡的类型
 
 
            if (_stageType == Enum_StageType.New)

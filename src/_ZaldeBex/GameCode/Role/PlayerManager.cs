@@ -2,11 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using dradevan.Item;
-using dradevan.Item.Prop;
 using dradevan.Road;
-using dradevan.Props;
 
-using RoleData = GodBLL.RoleData;
 using dradevan.Tools;
 
 public partial class PlayerManager : MonoBehaviour
@@ -127,7 +124,7 @@ public partial class PlayerManager : MonoBehaviour
     float fLastCombatTime = 0f;
     [HideInInspector]
     int iCombat = 0;
-    public delegate void ShowCombat_delegate(int iCombat, float fTime);
+    public delegate void ShowCombat_delegate(int iCombat, bool isMax);
     public ShowCombat_delegate ShowCombat;
 
 
@@ -432,7 +429,7 @@ public partial class PlayerManager : MonoBehaviour
     public delegate void NumberChange( int val, int max, int mode_0Zheng_1Cheng);
     public NumberChange OnHeartChange;
 
-    public delegate void GameOver();
+    public delegate void GameOver(bool isWin);
     public GameOver OnGameOver;
 
     public delegate void HeroEquipArmor(bool b);
@@ -475,7 +472,7 @@ public partial class PlayerManager : MonoBehaviour
 
     Transform transCiTieEffect;
 
-    public delegate void funcBeginBuff(float time);
+    public delegate void funcBeginBuff(Enum_ItemSingleEffect eBuff);
     public funcBeginBuff BeginBuff;
 
     #endregion
@@ -500,7 +497,7 @@ public partial class PlayerManager : MonoBehaviour
     [HideInInspector]
     public float iMaxEnergy = 120f;
     float iAngerValue = 0;
-    public delegate void AngerChange(int addAnger);
+    public delegate void AngerChange(float num, float delta, bool showInfo, bool changeDirectly);
     public AngerChange OnAngerChange;
 
     Transform HJ_CoinCitie;
@@ -570,10 +567,10 @@ public partial class PlayerManager : MonoBehaviour
     enum Enum_JumpSection
     {
         eNone = 0,
-        eFirstJump = 1,
-        eHazard = 2,
-        eZhuanzhen = 3,
-        eCrouch = 4,
+        eSection1 = 1,
+        eSection2 = 2,
+        eSection3 = 3,
+        eSection4 = 4,
         eFalldownCostTime = 5,
         eLastFall = 6,
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PEMsg;
 using dradevan.Item;
 
 public class FarNormal1_Zhutian : FarNormalSkill 

@@ -3,6 +3,7 @@ using System.Collections;
 using dradevan.Item;
 using dradevan.Road;
 using dradevan.Tools;
+using Debug = dradevan.Tools.Debug;
 
 public abstract class EnemyAction : MonoBehaviour
 {

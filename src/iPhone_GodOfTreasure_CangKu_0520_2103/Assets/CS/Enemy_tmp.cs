@@ -1,6 +1,7 @@
 using UnityEngine;
 using dradevan.Item;
 using dradevan.Tools;
+using Debug = dradevan.Tools.Debug;
 
 public class Enemy_tmp : EnemyAction
 {

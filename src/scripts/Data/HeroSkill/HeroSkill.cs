@@ -39,7 +39,7 @@ public class HeroSkill : EffectParent
     /// </summary>
     void AdditionalDamageByHero()
     {
-        if (GodBLL.roleTypeInGame == Enum_Role.Xiao_Tu)
+        if ((int)GodBLL.roleTypeInGame == (int)Enum_Role.Xiao_Tu)
         {
             int i = PlayerManager.ins.GetRoleLevel();
             int name = GodBLL.GetTypeName(GodBLL.roleTypeInGame);

@@ -1,8 +1,6 @@
 using UnityEngine;
 using dradevan.Tools;
-using stage_and_effect;
 using dradevan.Item;
-using evmenex33;
 
 public class EndlessMessageBLL : MonoBehaviour 
 {

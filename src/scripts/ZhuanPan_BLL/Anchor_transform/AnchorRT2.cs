@@ -1,14 +1,9 @@
 using UnityEngine;
 using UnityEngine;
-using dradevan.BLL.Enum_BLL;
 using dradevan.Item;
-using dradevan.Role;
 using dradevan.Tools;
-using dradevan.Task;
-using dradevan.Achieve;
 using dradevan;
 
-using GameRanking.Pack;
 using Debug = dradevan.Tools.Debug;
 
 public class AnchorRT2 : MonoBehaviour {
@@ -71,7 +66,7 @@ public class AnchorRT2 : MonoBehaviour {
         
   }
 
-    public void DrawJinBi(int from,int to,bool jump,float t)
+    public void DrawJinBi(int from,int to,bool jump,float t = 0.5f)
     {
         if (!enableRunningLable)
         {
@@ -101,7 +96,7 @@ public class AnchorRT2 : MonoBehaviour {
       label_jinbi.text = GodBLL.publicData.attrJinBi.ToString();
       }
   }
-    public void DrawGouYu(int from,int to,bool jump,float t){
+    public void DrawGouYu(int from,int to,bool jump,float t = 0.5f){
         if (!enableRunningLable)
         {
             return;

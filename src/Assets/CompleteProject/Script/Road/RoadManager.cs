@@ -240,8 +240,8 @@ namespace dradevan.Road
 
         public void CreateItemGroupByPlayerPosition(string roadName, int distance)
         {
-            Vector3 pos = dradevan.Road.PlayerManager.ins.posRoleInMiddle;
-            Quaternion rot = dradevan.Road.PlayerManager.ins.transform.rotation;
+            Vector3 pos = PlayerManager.ins.posRoleInMiddle;
+            Quaternion rot = PlayerManager.ins.transform.rotation;
             Vector3 addPos = rot * Vector3.forward * distance;
             Vector3 posFinal = pos + addPos;
 
@@ -1008,7 +1008,7 @@ namespace dradevan.Road
         {
             //关卡固定掉落 fStartDistance
             Enum_ItemID dropItem = Enum_ItemID.None;
-            float attrSumStraightDis = dradevan.Road.PlayerManager.ins.attrSumStraightDis;
+            float attrSumStraightDis = PlayerManager.ins.attrSumStraightDis;
             List<int> listInt = new List<int>();
             for (int i = 0; i < listRoadDropInfo.Count; i++)
             {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using dradevan;
 using dradevan.Item;
 using dradevan.Tools;
-using Enum_PrefabType = dradevan.Enum_PrefabType;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 using Time = UnityEngine.Time;
@@ -693,7 +692,7 @@ public class GameUIRootBLL : MonoBehaviour
         effect.localScale = localScale;
         return effect;
     }
-    public Transform ShowUIEffect_WithAnchor(string name, Vector3 localPosition, Vector3 localScale, UIAnchor.Side eSide)
+    public Transform ShowUIEffect_WithAnchor(string name, Vector3 localPosition, Vector3 localScale, UIAnchor.Side eSide = UIAnchor.Side.Center)
     {
         GameObject obj_Parent = null;
         switch (eSide)
@@ -1387,11 +1386,11 @@ public class GameUIRootBLL : MonoBehaviour
                 if (GodBLL.publicData.missionOther[i] != null && labelMission_teshu[i] != null)
                 {
                     int type = 3; 
-                    if (GodBLL.publicData.missionOther[i].enum_finshed_type == Dradevan2.MissionOther_Node_33.Enum_Finshed_Type.已完成)
+                    if (GodBLL.publicData.missionOther[i].enum_finshed_type == MissionOther_Node_33.Enum_Finshed_Type.已完成)
                     {
                         type = 1;
                     }
-                    else if (GodBLL.publicData.missionOther[i].enum_finshed_type == Dradevan2.MissionOther_Node_33.Enum_Finshed_Type.失败)
+                    else if (GodBLL.publicData.missionOther[i].enum_finshed_type == MissionOther_Node_33.Enum_Finshed_Type.失败)
                     {
                         type = 2;
                     }
@@ -1492,7 +1491,7 @@ public class GameUIRootBLL : MonoBehaviour
     private void DrawStages()
     {
         objnum_Stages.SetActive(false);
-        if (ConstValue.attrStageMode == Enum_StageMode.经典模式)
+        if (ConstValue.attrStageMode == Enum_StageMode.普通关卡)
         {
             label_Stage.text = ConstValue.iStageIndex.ToString();
             objnum_Stages.SetActive(true);

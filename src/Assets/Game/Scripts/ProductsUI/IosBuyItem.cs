@@ -54,7 +54,7 @@ public class IosBuyItem : MonoBehaviour {
 	}
 	
 	void clickBtn(GameObject obj) {
-		Tools.Debug.Log("productId:" + productId + " clickBtn:" + obj.transform.parent.name);
+		dradevan.Tools.Debug.Log("productId:" + productId + " clickBtn:" + obj.transform.parent.name);
 	}
 	
 	void InitControls(){

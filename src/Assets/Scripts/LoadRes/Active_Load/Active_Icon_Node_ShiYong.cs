@@ -1,12 +1,7 @@
 using UnityEngine;
 using UnityEngine;
-using dradevan.BLL.Enum_BLL;
 using dradevan.Item;
-using dradevan.Role;
 using dradevan.Tools;
-using dradevan.Task;
-using dradevan.Consume;
-using dradevan.Achieve;
 using dradevan.Tools;
 public class Active_Icon_Node_ShiYong : MonoBehaviour {
     public GameObject obj_1;

@@ -1,12 +1,7 @@
 using UnityEngine;
 using UnityEngine;
-using dradevan.BLL.Enum_BLL;
 using dradevan.Item;
-using dradevan.Role;
 using dradevan.Tools;
-using dradevan.Task;
-using dradevan.Achieve;
-using GameRanking.Pack;
 using Debug = dradevan.Tools.Debug;
 //充值活动界面的UI节点
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
 using dradevan.Tools;
-using dradevan.Pool;
 using Debug = dradevan.Tools.Debug;
 
 public class MainMenuBLL : MonoBehaviour

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using ZhengJianGuangxianData;
 using dradevan.Road;
-using dradevan.InputManage;
 using dradevan.Tools;
 using PathologicalGames;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using pjqq;
 using dradevan.Item;
 using dradevan.Tools;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using dradevan.Tools;
 using dradevan.Item;
-using GameRanking_Pack;
 using Debug = dradevan.Tools.Debug;
 
 public partial class PlayerManager : MonoBehaviour
@@ -43,7 +42,7 @@ public partial class PlayerManager : MonoBehaviour
     /// <returns></returns>
     public int GetRoleLevel()
     {
-        switch (this.eReviveType)
+        switch (eReviveType)
         {
             case Enum_PlayerReviveType.Primeval:
                 return GodBLL.roleData[(int)GodBLL.roleTypeInGame].level;                
@@ -68,7 +67,7 @@ public partial class PlayerManager : MonoBehaviour
     /// <returns></returns>
     public int GetRoleLevelWeapon()
     {
-        switch (this.eReviveType)
+        switch (eReviveType)
         {
             case Enum_PlayerReviveType.Primeval:
                 return GodBLL.roleData[(int)GodBLL.roleTypeInGame].levelWeapon;
@@ -93,7 +92,7 @@ public partial class PlayerManager : MonoBehaviour
     /// <returns></returns>
     public int GetRoleLevelCamail()
     {
-        switch (this.eReviveType)
+        switch (eReviveType)
         {
             case Enum_PlayerReviveType.Primeval:
                 return GodBLL.roleData[(int)GodBLL.roleTypeInGame].levelCamail;                
@@ -118,7 +117,7 @@ public partial class PlayerManager : MonoBehaviour
     /// <returns></returns>
     public int GetRoleLevelShoes()
     {
-        switch (this.eReviveType)
+        switch (eReviveType)
         {
             case Enum_PlayerReviveType.Primeval:
                 return GodBLL.roleData[(int)GodBLL.roleTypeInGame].levelShoes;                

@@ -170,7 +170,7 @@ public partial class PlayerManager : MonoBehaviour {
         fNormalSpeed = fBaseSpeed;
         fSpeedRatio = 1f;
 
-        if (eSpeedState == Enum_PlayerSpeedState.快速)
+        if (eSpeedState == Enum_PlayerSpeedState.normal)
         {
             fRunSpeed_Cur = fNormalSpeed;
         }

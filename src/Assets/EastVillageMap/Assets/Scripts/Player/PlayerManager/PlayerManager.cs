@@ -1,14 +1,9 @@
 using UnityEngine;
 using dradevan.Tools;
 using dradevan.Item;
-using ProductProtoData;
 using System.Collections.Generic;
-using dradevan.Map;
 using dradevan.Road;
-using dradevan.CodeBlocks;
 using System;
-using dradevan.Generate.Prefabs.Cutscene;
-using dradevan.Generate.Prefabs.Mark;
 using Debug = dradevan.Tools.Debug;
 
 public partial class PlayerManager : MonoBehaviour

@@ -1,4 +1,3 @@
-using LostPolygon.DynamicWaterSystem.Mathematics;
 using UnityEngine;
 
 namespace LostPolygon.DynamicWaterSystem

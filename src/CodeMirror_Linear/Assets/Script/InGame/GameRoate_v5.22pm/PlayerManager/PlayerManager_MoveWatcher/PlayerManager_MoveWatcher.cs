@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using dradevan.Model;
 using dradevan.Tools;
-using dradevan.Tools.TimeClasses;
-using dradevan.ViewBLL.ViewRaffle;
 using Debug = dradevan.Tools.Debug;
 
 public partial class PlayerManager : MonoBehaviour

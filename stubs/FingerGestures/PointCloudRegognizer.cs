@@ -1,0 +1,143 @@
+// Stand-in for FingerGestures (William Ravaine): PointCloudRegognizer, the point-cloud gesture recognizer.
+// While the first finger (or the mouse button) is down it gathers the drawn points and reports InProgress;
+// on release it matches them against its Templates with the $P point-cloud matcher (Vatavu, Anthony, Wobbrock 2012)
+// and reports Recognized (with RecognizedTemplate) or Failed, through OnGesture.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PointCloudRegognizer : MonoBehaviour
+{
+    public struct Point
+    {
+        public int StrokeId;
+        public Vector2 Position;
+        public Point(int strokeId, Vector2 position) { StrokeId = strokeId; Position = position; }
+    }
+
+    public List<PointCloudGestureTemplate> Templates = new List<PointCloudGestureTemplate>();
+    public event Action<PointCloudGesture> OnGesture;
+
+    private const int iSamples = 32;                 // points a cloud is resampled to
+    private const float fMaxMatchDistance = 3.5f;    // farther than this: no template matches
+    private const float fMinDistanceBetweenSamples = 5f;
+    private PointCloudGesture gesture;
+
+    void Update()
+    {
+        bool bDown = Input.touchCount > 0 || Input.GetMouseButton(0);
+        Vector2 pos = Input.touchCount > 0 ? Input.touches[0].position : (Vector2)Input.mousePosition;
+        if (bDown)
+        {
+            if (gesture == null) gesture = new PointCloudGesture();
+            int last = gesture.RawPoints.Count - 1;
+            if (last < 0 || Vector2.Distance(gesture.RawPoints[last].Position, pos) >= fMinDistanceBetweenSamples)
+            {
+                gesture.RawPoints.Add(new Point(0, pos));
+                gesture.State = GestureRecognitionState.InProgress;
+                if (OnGesture != null) OnGesture(gesture);
+            }
+        }
+        else if (gesture != null)
+        {
+            Recognize(gesture);
+            if (OnGesture != null) OnGesture(gesture);
+            gesture = null;
+        }
+    }
+
+    void Recognize(PointCloudGesture g)
+    {
+        g.State = GestureRecognitionState.Failed;
+        if (g.RawPoints.Count < 2) return;
+        List<Vector2> cloud = Normalize(g.RawPoints);
+        float fBest = fMaxMatchDistance;
+        foreach (PointCloudGestureTemplate template in Templates)
+        {
+            float d = GreedyCloudMatch(cloud, Normalize(template.lstPoints));
+            if (d < fBest)
+            {
+                fBest = d;
+                g.RecognizedTemplate = template;
+                g.State = GestureRecognitionState.Recognized;
+            }
+        }
+    }
+
+    // resample to iSamples points along the strokes, scale to the unit box, move the centroid to the origin
+    static List<Vector2> Normalize(List<Point> points)
+    {
+        float fLength = 0f;
+        for (int i = 1; i < points.Count; i++)
+        {
+            if (points[i].StrokeId == points[i - 1].StrokeId) fLength += Vector2.Distance(points[i - 1].Position, points[i].Position);
+        }
+        float fStep = fLength / (iSamples - 1), fD = 0f;
+        List<Point> src = new List<Point>(points);
+        List<Vector2> result = new List<Vector2>();
+        result.Add(src[0].Position);
+        for (int i = 1; i < src.Count && result.Count < iSamples; i++)
+        {
+            if (src[i].StrokeId != src[i - 1].StrokeId) continue;
+            float d = Vector2.Distance(src[i - 1].Position, src[i].Position);
+            if (fD + d >= fStep && d > 0f)
+            {
+                Vector2 q = src[i - 1].Position + (src[i].Position - src[i - 1].Position) * ((fStep - fD) / d);
+                result.Add(q);
+                src.Insert(i, new Point(src[i].StrokeId, q));
+                fD = 0f;
+            }
+            else fD += d;
+        }
+        while (result.Count < iSamples) result.Add(src[src.Count - 1].Position);
+
+        Vector2 min = result[0], max = result[0], centroid = Vector2.zero;
+        foreach (Vector2 p in result)
+        {
+            min = new Vector2(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y));
+            max = new Vector2(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y));
+        }
+        float fSize = Mathf.Max(max.x - min.x, max.y - min.y);
+        if (fSize <= 0f) fSize = 1f;
+        for (int i = 0; i < result.Count; i++)
+        {
+            result[i] = (result[i] - min) / fSize;
+            centroid += result[i] / iSamples;
+        }
+        for (int i = 0; i < result.Count; i++) result[i] -= centroid;
+        return result;
+    }
+
+    static float GreedyCloudMatch(List<Vector2> points, List<Vector2> template)
+    {
+        int step = (int)Mathf.Floor(Mathf.Pow(iSamples, 0.5f));
+        float fMin = float.MaxValue;
+        for (int i = 0; i < iSamples; i += step)
+        {
+            fMin = Mathf.Min(fMin, Mathf.Min(CloudDistance(points, template, i), CloudDistance(template, points, i)));
+        }
+        return fMin;
+    }
+
+    static float CloudDistance(List<Vector2> points, List<Vector2> template, int start)
+    {
+        bool[] matched = new bool[iSamples];
+        float fSum = 0f;
+        int i = start;
+        do
+        {
+            int index = -1;
+            float fMin = float.MaxValue;
+            for (int j = 0; j < iSamples; j++)
+            {
+                if (matched[j]) continue;
+                float d = Vector2.Distance(points[i], template[j]);
+                if (d < fMin) { fMin = d; index = j; }
+            }
+            matched[index] = true;
+            fSum += (1f - (float)((i - start + iSamples) % iSamples) / iSamples) * fMin;
+            i = (i + 1) % iSamples;
+        } while (i != start);
+        return fSum;
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI (Tasharen): UITable. The game only keeps a reference to it.
+using UnityEngine;
+
+public class UITable : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.AsyncOperation: the work is done at once, so it is always done.
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get { return true; } }
+        public float progress { get { return 1f; } }
+    }
+}

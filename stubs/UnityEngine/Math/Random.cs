@@ -1,0 +1,24 @@
+// Stand-in for Unity's engine type Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random rnd = new System.Random();
+
+        public static int seed { set { rnd = new System.Random(value); } }
+
+        // max 不含 (同 Unity); min >= max 时返回 min
+        public static int Range(int min, int max) { return min >= max ? min : rnd.Next(min, max); }
+        // max 含在内
+        public static float Range(float min, float max) { return min + (max - min) * value; }
+        public static float value { get { return (float)rnd.Next(0, 16777217) / 16777216f; } }
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float a = Range(0f, Mathf.PI * 2f), r = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// 每个测试: 新场景, 自己的 PlayerPrefs 文件; 和 host 一样搭场景、跑帧、执行命令
+public abstract class TestScene : IDisposable
+{
+    protected readonly string strPrefsFile = Path.Combine(Path.GetTempPath(), "prefs_" + Guid.NewGuid().ToString("N") + ".json");
+
+    protected TestScene() { PlayerPrefs.strFilePath = strPrefsFile; }
+
+    // 和 host 一样: 没有类名就是第一个场景
+    protected void Start(params string[] names) { Program.BuildScene(names); }
+
+    protected void Frames(int n) { Engine.RunFrames(n); }
+
+    protected string Cmd(string line)
+    {
+        string res = Program.Command(line);
+        Assert.False(res != null && res.StartsWith("error"), res);
+        return res;
+    }
+
+    // 同一个存档文件再开一次游戏
+    protected void Restart() { PlayerPrefs.Save(); PlayerPrefs.strFilePath = strPrefsFile; }
+
+    public void Dispose() { Engine.Reset(); if (File.Exists(strPrefsFile)) File.Delete(strPrefsFile); }
+}
