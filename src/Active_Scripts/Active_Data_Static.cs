@@ -27,7 +27,7 @@ public class Active_Data_Static
     public List<Dictionary<int, int>> list_Form = new List<Dictionary<int,int>>();
     //类型 [天,小时,分钟, 秒]  //活动剩余时间
     [HideInInspector]
-    public List<int> list_DateTimeCurr;
+    public List<int> list_DateTimeCurr = new List<int> { 0, 0, 0, 0 }; // 服务器没给时间: 0
     [HideInInspector]
     public double seconds;
     //自动结算次数

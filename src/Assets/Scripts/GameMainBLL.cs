@@ -524,6 +524,7 @@ public class GameMainBLL : ParentBLL
 		
 		
 		trans.name = strName;
+		trans.tag = "Player";	// 英雄预制件的标签 (预制件没写出来)
 		PlayerCamera camera = trans.GetComponent<PlayerCamera>();
 		if(camera)
 			camera.cameraObject = this.mainCamera.gameObject;

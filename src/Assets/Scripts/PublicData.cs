@@ -660,6 +660,7 @@ public class PublicData : EncryptionData
     public string GetWeaponData(int ID, int hang, int lie)
     {
         if (lie == 7) return GodBLL.roleData[ID / 100 - 1].hp.ToString();// 护甲(ID x02)的生命列：角色的生命数
+        if (lie == 9) return (10 * (hang + 1)).ToString();// 武器(ID x01)的技能伤害列 (武器表不在工程里)：每级10
         return "0";
     }
 

@@ -119,6 +119,10 @@ public class GodBLL : MonoBehaviour
         }
         objUi = PoolManager.Pools[Enum_PoolName.UI.ToString()].group.gameObject;
         objUi.name = strUIRoot;
+        PoolManager.Pools[Enum_PoolName.God.ToString()].group.name = Enum_PoolName.God.ToString();
+        gameObject.AddComponent<EffectManager>();
+        gameObject.AddComponent<SoundManager>(); // 场景里和 GodBLL 一起的声音管理
+        gameObject.AddComponent<TimeCounter>(); // 计时器 (netConnectPauseView.hid 等)
 
         string strKey = Enum_PlayerPrefsKey.KeyQuality.ToString();
         if (PlayerPrefs.HasKey(strKey))
@@ -144,6 +148,7 @@ public class GodBLL : MonoBehaviour
             NSNS_formData[i] = new RoleData((RoleData.NSNS_FormType)i);
         }
         missionData = new MissionData();
+        Active_Data_Static.ins = new Active_Data_Static();
         curEndlessData.Reset();
 
         roleType_NSNS = (RoleData.NSNS_RoleType)PlayerPrefs.GetInt(Enum_PlayerPrefsKey.KeyUseHero.ToString(), 0);
@@ -153,6 +158,7 @@ public class GodBLL : MonoBehaviour
         iPaiHangBangTimes = PlayerPrefs.GetInt(Enum_PlayerPrefsKey.KeyPaiHangBangTimes.ToString(), iPaiHangBangTimes);
         ConstValue.strPlayerName = PlayerPrefs.GetString(Enum_PlayerPrefsKey.KeyPlayerName.ToString());
         ConstValue.isFirstLogin = !PlayerPrefs.HasKey("FirstLogin");
+        if (!PlayerPrefs.HasKey(Enum_PlayerPrefsKey.KeyStoryIndex.ToString())) PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStoryIndex.ToString(), 0); // 开场剧情
         ConstValue.iStageIndex = Mathf.Max(1, PlayerPrefs.GetInt(Enum_PlayerPrefsKey.keyStage.ToString(), 1));
         ConstValue.iStageIndexMax = Mathf.Max(1, PlayerPrefs.GetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), 1));
         LoadStageState();
@@ -210,7 +216,7 @@ public class GodBLL : MonoBehaviour
     {
         viewButtom = Enum_viewButtom.DouShi;
         Transform trans = ConstTools.NewPrefab(Enum_PrefabName.MainMenuRoot_33.ToString(), Enum_PrefabType.UI, Enum_PoolName.God.ToString());
-        trans.GetComponent<MainMenuBLL>().InitSetting();
+        trans.FindChild("MainMenu").GetComponent<MainMenuBLL>().InitSetting(); // 主菜单脚本在预制件的子物体上 (DestroyMenu 删的是父物体)
     }
 
     /// <summary>
@@ -248,7 +254,7 @@ public class GodBLL : MonoBehaviour
     {
         LeaveGame();
         viewButtom = Enum_viewButtom.SelectStage;
-        ConstTools.NewPrefab(Enum_PrefabName.NSNSSelectStageRoot_33.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
+        ConstTools.NewPrefab(Enum_PrefabName.NSNSSelectStageRoot_33.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString()).GetComponent<NSNSSelectStageRoot_Dynamic>();
     }
 
     public static void GoToSelectStageUI()
@@ -278,7 +284,7 @@ public class GodBLL : MonoBehaviour
         ClearUI_NoAll(null);
         if (MainMenuBLL.ins != null)
         {
-            Destroy(MainMenuBLL.ins.gameObject);
+            Destroy(MainMenuBLL.ins.transform.parent.gameObject);
         }
     }
 
@@ -483,6 +489,7 @@ public class GodBLL : MonoBehaviour
         if (ConstValue.iStageFinished >= ConstValue.iStageIndexMax && ConstValue.iStageFinished < ConstValue.iStageCount)
         {
             ConstValue.iStageIndexMax = ConstValue.iStageFinished + 1;
+            PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStoryIndex.ToString(), ConstValue.iStageFinished); // 新关卡的剧情
         }
         PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStage.ToString(), ConstValue.iStageIndex);
         PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), ConstValue.iStageIndexMax);

@@ -83,6 +83,7 @@ public class SE_AddDiWuManager : MonoBehaviour
     FileInfo[] fileArray = dir.GetFiles();
     Debug.Log(path + " file num " + fileArray.Length / 2);
     popupListName.items.Clear();
+    listFiles.Clear();
 
     List<FileInfo> listFileInfo = new List<FileInfo>();
     listFileInfo.AddRange(fileArray);

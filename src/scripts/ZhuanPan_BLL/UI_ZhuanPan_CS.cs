@@ -18,7 +18,7 @@ public class UI_ZhuanPan_CS : MonoBehaviour {
     /// //路线1 的权重比例
     ///  路线2 的权重比例
     /// </summary>
-    public float[] fScaleOf_123;
+    public float[] fScaleOf_123 = { 1f, 1f, 1f };
 
     int index;
     float angle_curr;

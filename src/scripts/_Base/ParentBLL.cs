@@ -12,6 +12,7 @@ public class ParentBLL : MonoBehaviour
 
 	public RoadManager roadManager = null;
 	public ItemManager itemManager = null;
+	[HideInInspector]
 	public PlayerManager playerManager = null;
 	public Camera mainCamera = null;
 

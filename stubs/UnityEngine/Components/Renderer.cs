@@ -96,6 +96,7 @@ namespace UnityEngine
         Dictionary<string, Vector2> dicScale = new Dictionary<string, Vector2>();
 
         public Material(Shader shader) { this.shader = shader; name = ""; }
+        Material() : this((Shader)null) { }   // prefab 里引用的材质 (场景没写出来)
         public Material(Material source)
         {
             shader = source.shader;

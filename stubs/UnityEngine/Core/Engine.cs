@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static List<InvokeNode> lstInvoke = new List<InvokeNode>();
         static Dictionary<ValueTuple<Type, string, bool>, MethodInfo> dicMethod = new Dictionary<ValueTuple<Type, string, bool>, MethodInfo>();
         static int iWireDepth;
+        static List<MonoBehaviour> lstWakeLater = new List<MonoBehaviour>();
 
         internal class InvokeNode { public MonoBehaviour mb; public string strMethod; public float fTime, fRate; }
 
@@ -91,13 +92,21 @@ namespace UnityEngine
             c.engOwner = go;
             go.engComponents.Add(c);
             FillDefaults(c);
+            int iAt = lstWakeLater.Count;
             if (go.isPlaceholder && type.Assembly != typeof(Engine).Assembly && iWireDepth < 3)
             {
                 iWireDepth++;
                 Wire(c);
                 iWireDepth--;
             }
-            if (c is MonoBehaviour && go.activeInHierarchy) Wake((MonoBehaviour)c);
+            // 像 Unity 读完整个 prefab 再 Awake: 连上的子物体的组件在这个组件之后醒
+            if (c is MonoBehaviour && go.activeInHierarchy) lstWakeLater.Insert(iAt, (MonoBehaviour)c);
+            if (iWireDepth == 0)
+            {
+                List<MonoBehaviour> lst = new List<MonoBehaviour>(lstWakeLater);
+                lstWakeLater.Clear();
+                foreach (MonoBehaviour mb in lst) Wake(mb);
+            }
             return c;
         }
 
@@ -321,7 +330,7 @@ namespace UnityEngine
                 if (f.GetValue(c) != null) continue;
                 Type t = f.FieldType;
                 if (t == typeof(string)) f.SetValue(c, "");
-                else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0)); // 多维数组 Unity 不序列化
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
             }
         }
@@ -336,28 +345,46 @@ namespace UnityEngine
             return lst;
         }
 
-        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体, 没有就挂一个空的占位子物体
+        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体, 没有就挂一个空的占位子物体;
+        // 场景连上的引用数组 (长度场景才知道): iWireArray 个占位子物体
+        const int iWireArray = 8;
         static void Wire(Component c)
         {
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
+                if (f.IsDefined(typeof(HideInInspector), false)) continue; // Inspector 里看不到的, 场景连不上
                 Type t = f.FieldType;
-                if (f.GetValue(c) != null || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) || t.IsAbstract) continue;
+                if (t.IsArray && IsRef(t.GetElementType()) && ((Array)f.GetValue(c)).Length == 0)
+                {
+                    Array arr = Array.CreateInstance(t.GetElementType(), iWireArray);
+                    for (int i = 0; i < iWireArray; i++) arr.SetValue(WireChild(c, f.Name + i, t.GetElementType()), i);
+                    f.SetValue(c, arr);
+                    continue;
+                }
+                if (f.GetValue(c) == null && typeof(Object).IsAssignableFrom(t) && !IsRef(t) && t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                { Object asset = (Object)Activator.CreateInstance(t, true); asset.name = f.Name; f.SetValue(c, asset); continue; } // 资源引用 (材质等): 空白的一份
+                if (f.GetValue(c) != null || !IsRef(t)) continue;
                 Object live = null;
                 if (t != typeof(GameObject) && t != typeof(Transform) && t.Assembly != typeof(Engine).Assembly)
                 {
-                    live = Object.FindObjectOfType(t);
-                    if (live == c) live = null;
+                    // 指向自己或上层 (同一个 prefab 里常见), 再找场景里的
+                    for (Transform p = c.transform; p != null && live == null; p = p.parent)
+                        foreach (Component each in p.gameObject.engComponents)
+                            if (t.IsInstanceOfType(each)) { live = each; break; }
+                    if (live == null) live = Object.FindObjectOfType(t);
                 }
-                if (live == null)
-                {
-                    GameObject child = new GameObject(f.Name);
-                    child.isPlaceholder = true;
-                    child.transform.SetParent(c.transform, false);
-                    live = t == typeof(GameObject) ? (Object)child : child.GetComponent(t);
-                }
-                f.SetValue(c, live);
+                f.SetValue(c, live != null ? live : WireChild(c, f.Name, t));
             }
+        }
+
+        static bool IsRef(Type t) { return (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && !t.IsAbstract; }
+
+        static Object WireChild(Component c, string name, Type t)
+        {
+            GameObject child = new GameObject(name);
+            child.isPlaceholder = true;
+            child.transform.SetParent(c.transform, false);
+            return t == typeof(GameObject) ? (Object)child : child.GetComponent(t);
         }
     }
 }

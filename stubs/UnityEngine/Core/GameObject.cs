@@ -59,7 +59,7 @@ namespace UnityEngine
         {
             foreach (Component c in engComponents)
                 if (type.IsInstanceOfType(c)) return c;
-            if (isPlaceholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)) return AddComponent(type);
+            if (isPlaceholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type)) return AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type); // Unity 里没有单纯的 Collider
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

@@ -1,8 +1,10 @@
 // Stand-in for Unity's UnityEngine.Resources: text assets from Resources/ beside the program; a prefab that isn't written is a
-// blank placeholder GameObject named after its path (kept, as Unity keeps a loaded asset).
+// blank placeholder GameObject named after its path (kept, as Unity keeps a loaded asset); LoadAll of a folder of prefabs gives
+// the prefabs listed in Resources/<folder>.txt: each with only the components, children and Inspector values written there.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -33,6 +35,23 @@ namespace UnityEngine
             if (Directory.Exists(dir))
                 foreach (string file in Directory.GetFiles(dir))
                     if (Array.IndexOf(arrTextExt, Path.GetExtension(file)) >= 0 && systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) lst.Add(new TextAsset(file));
+            // 文件夹里的 prefab 不写出来: Resources/<文件夹>.txt 一行一个: 名字, 再是 Inspector 里设的值; 只有写在那里的组件和子物体
+            string list = dir + ".txt";
+            if (File.Exists(list) && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+                foreach (string line in File.ReadAllLines(list))
+                {
+                    string[] parts = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length == 0 || parts[0].StartsWith("#")) continue;
+                    string key = path + "/" + parts[0] + "|" + typeof(GameObject).FullName;
+                    Object obj;
+                    if (!dicAsset.TryGetValue(key, out obj))
+                    {
+                        GameObject go = new GameObject(parts[0], false);
+                        for (int i = 1; i < parts.Length; i++) SetValue(go, parts[i]);
+                        dicAsset[key] = obj = go;
+                    }
+                    lst.Add(obj);
+                }
             return lst.ToArray();
         }
 
@@ -66,6 +85,42 @@ namespace UnityEngine
             }
             dicAsset[key] = obj;
             return obj;
+        }
+
+        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径
+        static void SetValue(GameObject go, string item)
+        {
+            int eq = item.IndexOf('='), slash = item.LastIndexOf('/', eq), dot = item.IndexOf('.', slash + 1);
+            Transform t = slash > 0 ? Child(go.transform, item.Substring(0, slash)) : go.transform;
+            Type type = FindType(item.Substring(slash + 1, dot - slash - 1));
+            Component c = t.gameObject.GetComponent(type) ?? t.gameObject.AddComponent(type);
+            string field = item.Substring(dot + 1, eq - dot - 1), value = item.Substring(eq + 1);
+            FieldInfo f = type.GetField(field);
+            PropertyInfo p = f == null ? type.GetProperty(field) : null;
+            Type ft = f != null ? f.FieldType : p.PropertyType;
+            object v;
+            if (ft == typeof(GameObject)) v = Child(go.transform, value).gameObject;
+            else if (typeof(Component).IsAssignableFrom(ft)) { GameObject ch = Child(go.transform, value).gameObject; v = ch.GetComponent(ft) ?? ch.AddComponent(ft); }
+            else v = ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
+            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+        }
+
+        static Transform Child(Transform t, string path)
+        {
+            foreach (string name in path.Split('/'))
+            {
+                Transform ch = t.Find(name);
+                if (ch == null) { ch = new GameObject(name, false).transform; ch.SetParent(t, false); }
+                t = ch;
+            }
+            return t;
+        }
+
+        static Type FindType(string name)
+        {
+            foreach (Type t in Assembly.Load("Assembly-CSharp").GetTypes())
+                if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
+            return Type.GetType("UnityEngine." + name);
         }
 
         internal static void Reset() { dicAsset.Clear(); }

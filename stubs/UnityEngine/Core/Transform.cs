@@ -48,7 +48,7 @@ namespace UnityEngine
             return false;
         }
 
-        // 相对路径 "a/b", 不活动的子物体也找
+        // 相对路径 "a/b", 不活动的子物体也找; 占位物体 (prefab 没写) 的子物体找不到就补一个空的占位子物体
         public Transform Find(string name)
         {
             Transform t = this;
@@ -57,6 +57,13 @@ namespace UnityEngine
                 Transform found = null;
                 foreach (Transform ch in t.engChildren)
                     if (ch.name == part) { found = ch; break; }
+                if (found == null && t.gameObject.isPlaceholder)
+                {
+                    GameObject child = new GameObject(part);
+                    child.isPlaceholder = true;
+                    child.transform.SetParent(t, false);
+                    found = child.transform;
+                }
                 if (found == null) return null;
                 t = found;
             }

@@ -236,7 +236,7 @@ public class BigLoadingBLL : MonoBehaviour
                 if (game != null && !dradevan.Tools.ConstValue.isEndless)
                 {
                     GameObject obj = GameObject.FindWithTag("RoadEnd");
-                    dradevan.Road.RoadNode rn = obj.GetComponent<dradevan.Road.RoadNode>();
+                    dradevan.Road.RoadNode rn = obj != null ? obj.GetComponent<dradevan.Road.RoadNode>() : null;
                     if(rn != null)
                     {
                         game.LoadViewers(false, ref rn.transFenSi1, ref rn.transFenSi2);
@@ -285,6 +285,7 @@ public class BigLoadingBLL : MonoBehaviour
         if (objInGame)
         {
              //实例化 game Object
+            objInGame.GetComponent<GameMainBLL>();
             Transform transGo = PoolManager.Pools[Enum_PoolName.God.ToString()].Spawn(objInGame.transform);
             transGo.name = transGo.name.Substring(0, name.Length);
             game = transGo.GetComponent<GameRootBLL>().currentBLL as GameMainBLL;
@@ -303,7 +304,7 @@ public class BigLoadingBLL : MonoBehaviour
     /// </summary>
     public void OnEnterGame()
     {
-        if (objLoading != null)
+        if (objLoading != null && objLoading.atlas != null)
         {
             Resources.UnloadAsset(objLoading.atlas.spriteMaterial);
             Resources.UnloadAsset(objLoading.atlas.texture);

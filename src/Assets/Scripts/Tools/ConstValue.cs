@@ -136,10 +136,10 @@ namespace dradevan.Tools
         {
             Enum_ItemID.CiTie, Enum_ItemID.WuDi, Enum_ItemID.DoubleEnergy, Enum_ItemID.JinBiShuangBei, Enum_ItemID.AddSpeed,
         };
+        // 无尽模式的环境次序: 从城市开始 (天空盒 CitySunny), 打完 Boss 过渡到水路 (RoadManager 的过渡路段只有城市/水路)
         public static Enum_RoadEnvironment[,] arrRoadEnvironment = new Enum_RoadEnvironment[,]
         {
-            { Enum_RoadEnvironment.City, Enum_RoadEnvironment.Village },
-            { Enum_RoadEnvironment.Village, Enum_RoadEnvironment.City },
+            { Enum_RoadEnvironment.City, Enum_RoadEnvironment.Water },
         };
         // 每个路段组(Enum_RoadGroupName)依次用到的路
         public static Enum_RoadPrefabName[,] arrRoadGroup = BuildRoadGroup();

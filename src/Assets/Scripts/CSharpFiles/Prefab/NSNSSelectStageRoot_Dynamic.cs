@@ -26,7 +26,7 @@ public class NSNSSelectStageRoot_Dynamic : MonoBehaviour
     /// <summary>
     /// 拖动摄像机位置
     /// </summary>
-    public Vector3[] arrStageCameraPos;
+    public Vector3[] arrStageCameraPos = new Vector3[3];
     [HideInInspector]
     public GameObject SelectStage_02;
     private StageMover stageMover;
@@ -83,6 +83,7 @@ public class NSNSSelectStageRoot_Dynamic : MonoBehaviour
     void Start()
     {
         GodBLL.SetRenderSetting(Enum_RenderSetting.SelectStage);
+        SelectStage_02 = transform.FindChild("SelectStage_02").gameObject; // 同 SelectStageRoot_new
         AllowUI_Input(false);
 
         if (PlayerPrefs.GetInt(keyStage) != 0)
@@ -107,7 +108,7 @@ public class NSNSSelectStageRoot_Dynamic : MonoBehaviour
         InitCloud();
 
         //创造关卡节点
-        for (int iL = 0; iL < 24; iL++)
+        for (int iL = 0; iL < arrStageNode.Length; iL++)
         {
             CreateStageNode(iL);
         }

@@ -1,0 +1,233 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+using dradevan.Event;
+using dradevan.Item;
+using dradevan.Road;
+
+public class EditorTests : TestScene
+{
+    readonly ITestOutputHelper output;
+    public EditorTests(ITestOutputHelper o)
+    {
+        output = o;
+        // 编辑器存到工程下的 Assets/MapEditor/Data/… (测试里是程序的目录)
+        Directory.CreateDirectory("Assets/MapEditor/Data/DiWuData");
+        Directory.CreateDirectory("Assets/MapEditor/Data/StageData");
+    }
+
+    // 地物编辑器: 放一件物件 (按钮点的列表里的预设), 放在跑道上, 距离 z
+    static ME_ItemNodeUsed Place(MapEditorManager me, string prefab, ME_ItemNodeUsed.Enum_Road road, float z)
+    {
+        me.AddItem(ME_ItemListManager.GetPrefab(prefab));
+        Engine.RunFrames(1);
+        Transform t = me.objModelList.transform.GetChild(me.objModelList.transform.childCount - 1);
+        t.position = new Vector3(0, t.position.y, z);
+        ME_ItemNodeUsed used = t.GetComponent<ME_ItemNodeUsed>();
+        used.road = road;
+        return used;
+    }
+
+    // 地物编辑器里存一个物件组: 名字、长度 (路块的预设名), 摆放
+    void SaveItemGroup(string name, Enum_RoadPrefabName[] roads, System.Action<MapEditorManager> place)
+    {
+        Start("MapEditorManager", "ME_ItemListManager");
+        Frames(2);
+        MapEditorManager me = Object.FindObjectOfType<MapEditorManager>();
+        // 场景里事件的模板: 隐藏, 带一个条件和一个动作
+        GameObject tmpl = me.scriptEventManager.objBaseEvent;
+        tmpl.SetActive(false);
+        ME_Event evt = tmpl.GetComponent<ME_Event>();
+        GameObject first = new GameObject("0");
+        first.transform.parent = evt.objConditionParent.transform;
+        first.AddComponent<ME_Condition>();
+        first = new GameObject("0");
+        first.transform.parent = evt.objActionParent.transform;
+        first.AddComponent<ME_Action>();
+        me.SetGroundLength(roads.Length * 56 + "米");
+        me.scriptRoadManager.listName.AddRange(roads);
+        place(me);
+        Frames(2);
+        me.inputFileName.value = name;
+        me.Save();
+        if (me.messageBox.objButtonYesNo.activeSelf) me.messageBox.ClickConfirm();
+        Frames(1);
+    }
+
+    // 第一关的两个物件组: 金币一排、障碍、磁铁; 金币弧线、敌人、Boss 触发器、过关触发器, 一个事件
+    void SaveStageOneItemGroups()
+    {
+        SaveItemGroup("Stage_1_01", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight02 }, me =>
+        {
+            ME_ItemNodeUsed coins = Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Middle, 20);
+            coins.GetComponent<ME_ItemCopyTools>().num = 5;
+            Place(me, "ZhangAi_Box", ME_ItemNodeUsed.Enum_Road.Left, 45);
+            Place(me, "Item_CiTie", ME_ItemNodeUsed.Enum_Road.Right, 60);
+            Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Right, 70).GetComponent<ME_ItemCopyTools>().num = 8;
+        });
+        SaveItemGroup("Stage_1_02", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight03 }, me =>
+        {
+            Place(me, "Item_Group", ME_ItemNodeUsed.Enum_Road.Middle, 10);
+            Place(me, "Enemy1", ME_ItemNodeUsed.Enum_Road.Middle, 40);
+            ME_ItemNodeUsed boss = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 60);
+            boss.triggerEffectType = Enum_ItemTriggerEffectType.Boss;
+            boss.iTriggerEffectIndex = 1;
+            // 事件: 跑到 80 米时显示隐藏的那排金币
+            me.scriptEventManager.AddEvent();
+            Frames(1);
+            ME_Event evt = me.scriptEventManager.GetComponentsInChildren<ME_Event>()[0];
+            ME_Condition cond = evt.objConditionParent.GetComponentInChildren<ME_Condition>();
+            cond.conditionType = Enum_ConditionType.RunDistance;
+            cond.strParam1 = "80";
+            evt.objActionParent.GetComponentInChildren<ME_Action>().actionType = Enum_ActionType.ShowObject;
+            ME_ItemNodeUsed hidden = Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Left, 85);
+            hidden.GetComponent<ME_EventUsed>().isStartHide = true;
+            hidden.GetComponent<ME_EventUsed>().listEvent.Add(evt);
+            ME_ItemNodeUsed win = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 105);
+            win.triggerEffectType = Enum_ItemTriggerEffectType.ShowWin;
+        });
+    }
+
+    // 无尽模式的物件组: 随机拼接的起点空路 empty-50, 两个随机物件组 (信息里勾随机, 等级 1、2, 城市) 存成 Random_<名字>
+    void SaveEndlessItemGroups()
+    {
+        Enum_RoadPrefabName[] roads = { Enum_RoadPrefabName.Road_City_Straight01 };
+        SaveItemGroup("empty-50", roads, me => { });
+        for (int level = 1; level <= 2; level++)
+        {
+            int lv = level;
+            SaveItemGroup("Endless_0" + lv, roads, me =>
+            {
+                me.scriptInfo.isRandom = true;
+                me.scriptInfo.level = lv;
+                Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Middle, 20).GetComponent<ME_ItemCopyTools>().num = 5;
+            });
+        }
+    }
+
+    // 场景编辑器存无尽关: 随机拼接, 用全部 Random_ 物件组
+    void SaveEndlessStage()
+    {
+        Start("SE_Manager");
+        SE_Manager se = Object.FindObjectOfType<SE_Manager>();
+        WireStageEditor(se);
+        Frames(2);
+        se.scriptStageData.stageJointModel = Enum_StageJointModel.Random;
+        se.scriptStageData.isRandomAllData = true;
+        se.SetFileName("Stage_Endless");
+        se.Save();
+        if (se.messageBox.objButtonYesNo.activeSelf) se.messageBox.ClickConfirm();
+        Frames(1);
+    }
+
+    // 场景编辑器: 当前直路组上放一个物件组 (从列表拖进来), 再按物件组的路块加直路 (Inspector 里勾 isAddGrounds)
+    static void AddItemGroup(SE_Manager se, string name)
+    {
+        se.scriptAddDiWuManager.scriptDiWuDragRoot.Show();
+        SE_DiWuDragNode drag = Object.FindObjectsOfType<SE_DiWuDragNode>().First(n => n.strFileName == name + ".xml");
+        se.scriptAddDiWuManager.AddSelectedDiWuGroup(drag.doc);
+        SE_DiWuGroupInfo[] infos = se.objDiWuList.GetComponentsInChildren<SE_DiWuGroupInfo>();
+        infos[infos.Length - 1].isAddGrounds = true;
+    }
+
+    // 场景里连上的: 各处引用的直路管理器是同一个 (占位的连线只连到第三层)
+    static void WireStageEditor(SE_Manager se)
+    {
+        SE_StraightManager straight = se.objStraightParent.GetComponent<SE_StraightManager>();
+        foreach (SE_StraightManager other in Object.FindObjectsOfType<SE_StraightManager>())
+            if (other != straight) Object.DestroyImmediate(other.gameObject);
+        Object.DestroyImmediate(straight.transform.Find("scriptCurrentRoadGroup").gameObject);
+        foreach (SE_DiWuListManager list in Object.FindObjectsOfType<SE_DiWuListManager>()) list.scriptStraightManager = straight;
+        se.objCornerParent.GetComponent<SE_CornerManager>().straightManager = straight;
+    }
+
+    // 场景编辑器里存一关: 直路组 000 (起点) - 左弯 - 直路组 001, 每组上一个物件组
+    void SaveStage(string name, string group1, string group2)
+    {
+        Start("SE_Manager");
+        SE_Manager se = Object.FindObjectOfType<SE_Manager>();
+        WireStageEditor(se);
+        Frames(2);
+        AddItemGroup(se, group1);
+        Frames(2);
+        se.scriptStraightManager.add = true;
+        Frames(2);
+        se.scriptStraightManager.GetStraightList()[1].isSelected = true;
+        Frames(2);
+        AddItemGroup(se, group2);
+        Frames(2);
+        se.AddRoadByPrefabName("Road_City_Left");
+        SE_CornerNode corner = se.scriptCornerManager.GetCornerList()[0];
+        corner.iStartIndex = 0;
+        corner.iEndIndex = 1;
+        Frames(2);
+        se.UpdateRoadConnect();
+        se.SetFileName(name);
+        se.Save();
+        if (se.messageBox.objButtonYesNo.activeSelf) se.messageBox.ClickConfirm();
+        Frames(1);
+    }
+
+    // 存一个物件组再读回来: 同样的物件、跑道、事件
+    [Fact]
+    public void ItemGroupIsSavedAndLoadedBack()
+    {
+        SaveStageOneItemGroups();
+        Assert.True(File.Exists(Path.Combine(Application.streamingAssetsPath, "StreamDiWu", "Stage_1_01.btb")));
+        MapEditorManager me = Object.FindObjectOfType<MapEditorManager>();
+        me.inputFileName.value = "Stage_1_01";
+        me.Load();
+        Frames(2);
+        ME_ItemNodeUsed[] items = me.objModelList.GetComponentsInChildren<ME_ItemNodeUsed>();
+        Assert.Equal(new string[] { "Item_Money", "ZhangAi_Box", "Item_CiTie", "Item_Money" }, items.Select(n => n.GetComponent<ME_ItemCopyTools>() ? n.GetComponent<ME_ItemCopyTools>().objPrefab.name : n.prefabName));
+        Assert.Equal(ME_ItemNodeUsed.Enum_Road.Left, items[1].road);
+        Assert.Equal(8, items[3].GetComponent<ME_ItemCopyTools>().num);
+
+        me.inputFileName.value = "Stage_1_02";
+        me.Load();
+        Frames(2);
+        ME_EventUsed hidden = me.objModelList.GetComponentsInChildren<ME_EventUsed>().Single(n => n.listEvent.Count > 0);
+        Assert.True(hidden.isStartHide);
+        Assert.Equal(1, hidden.listEvent[0].GetComponentsInChildren<ME_Condition>().Length);
+        Assert.Equal(Enum_ItemTriggerEffectType.ShowWin, me.objModelList.GetComponentsInChildren<ME_ItemNodeUsed>().Last().triggerEffectType);
+    }
+
+    // 场景编辑器存的关卡, 游戏自己的读取 (ParentBLL.LoadStage, DataReader) 读得出直路、弯路和物件组
+    [Fact]
+    public void StageIsReadByTheRunsLoader()
+    {
+        SaveStageOneItemGroups();
+        SaveStage("Stage_1", "Stage_1_01", "Stage_1_02");
+        Start();
+        Frames(60);
+        GameObject root = new GameObject("GameMainBLL");
+        root.isPlaceholder = true;
+        GameMainBLL game = root.AddComponent<GameMainBLL>();
+        Frames(2);
+        game.LoadStage("Stage_1", Enum_ViewModel.Base);
+        Assert.Equal(224, game.stageDistance);
+        Assert.Equal(2, game.roadManager.scriptStraightManager.GetStraightList().Count);
+        Assert.Single(game.roadManager.scriptCornerManager.GetCornerList());
+        Assert.Equal("Stage_1_02.btb", game.roadManager.scriptStraightManager.GetStraightList()[1].scriptBoundItemGroup.listItemGroupNode[0].strFileName);
+    }
+
+    // 无尽关 (随机拼接): 游戏自己的读取读出 Random_ 物件组, 按等级铺路放物件组
+    [Fact]
+    public void EndlessStageIsReadByTheRunsLoader()
+    {
+        SaveEndlessItemGroups();
+        SaveEndlessStage();
+        Start();
+        Frames(60);
+        GodBLL.GoToSelectStageUI();
+        Frames(5);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyEndlessState.ToString(), 2);
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/rootStatic/ClickWuJinMoShi");
+        Frames(150);
+        Assert.Equal(Enum_StageJointModel.Random, GameMainBLL.ins.jointModel);
+        Assert.Equal(new string[] { "empty-50.btb", "Random_Endless_01.btb" }, Object.FindObjectsOfType<ItemGroupNode>().Select(n => n.strFileName));
+        Assert.True(GodBLL.GetItemGroupData("Random_Endless_02.btb").isLoadOver);
+    }
+}

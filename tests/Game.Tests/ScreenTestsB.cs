@@ -1,0 +1,185 @@
+using UnityEngine;
+using Xunit;
+using dradevan.Tools;
+
+// 主菜单点进去的界面: 成就, 日常/主线任务, 冲客, 装备升级, 转盘, 活动, 起名
+public class ScreenTestsB : TestScene
+{
+    const string strMenu = "GodBLL/God/MainMenuRoot_33/MainMenu/";
+
+    void ToMainMenu() { Start(); Frames(60); }
+
+    void Open(string handler) { Cmd("click " + strMenu + handler); Frames(3); }
+
+    // 最后弹出的提示框
+    string Message() { MessageBox[] arr = Object.FindObjectsOfType<MessageBox>(); return arr.Length == 0 ? null : arr[arr.Length - 1].labelInfo.text; }
+
+    [Fact]
+    public void AchievementRewardIsClaimedOnlyWhenFinished()
+    {
+        ToMainMenu();
+        Open("ClickChengJiu");
+        string strRoot = "GodBLL/UI/ChengJiuUiRoot_33/";
+        Assert.Equal("初次签到", GameObject.Find(strRoot + "objGrid/0000").GetComponent<AchieveLine>().label_text.text);
+        Cmd("click " + strRoot + "OneKeyGet");
+        Assert.Equal("没有成就可领取", Message());
+        Assert.Equal(0, GodBLL.publicData.attrJinBi);
+
+        GodBLL.missionData.AddOtherCount(CollectData.Enum_CountType.SignInNum); // 签到一次
+        Cmd("click " + strRoot + "ClickX");
+        Open("ClickChengJiu");
+        Cmd("click " + strRoot + "objGrid/0000/button1/ClickGetAchieve");
+        Assert.Equal(500, GodBLL.publicData.attrJinBi);
+        Assert.Equal(10, GodBLL.publicData.attrChengJiu);
+        Assert.Equal(MissionCondition.Enum_ChengJiuState.YiLingQu, GodBLL.missionData.listChengJiu[0].enumChengJiuState);
+    }
+
+    [Fact]
+    public void DailyMissionSkipCostsCoinsAndIsRefusedWithoutThem()
+    {
+        ToMainMenu();
+        Open("ClickMissionView");
+        string strNode = "GodBLL/UI/MissionView_33/objParent/Mission_UI_Node_33_0/";
+        Assert.Equal("跳跃", GameObject.Find(strNode + "objKey2").transform.parent.GetComponent<MissionNode_New>().label_name.text);
+        Cmd("click " + strNode + "objKey2/ClickOver_SDK");
+        Assert.Contains("金币不足", Message());
+        Assert.Equal(0, GodBLL.missionData.index_mission_order[0]);
+
+        GodBLL.publicData.JinBi_Add(100);
+        Cmd("click " + strNode + "objKey2/ClickOver_SDK");
+        Assert.Equal(200, GodBLL.publicData.attrJinBi); // 100 跳过, 奖励 200
+        Assert.Equal(1, GodBLL.missionData.index_mission_order[0]);
+        Assert.NotEqual("跳跃", GodBLL.missionData.arrCurrentMissionData[0].strName);
+    }
+
+    [Fact]
+    public void MainLineMissionPaysOnceDoneAndMovesOn()
+    {
+        ToMainMenu();
+        Open("ClickMissionView");
+        MissionView_New view = Object.FindObjectOfType<MissionView_New>();
+        Assert.Equal("寻宝新手", view.label_name.text);
+        Assert.False(view.objKey_over.activeSelf);
+
+        GodBLL.ins.Save_XunBao_Model(); // 进了一次寻宝关卡
+        Cmd("click GodBLL/UI/MissionView_33/ClickMain");
+        Open("ClickMissionView");
+        view = Object.FindObjectOfType<MissionView_New>();
+        Cmd("click GodBLL/UI/MissionView_33/objKey_over/ClickOver");
+        Assert.Equal(500, GodBLL.publicData.attrJinBi);
+        Assert.Equal(1, GodBLL.publicData.index_Mission_Main);
+        Assert.Equal("寻宝达人", view.label_name.text);
+    }
+
+    [Fact]
+    public void CharacterIsUpgradedWithCoinsAndLockedOnesAreNotSelected()
+    {
+        ToMainMenu();
+        Open("ClickJueSe");
+        string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/";
+        int iLevel = GodBLL.NSNS_formData[0].level;
+        Cmd("click " + strRoot + "bnLevelUp/ClickLevelUp");
+        Assert.Contains("金钱不足", Message());
+        Assert.Equal(iLevel, GodBLL.NSNS_formData[0].level);
+
+        GodBLL.publicData.JinBi_Add(5000);
+        Cmd("click " + strRoot + "bnLevelUp/ClickLevelUp");
+        Assert.Equal(iLevel + 1, GodBLL.NSNS_formData[0].level);
+        Assert.True(GodBLL.publicData.attrJinBi < 5000);
+
+        Cmd("click " + strRoot + "Click_UnLock"); // 还差兑换道具
+        Assert.Contains("没有达到解锁冲客的条件", Message());
+        Cmd("click " + strRoot + "Click_XZ");
+        Assert.Contains("没有解锁", Message());
+        Assert.Equal(RoleData.NSNS_FormType.EnumLength, GodBLL.formType_NSNS);
+    }
+
+    // 购买走商店: 商店不付钱, 什么也不给
+    [Fact]
+    public void CharacterPurchaseIsRefusedByTheStore()
+    {
+        ToMainMenu();
+        Open("ClickJueSe");
+        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/Click_OneKey_Buy");
+        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/ClickOneKeyFull");
+        Assert.Equal(1, GodBLL.NSNS_formData[0].level);
+        Assert.False(PlayerPrefs.HasKey("Unlock_" + RoleData.NSNS_FormType.Nvchongke));
+        Assert.Equal(RoleData.NSNS_FormType.EnumLength, GodBLL.formType_NSNS);
+    }
+
+    [Fact]
+    public void WeaponUpgradeNeedsAHigherHeroLevel()
+    {
+        ToMainMenu();
+        Open("ClickZhuangBei");
+        string strRoot = strMenu + "objOtherParent/WeaponRoot_New_2/";
+        RoleData data = GodBLL.roleData[(int)GodBLL.roleType];
+        Cmd("click " + strRoot + "objParent/weapon Icon/ClickIcon");
+        Cmd("click " + strRoot + "Click_LevelUp");
+        Assert.Contains("不能高过该斗士等级", Message());
+        Assert.Equal(1, data.levelWeapon);
+
+        data.level = 2;
+        Cmd("click " + strRoot + "Click_LevelUp");
+        Assert.Equal(2, GodBLL.roleData[(int)GodBLL.roleType].levelWeapon);
+    }
+
+    // 金币和转盘给的道具
+    int Owned()
+    {
+        int n = GodBLL.publicData.attrJinBi;
+        foreach (int id in new int[] { 40000, 40001, 40003, 40009 }) n += GodBLL.publicData.Get_JiangLi_DaoJu_Num(id);
+        return n;
+    }
+
+    [Fact]
+    public void LotteryWheelSpinsOnlyWithSpinsLeft()
+    {
+        ToMainMenu();
+        Open("Click_ChouJiang");
+        string strRoot = "GodBLL/UI/ZhuanPan_View_UiRoot/";
+        ZhuanPanUiRoor_CS zp = Object.FindObjectOfType<ZhuanPanUiRoor_CS>();
+        Cmd("click " + strRoot + "ZhuanPan/objKeyStart/ClickStart");
+        Assert.True(zp.objTiShi.activeSelf);
+        Assert.Equal(0, Owned());
+
+        Cmd("click " + strRoot + "Click_CloseTishi");
+        ZhuanPanUiRoor_CS.SaveChouJiangTimes(1); // 得到一次抽奖
+        Cmd("click " + strRoot + "Click_Back");
+        Open("Click_ChouJiang");
+        Cmd("click " + strRoot + "ZhuanPan/objKeyStart/ClickStart");
+        Assert.Equal(0, PlayerPrefs.GetInt(ZhuanPanUiRoor_CS.Key_ChouJiang));
+        Frames(600);
+        Assert.True(Object.FindObjectOfType<UI_ZhuanPan_CS>().objKeyStart.activeSelf);
+        Assert.True(Owned() > 0); // 指针停下, 给了奖励
+    }
+
+    [Fact]
+    public void ActivityRewardWaitsForAPurchase()
+    {
+        ToMainMenu();
+        Open("ClickActive");
+        Active_UI_Node node = Object.FindObjectOfType<Active_UI_Node>();
+        Assert.Equal("累计充值", node.label_biaoti.text);
+        Assert.False(node.objKey_lingqu.activeSelf);
+        Cmd("click GodBLL/UI/ActiveModel/objParent/104/objKey_lingqu/ClickLingQu");
+        Assert.Single(GodBLL.publicData.List_Active_Data);
+    }
+
+    [Fact]
+    public void NameIsRejectedWhenEmptyOrCensored()
+    {
+        ToMainMenu();
+        CensorWorldFilter.singleton(); // 无尽结算界面先读敏感词, 再弹起名 (AccountRoot_Endless)
+        InputNameBLL input = ConstTools.NewPrefab("InputNameRoot").GetComponent<InputNameBLL>();
+        Frames(2);
+        input.SubmitName("  ");
+        Assert.Contains("不能为空", Message());
+        input.SubmitName("大笨蛋");
+        Assert.Contains("敏感词", Message());
+        Assert.Equal("", PlayerPrefs.GetString(Enum_PlayerPrefsKey.KeyPlayerName.ToString()));
+
+        input.SubmitName("Runner");
+        Assert.Equal("Runner", PlayerPrefs.GetString(Enum_PlayerPrefsKey.KeyPlayerName.ToString()));
+    }
+}
