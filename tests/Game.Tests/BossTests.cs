@@ -5,73 +5,51 @@ using Xunit;
 
 public class BossTests : TestScene
 {
-    // 主菜单后, 和选关界面一样载入 BigLoadingRoot, 跑进关卡
+    const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
+    const string strItems = "GodBLL/God/GameMainRoot/objBaseViewParent/itemManager/ItemGroup001/000/TempRoot/";
+    const string strBoss = strItems + "004/001";     // 第一关第一段 100 米处的 Boss (Stage_1_01)
+
+    // 选第一关, 点"开始", 跑起来
     void StartRun()
     {
         Start();
         Frames(60);
-        dradevan.Tools.ConstValue.iStageIndex = 1;
-        GameObject obj = Resources.Load(dradevan.Tools.ConstTools.GetPrefabPath("BigLoadingRoot", Enum_PrefabType.UI)) as GameObject;
-        PathologicalGames.PoolManager.Pools["God"].Spawn(obj.transform).GetComponent<BigLoadingBLL>();
-        Frames(40);
-        GameMainBLL.ins.roadManager.isInitOver = true; // Stage_1 的数据还没有时, 读取条一直等路 (数据来了就删掉这行)
-        Frames(60);
-        PlayerManager.ins.tag = "Player";
-    }
-
-    // 关卡里的 Boss (prefab 不写出来): ItemNode, 出场触发器, 受击触发器, skill 上的技能
-    ZhutianTongzi AddBoss()
-    {
-        GameObject go = new GameObject("Boss");
-        go.isPlaceholder = true;
-        go.transform.position = PlayerManager.ins.transform.position; // 关卡把它摆在路上
-        ItemNode node = go.AddComponent<ItemNode>();
-        node.type = Enum_ItemType.Enemy;
-        node.enemyType = Enum_EnemyType.Boss_ZhutianTongzi;
-        go.transform.Find("skill").gameObject.AddComponent<MeleeNormalSkill>();
-        Trigger(go, "BossActive", Enum_ItemTriggerType.BossActive);
-        Trigger(go, "HitBoss", Enum_ItemTriggerType.HitBoss);
-        ZhutianTongzi boss = go.AddComponent<ZhutianTongzi>();
+        GodBLL.GoToSelectStageUI();
+        Frames(5);
+        Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>().ClickStage(1);
         Frames(2);
-        return boss;
-    }
-
-    static void Trigger(GameObject boss, string name, Enum_ItemTriggerType type)
-    {
-        ItemTrigger t = boss.transform.Find(name).GetComponent<ItemTrigger>();
-        t.type = type;
-        t.itemNode = boss.GetComponent<ItemNode>();
+        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
+        Frames(150);
     }
 
     // 玩家碰到 Boss 的出场触发器
-    static void MeetBoss(ZhutianTongzi boss)
+    ZhutianTongzi MeetBoss()
     {
-        boss.transform.Find("BossActive").SendMessage("OnTriggerEnter", PlayerManager.ins.collider);
+        Cmd("touch " + strPlayer + " " + strBoss + "/Triggers/BossActive");
+        return GameObject.Find(strBoss).GetComponent<ZhutianTongzi>();
     }
 
     [Fact]
     public void BossActivatesAtItsTriggerLosesLifeToTheSkillAndDies()
     {
         StartRun();
-        ZhutianTongzi boss = AddBoss();
+        ZhutianTongzi boss = MeetBoss();
         boss.transform.Find("skill").GetComponent<MeleeNormalSkill>().enabled = false;
-        MeetBoss(boss);
         Frames(150);
         GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
         Assert.True(boss.IsActive());
         Assert.True(ui.objBossBlood.activeSelf);
         Assert.Equal(1f, ui.spriteBossBlood.fillAmount);
 
-        // 玩家的技能 (雷光斩) 飞过 Boss 的受击触发器
-        GameObject skill = new GameObject("LeiGuangZhan");
-        skill.tag = "HeroSkill";
-        skill.AddComponent<LeiGuangZhan>();
-        skill.AddComponent<BoxCollider>();
-        Frames(1);
+        // 玩家点技能按钮放技能, 技能物体飞过 Boss 的受击触发器
+        Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
+        Frames(60);
+        HeroSkill skill = Object.FindObjectOfType<HeroSkill>();
+        Assert.Equal("HeroSkill", skill.tag);
         List<float> lstBlood = new List<float>();
         for (int i = 0; i < 50 && BasicBoss.AliveAndActive(); i++)
         {
-            boss.transform.Find("HitBoss").SendMessage("OnTriggerEnter", skill.GetComponent<Collider>());
+            boss.transform.Find("Triggers/HitBoss").SendMessage("OnTriggerEnter", skill.collider);
             lstBlood.Add(ui.spriteBossBlood.fillAmount);
             Frames(30);
         }
@@ -91,30 +69,24 @@ public class BossTests : TestScene
     public void BossMeleeInThePlayersLaneTakesAHeart()
     {
         StartRun();
-        ZhutianTongzi boss = AddBoss();
-        MeetBoss(boss);
+        ZhutianTongzi boss = MeetBoss();
+        boss.transform.position += Vector3.up * (PlayerManager.ins.transform.position.y - boss.transform.position.y); // 玩家还悬在出生高度 (没有落地的碰撞), Boss 站在路面
         int iHeart = PlayerManager.ins.iHeart;
         Frames(300);
         Assert.True(PlayerManager.ins.iHeart < iHeart);
     }
 
-    // 路上的刀兵 (prefab 不写出来) 进了攻击范围: 玩家出刀, 刀兵被打飞, 炸出金币
+    // 路上 40 米处的刀兵进了攻击范围: 玩家出刀, 刀兵被打飞, 炸出金币
     [Fact]
     public void EnemyHitByTheAttackFliesOutAndDropsCoins()
     {
         StartRun();
-        GameObject prefab = new GameObject("Enemy_DaoBing");
-        prefab.isPlaceholder = true;
-        ItemNode node = prefab.AddComponent<ItemNode>();
-        node.type = Enum_ItemType.Enemy;
-        node.enemyType = Enum_EnemyType.Human1;
-        prefab.AddComponent<Enemy1>();
-        Trigger(prefab, "Attack", Enum_ItemTriggerType.Attack);
-        Transform enemy = PathologicalGames.PoolManager.Pools[ItemManager.strPoolName].Spawn(prefab.transform, ItemManager.ins.transform);
-        enemy.position = PlayerManager.ins.transform.position + PlayerManager.ins.transform.forward * 3f; // 路把它摆在玩家前面
+        Frames(60);
+        Transform enemy = GameObject.Find(strItems + "003/001").transform;
         Vector3 pos = enemy.position;
+        Assert.InRange(Vector3.Dot(enemy.position - PlayerManager.ins.transform.position, Vector3.forward), 4f, 8f);
 
-        enemy.Find("Attack").SendMessage("OnTriggerEnter", PlayerManager.ins.collider);
+        Cmd("touch " + strPlayer + " " + strItems + "003/001/Triggers/Attack");
         Frames(40);
         Assert.True(enemy.GetComponent<Enemy1>().bFly);
         Assert.True((enemy.position - pos).magnitude > 1f);

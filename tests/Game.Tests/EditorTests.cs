@@ -56,7 +56,7 @@ public class EditorTests : TestScene
         Frames(1);
     }
 
-    // 第一关的两个物件组: 金币一排、障碍、磁铁; 金币弧线、敌人、Boss 触发器、过关触发器, 一个事件
+    // 第一关的两个物件组: 金币一排、障碍、磁铁、敌人、Boss; 金币弧线、敌人、Boss 触发器、过关触发器, 一个事件
     void SaveStageOneItemGroups()
     {
         SaveItemGroup("Stage_1_01", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight02 }, me =>
@@ -66,6 +66,8 @@ public class EditorTests : TestScene
             Place(me, "ZhangAi_Box", ME_ItemNodeUsed.Enum_Road.Left, 45);
             Place(me, "Item_CiTie", ME_ItemNodeUsed.Enum_Road.Right, 60);
             Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Right, 70).GetComponent<ME_ItemCopyTools>().num = 8;
+            Place(me, "Enemy1", ME_ItemNodeUsed.Enum_Road.Middle, 40);
+            Place(me, "Boss_ZhutianTongzi", ME_ItemNodeUsed.Enum_Road.Middle, 100);
         });
         SaveItemGroup("Stage_1_02", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight03 }, me =>
         {
@@ -85,6 +87,11 @@ public class EditorTests : TestScene
             ME_ItemNodeUsed hidden = Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Left, 85);
             hidden.GetComponent<ME_EventUsed>().isStartHide = true;
             hidden.GetComponent<ME_EventUsed>().listEvent.Add(evt);
+            // 骰子 (过关后摇奖); 终点柱子前的胜利触发器: 时间比例 100/100, 跑过柱子摆胜利姿势, 结算
+            Place(me, "Item_TouZi", ME_ItemNodeUsed.Enum_Road.Right, 50);
+            ME_ItemNodeUsed end = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 108);
+            end.triggerEffectType = Enum_ItemTriggerEffectType.SetTimeScaleWhenWin;
+            end.iTriggerEffectIndex = 100;
             ME_ItemNodeUsed win = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 105);
             win.triggerEffectType = Enum_ItemTriggerEffectType.ShowWin;
         });
@@ -181,7 +188,7 @@ public class EditorTests : TestScene
         me.Load();
         Frames(2);
         ME_ItemNodeUsed[] items = me.objModelList.GetComponentsInChildren<ME_ItemNodeUsed>();
-        Assert.Equal(new string[] { "Item_Money", "ZhangAi_Box", "Item_CiTie", "Item_Money" }, items.Select(n => n.GetComponent<ME_ItemCopyTools>() ? n.GetComponent<ME_ItemCopyTools>().objPrefab.name : n.prefabName));
+        Assert.Equal(new string[] { "Item_Money", "ZhangAi_Box", "Item_CiTie", "Item_Money", "Enemy1", "Boss_ZhutianTongzi" }, items.Select(n => n.GetComponent<ME_ItemCopyTools>() ? n.GetComponent<ME_ItemCopyTools>().objPrefab.name : n.prefabName));
         Assert.Equal(ME_ItemNodeUsed.Enum_Road.Left, items[1].road);
         Assert.Equal(8, items[3].GetComponent<ME_ItemCopyTools>().num);
 

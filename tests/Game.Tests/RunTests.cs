@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using dradevan.Tools;
@@ -31,5 +32,110 @@ public class RunTests : TestScene
         Assert.Equal(Enum_PlayerCurrentRoad.Left, pm.playerCurrentRoad);
         Assert.True(pm.transform.position.x < pos.x);
         Assert.True(pm.transform.position.z > pos.z);
+    }
+
+    const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
+
+    // 路上第一个这种物件的触发器, 路径 (touch 用)
+    static string Trigger(string prefab, string trigger)
+    {
+        string path = "/Triggers/" + trigger;
+        for (Transform t = Object.FindObjectsOfType<dradevan.Item.ItemNode>().First(n => n.strPrefabName == prefab).transform; t != null; t = t.parent) path = "/" + t.name + path;
+        return path.Substring(1);
+    }
+
+    static int AnimatorState(PlayerManager pm) { return pm.playerAnimator.GetComponent<Animator>().GetInteger("iAnimatorState"); }
+
+    // 向上划跳起, 落地接着跑; 向下划滑铲, 铲完接着跑
+    [Fact]
+    public void SwipeUpJumpsAndSwipeDownSlides()
+    {
+        PlayerManager pm = StartStageOne();
+        Cmd("swipe up");
+        Frames(10);
+        Assert.Equal((int)Enum_PlayerAnimatorState.jump, AnimatorState(pm));
+        Frames(60);
+        Assert.Equal((int)Enum_PlayerAnimatorState.moubing, AnimatorState(pm));
+        Cmd("swipe down");
+        Frames(10);
+        Assert.Equal((int)Enum_PlayerAnimatorState.crouchWalk, AnimatorState(pm));
+        Frames(60);
+        Assert.Equal((int)Enum_PlayerAnimatorState.moubing, AnimatorState(pm));
+    }
+
+    // 碰到金币: 金币加一, 存进存档; 这一关赚的也加一
+    [Fact]
+    public void TouchingACoinAddsAndSavesIt()
+    {
+        PlayerManager pm = StartStageOne();
+        int coins = GodBLL.publicData.attrJinBi;
+        Cmd("touch " + strPlayer + " " + Trigger("Item_Money", "Eat"));
+        Frames(2);
+        Assert.Equal(coins + 1, GodBLL.publicData.attrJinBi);
+        Assert.Equal(1, GameMainBLL.ins.iStageEarnMoney);
+        Assert.Equal(coins + 1, new PublicData().attrJinBi);
+    }
+
+    // 吃到磁铁: 磁铁 buff 开始, 到时结束
+    [Fact]
+    public void MagnetBuffStartsAndEnds()
+    {
+        PlayerManager pm = StartStageOne();
+        Cmd("touch " + strPlayer + " " + Trigger("Item_CiTie", "Eat"));
+        Frames(2);
+        Assert.True(pm.playerBuff.bCiTie);
+        Frames(400);
+        Assert.False(pm.playerBuff.bCiTie);
+    }
+
+    // 撞上障碍少一颗心; 没有心了这一跑结束, 出复活界面
+    [Fact]
+    public void ObstacleCostsAHeartAndTheLastOneEndsTheRun()
+    {
+        PlayerManager pm = StartStageOne();
+        int hearts = pm.iHeart;
+        Cmd("touch " + strPlayer + " " + Trigger("ZhangAi_Box", "Hurt"));
+        Frames(2);
+        Assert.Equal(hearts - 1, pm.iHeart);
+        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
+        pm.iHeart = 1;
+        Cmd("touch " + strPlayer + " " + Trigger("ZhangAi_Box", "Hurt"));
+        Frames(100);
+        Assert.Equal(0, pm.iHeart);
+        Assert.NotEqual(Enum_GameState.Game_Running, GodBLL.gameState);
+        Assert.NotNull(GameObject.Find("GodBLL/UI/FirstRevive"));
+    }
+
+    // 点暂停: 停在原地, 出暂停界面; 点"继续": 倒数后接着跑
+    [Fact]
+    public void PauseAndResume()
+    {
+        PlayerManager pm = StartStageOne();
+        Cmd("click GodBLL/God/GameMainRoot/objPauseRoot/Pause");
+        Frames(5);
+        Vector3 pos = pm.transform.position;
+        Frames(30);
+        Assert.Equal(pos, pm.transform.position);
+        Assert.NotNull(GameObject.Find("GodBLL/UI/GamePauseUiRoot"));
+        Cmd("click GodBLL/UI/GamePauseUiRoot/ClickButton2");
+        Frames(200);
+        Assert.False(GodBLL.isPause);
+        Assert.True(pm.transform.position.z > pos.z);
+    }
+    [Fact]
+    public void ZZProbe()
+    {
+        PlayerManager pm = StartStageOne();
+        Frames(600);
+        System.Console.WriteLine("P " + pm.transform.position + " road " + pm.currentRoadNode.transform.parent.name + "/" + pm.currentRoadNode.name);
+        foreach (var n in Object.FindObjectsOfType<dradevan.Item.ItemNode>().Where(n => n.strPrefabName == "Tool_Trigger")) System.Console.WriteLine("TRIG " + n.name + " " + n.triggerEffectType + " " + n.transform.position);
+        string show = null, end = null;
+        foreach (var n in Object.FindObjectsOfType<dradevan.Item.ItemNode>().Where(n => n.strPrefabName == "Tool_Trigger")) { string path = "/Triggers/000"; for (Transform t = n.transform; t != null; t = t.parent) path = "/" + t.name + path; if (n.triggerEffectType == dradevan.Item.Enum_ItemTriggerEffectType.ShowWin) show = path.Substring(1); if (n.triggerEffectType == dradevan.Item.Enum_ItemTriggerEffectType.SetTimeScaleWhenWin) end = path.Substring(1); }
+        System.Console.WriteLine("SHOW " + show + " END " + end);
+        Cmd("touch " + strPlayer + " " + show);
+        Frames(2);
+        Cmd("touch " + strPlayer + " " + end);
+        for (int i = 0; i < 10; i++) { Frames(30); System.Console.WriteLine("P " + pm.transform.position + " state " + GodBLL.gameState + " anim " + AnimatorState(pm) + " acc " + (GameObject.Find("GodBLL/UI/GameAccountUiRoot_33") != null)); }
+        System.Console.WriteLine(Cmd("screen"));
     }
 }

@@ -21,6 +21,7 @@ public class ScreenTestsA : TestScene
         Cmd("click GodBLL/UI/StoryRoot/Skip");
         Assert.Equal(Text.arrStory[0, 0], label.text);
         Cmd("click GodBLL/UI/StoryRoot/Quit");
+        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext"); // 第一次先选主角
         Frames(2);
         Assert.NotNull(Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>());
         Assert.False(StoryBLL.IsShowStory());
@@ -64,6 +65,7 @@ public class ScreenTestsA : TestScene
         ToMainMenu();
         Cmd("click " + strMenu + "ClickStage_EnterGame");
         Cmd("click GodBLL/UI/StoryRoot/Quit");
+        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext"); // 第一次先选主角
         Frames(2);
     }
 

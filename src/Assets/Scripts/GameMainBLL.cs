@@ -841,6 +841,7 @@ public class GameMainBLL : ParentBLL
 				
 				if(trans)
 				{
+					trans.GetComponent<PauseView>();	// 暂停界面的脚本 (预制件上的)
 					Footprint_CS.isOpenFoot = true;
 					Footprint_CS.PressIn(GameRootBLL.ins.gameObject);
 				}

@@ -123,6 +123,7 @@ public class GodBLL : MonoBehaviour
         gameObject.AddComponent<EffectManager>();
         gameObject.AddComponent<SoundManager>(); // 场景里和 GodBLL 一起的声音管理
         gameObject.AddComponent<TimeCounter>(); // 计时器 (netConnectPauseView.hid 等)
+        gameObject.AddComponent<Times_CS>(); // 关卡的游戏时间 (Times_CS.ins)
 
         string strKey = Enum_PlayerPrefsKey.KeyQuality.ToString();
         if (PlayerPrefs.HasKey(strKey))

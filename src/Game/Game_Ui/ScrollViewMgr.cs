@@ -114,12 +114,8 @@ public class ScrollViewMgr : MonoBehaviour {
 	}
 	
 	GameObject getChild(GameObject obj, string name) {
-		foreach(Transform child in obj.transform) {
-			if (child.gameObject.name == name) {
-				return child.gameObject;
-			}
-		}
-		return null;
+		Transform t = obj.transform.Find(name); // 直接的子物体
+		return t == null ? null : t.gameObject;
 	}
 	
 }

@@ -155,7 +155,7 @@ public class ProductionsMoneyMgr
     }
     public void PushProcess()
     {
-        Transform set = GameObject.Find("God/UI").transform;
+        Transform set = GodBLL.ins.objUi.transform; // 场景里的 God/UI
         foreach (Transform ins in set)
         {
             if (ins.gameObject.activeSelf)
@@ -186,9 +186,10 @@ public class ProductionsMoneyMgr
         return true;
     }
 
-    public void PayRMB(string productId)
+    public void PayRMB(string productId, AndroidManager.delPayCallBack cbSuccess, List<object> listParam)
     {
         CreatePayPauseUI();
+        Store.Pay(productId, delegate(bool bPaid) { DestroyPayPauseUI(); cbSuccess(listParam, bPaid ? Enum_PayResult.Success : Enum_PayResult.Lose); }); // 应用商店付款
     }
 
     /// <summary>
@@ -207,6 +208,7 @@ public class ProductionsMoneyMgr
     public void Pay(string productId, string payDes, AndroidManager.delPayCallBack cbSuccess, List<object> listParam)
     {
         moneyData md = getProductMoneyData(productId);
+        if (md._type == moneyType.RMB) { PayRMB(productId, cbSuccess, listParam); return; } // 人民币的走商店
         int useNum = getMoney(md);
 
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Resources: text assets from Resources/ beside the program; a prefab that isn't written is a
 // blank placeholder GameObject named after its path (kept, as Unity keeps a loaded asset); LoadAll of a folder of prefabs gives
-// the prefabs listed in Resources/<folder>.txt: each with only the components, children and Inspector values written there.
+// the prefabs listed in Resources/<folder>.txt: each with only the components, children and Inspector values written there;
+// Load of a name listed in a Resources/Prefabs/*.txt gives that same prefab (the pools load the run's items and roads by bare name).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,12 @@ namespace UnityEngine
                 string file = Path.Combine(strRoot, path + ext);
                 if (File.Exists(file)) return systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset(file) : null;
             }
+            // 对象池按名字取的 prefab: 列在 Resources/Prefabs/<文件夹>.txt 里的, 和 LoadAll 给的是同一个
+            string dir = Path.Combine(strRoot, "Prefabs"), name = Path.GetFileName(path);
+            if (Directory.Exists(dir) && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+                foreach (string list in Directory.GetFiles(dir, "*.txt"))
+                    foreach (string line in File.ReadAllLines(list))
+                        if (line.Split(' ')[0] == name) return Listed("Prefabs/" + Path.GetFileNameWithoutExtension(list), line);
             return Placeholder(path, systemTypeInstance);
         }
 
@@ -40,19 +47,26 @@ namespace UnityEngine
             if (File.Exists(list) && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
                 foreach (string line in File.ReadAllLines(list))
                 {
-                    string[] parts = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (parts.Length == 0 || parts[0].StartsWith("#")) continue;
-                    string key = path + "/" + parts[0] + "|" + typeof(GameObject).FullName;
-                    Object obj;
-                    if (!dicAsset.TryGetValue(key, out obj))
-                    {
-                        GameObject go = new GameObject(parts[0], false);
-                        for (int i = 1; i < parts.Length; i++) SetValue(go, parts[i]);
-                        dicAsset[key] = obj = go;
-                    }
-                    lst.Add(obj);
+                    GameObject go = Listed(path, line);
+                    if (go != null) lst.Add(go);
                 }
             return lst.ToArray();
+        }
+
+        // 列表里的一行: 名字, 再是 Inspector 里设的值; 同一个 prefab 只建一次
+        static GameObject Listed(string folder, string line)
+        {
+            string[] parts = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return null;
+            string key = folder + "/" + parts[0] + "|" + typeof(GameObject).FullName;
+            Object obj;
+            if (!dicAsset.TryGetValue(key, out obj))
+            {
+                GameObject go = new GameObject(parts[0], false);
+                for (int i = 1; i < parts.Length; i++) SetValue(go, parts[i]);
+                dicAsset[key] = obj = go;
+            }
+            return (GameObject)obj;
         }
 
         // 工程相对路径 "Assets/…", 在当前目录下找
@@ -87,7 +101,7 @@ namespace UnityEngine
             return obj;
         }
 
-        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径
+        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z"
         static void SetValue(GameObject go, string item)
         {
             int eq = item.IndexOf('='), slash = item.LastIndexOf('/', eq), dot = item.IndexOf('.', slash + 1);
@@ -101,6 +115,7 @@ namespace UnityEngine
             object v;
             if (ft == typeof(GameObject)) v = Child(go.transform, value).gameObject;
             else if (typeof(Component).IsAssignableFrom(ft)) { GameObject ch = Child(go.transform, value).gameObject; v = ch.GetComponent(ft) ?? ch.AddComponent(ft); }
+            else if (ft == typeof(Vector3)) { float[] xyz = Array.ConvertAll(value.Split(','), n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)); v = new Vector3(xyz[0], xyz[1], xyz[2]); }
             else v = ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
@@ -109,6 +124,7 @@ namespace UnityEngine
         {
             foreach (string name in path.Split('/'))
             {
+                if (name == ".") continue;      // "." 是 prefab 自己
                 Transform ch = t.Find(name);
                 if (ch == null) { ch = new GameObject(name, false).transform; ch.SetParent(t, false); }
                 t = ch;

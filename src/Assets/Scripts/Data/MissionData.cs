@@ -46,7 +46,7 @@ public class MissionData
     /// <summary>
     /// 7天登录奖励：道具ID*数量
     /// </summary>
-    public string[] LOGIN_REWARD = new string[] { "40019*500", "40009*1", "40001*2", "40019*1000", "40000*2", "40009*2", "40019*3000" };
+    public string[] LOGIN_REWARD = new string[] { "40037*500", "40009*1", "40001*2", "40037*1000", "40000*2", "40009*2", "40037*3000" };
 
     /// <summary>
     /// 同时进行的日常任务个数

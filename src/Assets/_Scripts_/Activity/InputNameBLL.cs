@@ -10,6 +10,8 @@ public class InputNameBLL : MonoBehaviour{
 	void Start ()
     {
         names = new PaiHangName();
+        input.eventReceiver = gameObject; // 输入框回车提交名字
+        input.functionName = "SubmitName";
 	}
 
     bool SubmitNameIphone(string str)

@@ -48,6 +48,8 @@ public class AnchorRT2 : MonoBehaviour {
         enableRunningLable = (null == GameMainBLL.ins);
         objAndroid.SetActive(true);
         objIos.SetActive(false);
+        UIEventListener.Get(objAdd).onClick = ClickAdd;
+        UIEventListener.Get(objJinBiAdd).onClick = ClickAddJB;
         if (enableRunningLable)
         {
             initRunningLable();

@@ -55,6 +55,7 @@ public class IosBuyItem : MonoBehaviour {
 	
 	void clickBtn(GameObject obj) {
 		dradevan.Tools.Debug.Log("productId:" + productId + " clickBtn:" + obj.transform.parent.name);
+		ProductionsMoneyMgr.singleton().Pay(productId, txtDesc.text, paySuccess, null);
 	}
 	
 	void InitControls(){
@@ -96,11 +97,7 @@ public class IosBuyItem : MonoBehaviour {
 	}
 	
 	GameObject getChild(GameObject obj, string name) {
-		foreach(Transform child in obj.transform) {
-			if (child.name == name) {
-				return child.gameObject;
-			}
-		}
-		return null;
+		Transform t = obj.transform.Find(name); // 直接的子物体
+		return t == null ? null : t.gameObject;
 	}
 }

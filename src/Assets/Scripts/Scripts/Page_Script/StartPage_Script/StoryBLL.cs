@@ -184,6 +184,10 @@ public class StoryBLL : MonoBehaviour
 
             GodBLL.ins.StartCoroutine(TeachBLL.NextStep_ShowTeach(Enum_TeachGroup.UnlockFensi_Account));
         }
+        else if (!PlayerPrefs.HasKey(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString())) // 第一次: 先选主角, 选好了再选关
+        {
+            ConstTools.NewPrefab(Enum_PrefabName.SelectRoleRoot_33.ToString()).Find("FirstSelectRole").GetComponent<FirstSelectRole>();
+        }
         else
         {
             GodBLL.GoToSelectStageUI();

@@ -45,7 +45,7 @@ public class ShopMgr : MonoBehaviour
     /// <summary>
     /// 开始位置需要的偏移量
     /// </summary>
-    public Vector3[] offsetRightCloud;
+    public Vector3[] offsetRightCloud = new Vector3[2]; // 两朵右边云朵
     public Vector3 offsetPosTower;
     public Vector3 offsetLeftCloud;
     public static AnchorRT2 anchorRT;
@@ -202,13 +202,7 @@ public class ShopMgr : MonoBehaviour
     /// </summary>
     GameObject getChild(GameObject obj, string name)
     {
-        foreach (Transform trans in obj.transform)
-        {
-            if (trans.gameObject.name == name)
-            {
-                return trans.gameObject;
-            }
-        }
-        return null;
+        Transform t = obj.transform.Find(name); // 直接的子物体
+        return t == null ? null : t.gameObject;
     }
 }

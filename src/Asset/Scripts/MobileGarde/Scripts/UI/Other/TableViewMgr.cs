@@ -252,8 +252,10 @@ public class TableViewMgr : MonoBehaviour {
 	void initControl(GameObject obj)
 	{
 		string name = string.Empty;
-		foreach (Transform trans in obj.transform)
+		foreach (string strName in obj.name == "Tabs" ? new string[] { "btn01", "btn02", "btn03" } : new string[] { "view01", "view02", "view03" }) // 这几个子物体
 		{
+			Transform trans = obj.transform.Find(strName);
+			if (trans == null) continue;
 			name = trans.name;
 			if (trans.gameObject.GetComponent<UIEventListener>() == null)
 			{
@@ -294,13 +296,7 @@ public class TableViewMgr : MonoBehaviour {
 	/// </summary>
 	GameObject getChild(GameObject obj, string name)
 	{
-		foreach (Transform trans in obj.transform)
-		{
-			if (trans.gameObject.name == name)
-			{
-				return trans.gameObject;
-			}
-		}
-		return null;
+		Transform t = obj.transform.Find(name); // 直接的子物体
+		return t == null ? null : t.gameObject;
 	}
 }

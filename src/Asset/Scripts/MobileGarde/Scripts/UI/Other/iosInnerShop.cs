@@ -80,13 +80,7 @@ public class iosInnerShop : MonoBehaviour
     /// </summary>
     GameObject getChild(GameObject obj, string name)
     {
-        foreach (Transform trans in obj.transform)
-        {
-            if (trans.gameObject.name == name)
-            {
-                return trans.gameObject;
-            }
-        }
-        return null;
+        Transform t = obj.transform.Find(name); // 直接的子物体
+        return t == null ? null : t.gameObject;
     }
 }

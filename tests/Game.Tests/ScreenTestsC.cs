@@ -1,0 +1,75 @@
+using UnityEngine;
+using Xunit;
+using dradevan.Tools;
+
+// 主菜单点进去的: iOS 充值商店
+public class ScreenTestsC : TestScene
+{
+    const string strMenu = "GodBLL/God/MainMenuRoot_33/MainMenu/";
+
+    void ToMainMenu() { Start(); Frames(60); }
+
+    // 右上角的 "+": 充值商店; 人民币的走商店 (不付钱: 什么也不给), 金币用钻石买
+    [Fact]
+    public void CoinShopBuysThroughTheStoreAndCoinsWithDiamonds()
+    {
+        ToMainMenu();
+        Cmd("click " + strMenu + "objParent_RT/AnchorRT2/objAdd");
+        Frames(2);
+        string strTabs = "GodBLL/UI/IosShop_New/Anchors/Anchor-Center/Custom-Tabs/";
+        string strGY60 = strTabs + "Views/view01/ScrollView/Grid/UIPool_IosBuyItemBig0/btn";
+        Cmd("click " + strGY60);
+        Assert.Equal(0, GodBLL.publicData.attrGouYu);
+        Cmd("click " + strTabs + "Tabs/btn02"); Frames(1);
+        Cmd("click " + strTabs + "Views/view02/ScrollView/Grid/UIPool_IosBuyItemBig0/btn"); // 2000 金币要 10 钻石: 没有, 回到钻石页
+        Assert.Equal(0, GodBLL.publicData.attrJinBi);
+        Assert.NotNull(GameObject.Find(strTabs + "Views/view01"));
+
+        Store.bPay = true;
+        try { Cmd("click " + strGY60); } finally { Store.bPay = false; }
+        Assert.Equal(120, GodBLL.publicData.attrGouYu); // 首冲双倍
+        Cmd("click " + strTabs + "Tabs/btn02"); Frames(1);
+        Cmd("click " + strTabs + "Views/view02/ScrollView/Grid/UIPool_IosBuyItemBig0/btn");
+        Cmd("click GodBLL/God/MessageBox001/ClickButtonYes");
+        Assert.Equal(110, GodBLL.publicData.attrGouYu);
+        Assert.Equal(2000, GodBLL.publicData.attrJinBi);
+    }
+
+    // 解锁冲客: 金币, 成就, 和 N 个粉丝碎片 (40019, 刀兵掉落)
+    [Fact]
+    public void CharacterUnlockNeedsFanFragments()
+    {
+        ToMainMenu();
+        Cmd("click " + strMenu + "ClickJueSe");
+        Frames(3);
+        string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/";
+        string strKey = "Unlock_" + RoleData.NSNS_FormType.Nvchongke;
+        GodBLL.publicData.JinBi_Add(150);
+        Cmd("click " + strRoot + "Click_UnLock");
+        Assert.False(PlayerPrefs.HasKey(strKey));
+        Assert.Equal(150, GodBLL.publicData.attrJinBi);
+
+        GodBLL.publicData.ChangeItemNum(40019, 10);
+        Cmd("click " + strRoot + "Click_UnLock");
+        Assert.True(PlayerPrefs.HasKey(strKey));
+        Assert.Equal(0, GodBLL.publicData.Get_JiangLi_DaoJu_Num(40019));
+        Assert.Equal(0, GodBLL.publicData.attrJinBi);
+    }
+
+    // 第一次: 剧情看完先选主角, 选好存下再到选关; 以后回选关不再选
+    [Fact]
+    public void FirstRunPicksTheHeroBeforeStageSelect()
+    {
+        ToMainMenu();
+        Cmd("click " + strMenu + "ClickStage_EnterGame");
+        Cmd("click GodBLL/UI/StoryRoot/Quit");
+        Frames(2);
+        Assert.Null(Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>());
+        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickBox1");
+        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
+        Frames(2);
+        Assert.Equal((int)RoleData.NSNS_RoleType.Wanglele, PlayerPrefs.GetInt(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString(), -1));
+        Assert.NotNull(Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>());
+        Assert.Null(Object.FindObjectOfType<FirstSelectRole>());
+    }
+}
