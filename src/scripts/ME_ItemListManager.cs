@@ -91,6 +91,7 @@ public class ME_ItemListManager : MonoBehaviour
 
             // 实例化Item
             GameObject objItemInstance = Instantiate(objItem) as GameObject;
+            objItemInstance.name = objs[i].name;
             objItemInstance.transform.parent = tParent;
             objItemInstance.transform.localPosition = Vector3.zero;
             objItemInstance.transform.localScale = Vector3.one;

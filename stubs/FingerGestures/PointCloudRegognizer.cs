@@ -1,9 +1,11 @@
 // Stand-in for FingerGestures (William Ravaine): PointCloudRegognizer, the point-cloud gesture recognizer.
 // While the first finger (or the mouse button) is down it gathers the drawn points and reports InProgress;
 // on release it matches them against its Templates with the $P point-cloud matcher (Vatavu, Anthony, Wobbrock 2012)
-// and reports Recognized (with RecognizedTemplate) or Failed, through OnGesture.
+// and reports Recognized (with RecognizedTemplate) or Failed, through OnGesture. Its templates (assets set in the Inspector)
+// are read from Resources/PointCloudTemplates.txt.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class PointCloudRegognizer : MonoBehaviour
@@ -19,9 +21,28 @@ public class PointCloudRegognizer : MonoBehaviour
     public event Action<PointCloudGesture> OnGesture;
 
     private const int iSamples = 32;                 // points a cloud is resampled to
-    private const float fMaxMatchDistance = 3.5f;    // farther than this: no template matches
+    private const float fMaxMatchDistance = 3.5f;    // score = 1 - distance / fMaxMatchDistance
+    private const float fMinMatchScore = 0.8f;       // a lower score matches no template
     private const float fMinDistanceBetweenSamples = 5f;
     private PointCloudGesture gesture;
+
+    // Inspector 里拖上的模板 (FingerGestures 的 .asset): Resources/PointCloudTemplates.txt, 一行一个: 名字, 再是一笔的点 x,y
+    void Awake()
+    {
+        if (Templates.Count > 0) return;
+        foreach (string line in ((TextAsset)Resources.Load("PointCloudTemplates")).text.Split('\n'))
+        {
+            string[] parts = line.Trim().Split(' ');
+            if (parts[0] == "" || parts[0].StartsWith("#")) continue;
+            PointCloudGestureTemplate template = new PointCloudGestureTemplate();
+            for (int i = 1; i < parts.Length; i++)
+            {
+                string[] xy = parts[i].Split(',');
+                template.AddPoint(0, float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+            }
+            Templates.Add(template);
+        }
+    }
 
     void Update()
     {
@@ -40,9 +61,10 @@ public class PointCloudRegognizer : MonoBehaviour
         }
         else if (gesture != null)
         {
-            Recognize(gesture);
-            if (OnGesture != null) OnGesture(gesture);
+            PointCloudGesture done = gesture;
             gesture = null;
+            Recognize(done);
+            if (OnGesture != null) OnGesture(done);
         }
     }
 
@@ -51,7 +73,7 @@ public class PointCloudRegognizer : MonoBehaviour
         g.State = GestureRecognitionState.Failed;
         if (g.RawPoints.Count < 2) return;
         List<Vector2> cloud = Normalize(g.RawPoints);
-        float fBest = fMaxMatchDistance;
+        float fBest = fMaxMatchDistance * (1f - fMinMatchScore);
         foreach (PointCloudGestureTemplate template in Templates)
         {
             float d = GreedyCloudMatch(cloud, Normalize(template.lstPoints));

@@ -30,6 +30,14 @@ public class EditorTests : TestScene
         return used;
     }
 
+    // 中间跑道上的触发器, 设好效果和索引
+    static void Teach(MapEditorManager me, Enum_ItemTriggerEffectType type, int index, float z)
+    {
+        ME_ItemNodeUsed t = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, z);
+        t.triggerEffectType = type;
+        t.iTriggerEffectIndex = index;
+    }
+
     // 地物编辑器里存一个物件组: 名字、长度 (路块的预设名), 摆放
     void SaveItemGroup(string name, Enum_RoadPrefabName[] roads, System.Action<MapEditorManager> place)
     {
@@ -68,6 +76,12 @@ public class EditorTests : TestScene
             Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Right, 70).GetComponent<ME_ItemCopyTools>().num = 8;
             Place(me, "Enemy1", ME_ItemNodeUsed.Enum_Road.Middle, 40);
             Place(me, "Boss_ZhutianTongzi", ME_ItemNodeUsed.Enum_Road.Middle, 100);
+            // 教学 (第一次玩第一关, 磁铁之后): 要左划、要跳, 对话框"完成了基础操作", 放开操作, 记下教学已完成
+            Teach(me, Enum_ItemTriggerEffectType.TeachOperation, (int)Enum_PlayerAction.MoveLeft, 62);
+            Teach(me, Enum_ItemTriggerEffectType.TeachOperation, (int)Enum_PlayerAction.Jump, 66);
+            Teach(me, Enum_ItemTriggerEffectType.ShowDialog, (int)Enum_TeachDialogType.AllowInput, 68);
+            Teach(me, Enum_ItemTriggerEffectType.AllowOperation, 0, 68);
+            Teach(me, Enum_ItemTriggerEffectType.TeachFinish, 0, 68);
         });
         SaveItemGroup("Stage_1_02", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight03 }, me =>
         {
@@ -87,12 +101,15 @@ public class EditorTests : TestScene
             ME_ItemNodeUsed hidden = Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Left, 85);
             hidden.GetComponent<ME_EventUsed>().isStartHide = true;
             hidden.GetComponent<ME_EventUsed>().listEvent.Add(evt);
-            // 骰子 (过关后摇奖); 终点柱子前的胜利触发器: 时间比例 100/100, 跑过柱子摆胜利姿势, 结算
+            // 手势关卡: 碰到就开始手势 (面板上出现要画的形状, 画对了面板消失), 后面的触发器结束手势
+            Place(me, "ZA_Gesture", ME_ItemNodeUsed.Enum_Road.Middle, 25).triggerEffectType = Enum_ItemTriggerEffectType.GestureBegin;
+            Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 32).triggerEffectType = Enum_ItemTriggerEffectType.GestureEnd;
+            // 骰子 (过关后摇奖); 过关触发器, 终点柱子 (关底路块上, 约 82 米处) 前的胜利触发器: 时间比例 100/100, 跑过柱子摆胜利姿势, 结算
             Place(me, "Item_TouZi", ME_ItemNodeUsed.Enum_Road.Right, 50);
-            ME_ItemNodeUsed end = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 108);
+            ME_ItemNodeUsed end = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 78);
             end.triggerEffectType = Enum_ItemTriggerEffectType.SetTimeScaleWhenWin;
             end.iTriggerEffectIndex = 100;
-            ME_ItemNodeUsed win = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 105);
+            ME_ItemNodeUsed win = Place(me, "Tool_Trigger", ME_ItemNodeUsed.Enum_Road.Middle, 70);
             win.triggerEffectType = Enum_ItemTriggerEffectType.ShowWin;
         });
     }
@@ -188,7 +205,7 @@ public class EditorTests : TestScene
         me.Load();
         Frames(2);
         ME_ItemNodeUsed[] items = me.objModelList.GetComponentsInChildren<ME_ItemNodeUsed>();
-        Assert.Equal(new string[] { "Item_Money", "ZhangAi_Box", "Item_CiTie", "Item_Money", "Enemy1", "Boss_ZhutianTongzi" }, items.Select(n => n.GetComponent<ME_ItemCopyTools>() ? n.GetComponent<ME_ItemCopyTools>().objPrefab.name : n.prefabName));
+        Assert.Equal(new string[] { "Item_Money", "ZhangAi_Box", "Item_CiTie", "Item_Money", "Enemy1", "Boss_ZhutianTongzi", "Tool_Trigger", "Tool_Trigger", "Tool_Trigger", "Tool_Trigger", "Tool_Trigger" }, items.Select(n => n.GetComponent<ME_ItemCopyTools>() ? n.GetComponent<ME_ItemCopyTools>().objPrefab.name : n.prefabName));
         Assert.Equal(ME_ItemNodeUsed.Enum_Road.Left, items[1].road);
         Assert.Equal(8, items[3].GetComponent<ME_ItemCopyTools>().num);
 

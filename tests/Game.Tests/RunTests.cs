@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using dradevan.Tools;
+using dradevan.Item;
 
 public class RunTests : TestScene
 {
@@ -37,10 +38,11 @@ public class RunTests : TestScene
     const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
 
     // 路上第一个这种物件的触发器, 路径 (touch 用)
-    static string Trigger(string prefab, string trigger)
+    static string Trigger(string prefab, string trigger) { return Trigger(n => n.strPrefabName == prefab, trigger); }
+    static string Trigger(System.Func<ItemNode, bool> match, string trigger)
     {
         string path = "/Triggers/" + trigger;
-        for (Transform t = Object.FindObjectsOfType<dradevan.Item.ItemNode>().First(n => n.strPrefabName == prefab).transform; t != null; t = t.parent) path = "/" + t.name + path;
+        for (Transform t = Object.FindObjectsOfType<ItemNode>().First(match).transform; t != null; t = t.parent) path = "/" + t.name + path;
         return path.Substring(1);
     }
 
@@ -122,20 +124,61 @@ public class RunTests : TestScene
         Assert.False(GodBLL.isPause);
         Assert.True(pm.transform.position.z > pos.z);
     }
+
+    // 碰到手势关卡: 面板上出现要画的横线, 英雄不再听划动; 竖着划不对, 面板还在; 横着划对了, 形状消失, 关卡撤走
     [Fact]
-    public void ZZProbe()
+    public void DrawingTheShownGestureClearsTheGestureGate()
     {
         PlayerManager pm = StartStageOne();
-        Frames(600);
-        System.Console.WriteLine("P " + pm.transform.position + " road " + pm.currentRoadNode.transform.parent.name + "/" + pm.currentRoadNode.name);
-        foreach (var n in Object.FindObjectsOfType<dradevan.Item.ItemNode>().Where(n => n.strPrefabName == "Tool_Trigger")) System.Console.WriteLine("TRIG " + n.name + " " + n.triggerEffectType + " " + n.transform.position);
-        string show = null, end = null;
-        foreach (var n in Object.FindObjectsOfType<dradevan.Item.ItemNode>().Where(n => n.strPrefabName == "Tool_Trigger")) { string path = "/Triggers/000"; for (Transform t = n.transform; t != null; t = t.parent) path = "/" + t.name + path; if (n.triggerEffectType == dradevan.Item.Enum_ItemTriggerEffectType.ShowWin) show = path.Substring(1); if (n.triggerEffectType == dradevan.Item.Enum_ItemTriggerEffectType.SetTimeScaleWhenWin) end = path.Substring(1); }
-        System.Console.WriteLine("SHOW " + show + " END " + end);
-        Cmd("touch " + strPlayer + " " + show);
+        for (int i = 0; i < 100 && !Object.FindObjectsOfType<ItemNode>().Any(n => n.strPrefabName == "ZA_Gesture"); i++) Frames(10);   // 转过弯, 第二段路的物件出来
+        Cmd("touch " + strPlayer + " " + Trigger("ZA_Gesture", "Gesture"));
         Frames(2);
-        Cmd("touch " + strPlayer + " " + end);
-        for (int i = 0; i < 10; i++) { Frames(30); System.Console.WriteLine("P " + pm.transform.position + " state " + GodBLL.gameState + " anim " + AnimatorState(pm) + " acc " + (GameObject.Find("GodBLL/UI/GameAccountUiRoot_33") != null)); }
-        System.Console.WriteLine(Cmd("screen"));
+        ItemGestureManager gate = Object.FindObjectsOfType<ItemNode>().First(n => n.strPrefabName == "ZA_Gesture").gestureManager;
+        Transform panel = gate.lstGestureRank1[0].transform;
+        Assert.StartsWith("N_S_01", panel.GetChild(0).name);
+        Cmd("swipe up");
+        Frames(10);
+        Assert.Equal(1, panel.childCount);
+        Cmd("swipe right");
+        Frames(10);
+        Assert.Equal(0, panel.childCount);
+        Assert.False(gate.gameObject.activeSelf);
+        Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
+    }
+
+    // 关底: 碰过关触发器, 再碰终点柱子前的胜利触发器
+    void TouchWinTriggers()
+    {
+        foreach (Enum_ItemTriggerEffectType effect in new[] { Enum_ItemTriggerEffectType.ShowWin, Enum_ItemTriggerEffectType.SetTimeScaleWhenWin })
+            Cmd("touch " + strPlayer + " " + Trigger(n => n.triggerEffectType == effect, "000"));
+    }
+
+    // 跑过弯道到关底, 碰胜利触发器, 跑过柱子: 过关, 星存下, 结算界面显示金币 (吃的一个 + 三星奖励 300); 没吃骰子不摇奖
+    [Fact]
+    public void ReachingTheEndWinsSavesStarsAndShowsCoins()
+    {
+        StartStageOne();
+        int coins = GodBLL.publicData.attrJinBi;
+        Cmd("touch " + strPlayer + " " + Trigger("Item_Money", "Eat"));
+        Frames(620);
+        TouchWinTriggers();
+        Frames(700);
+        Assert.Equal(Enum_GameState.Account, GodBLL.gameState);
+        Assert.Equal(3, GodBLL.ins.GetPrefab_StageStar(1));
+        Assert.Equal((coins + 1 + 300).ToString(), GameObject.Find("GodBLL/UI/GameAccountUiRoot_33/objRT/AnchorRT2/label_jinbi").GetComponent<UILabel>().text);
+        Assert.Null(GameObject.Find("GodBLL/UI/ChouJiangRoot"));
+    }
+
+    // 吃到骰子再过关: 结算上面出骰子摇奖, 一次
+    [Fact]
+    public void DicePickedUpOpensTheLotteryAfterTheWin()
+    {
+        StartStageOne();
+        Frames(620);
+        Cmd("touch " + strPlayer + " " + Trigger("Item_TouZi", "Eat"));
+        TouchWinTriggers();
+        Frames(300);
+        Assert.NotNull(GameObject.Find("GodBLL/UI/GameAccountUiRoot_33"));
+        Assert.Equal("1", GameObject.Find("GodBLL/UI/ChouJiangRoot/labelTime").GetComponent<UILabel>().text);
     }
 }

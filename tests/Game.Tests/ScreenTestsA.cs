@@ -27,6 +27,24 @@ public class ScreenTestsA : TestScene
         Assert.False(StoryBLL.IsShowStory());
     }
 
+    // 签到: 第二次启动起主菜单上自己弹出, 领第一天的奖励, 明天是第二天; 今天领过了就不再给
+    [Fact]
+    public void DailyLoginRewardIsClaimedOncePerDay()
+    {
+        Start();
+        Frames(100);
+        Restart();
+        Start();
+        Frames(100);
+        int iCoin = GodBLL.publicData.attrJinBi;
+        Cmd("click GodBLL/UI/OneDayUiRoot_33/Get");
+        Cmd("click GodBLL/God/MessageBox001/ClickButtonYes");
+        Assert.Equal(iCoin + 500, GodBLL.publicData.attrJinBi);
+        Assert.Equal(2, PlayerPrefs.GetInt(Enum_PlayerPrefsKey.KeyLoginDays.ToString()));
+        Cmd("click GodBLL/UI/OneDayUiRoot_33/Get");
+        Assert.Equal(iCoin + 500, GodBLL.publicData.attrJinBi);
+    }
+
     [Fact]
     public void NoticeAndCustomerServiceOpenAndClose()
     {

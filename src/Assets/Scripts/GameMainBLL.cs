@@ -764,6 +764,8 @@ public class GameMainBLL : ParentBLL
 				trans.GetComponent<GameAccountUiRoot_33>().ComputeData(GameMainBLL.ins.uiRootBLL.fTimeGame_stage, 
 										GameMainBLL.ins.iStageEarnMoney);
 				Destroy(GameRootBLL.ins.gameObject);
+				if(ChouJiangBLL.IsEnterChouJiang())	//吃到了骰子：结算上面摇骰子
+					ConstTools.NewPrefab(Enum_PrefabName.ChouJiangRoot.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
 			}
 		}
 	}

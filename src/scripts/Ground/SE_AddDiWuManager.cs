@@ -263,6 +263,9 @@ public class SE_AddDiWuManager : MonoBehaviour
     AddDiWuGroup(doc, groupIndex, straightIndex, true);
   }
 
+  // 列表里选中的物件组 (popupListName 选的) 放到当前直路组上
+  public void AddCurrentSelected() { AddSelectedDiWuGroup(xmlCurrentDoc); }
+
   public void AddSelectedDiWuGroup(XmlDocument doc)
   {
     int groupIndex = GetGroupNum();

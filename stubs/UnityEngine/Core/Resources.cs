@@ -101,7 +101,7 @@ namespace UnityEngine
             return obj;
         }
 
-        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z"
+        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z", List 的是 "a;b"
         static void SetValue(GameObject go, string item)
         {
             int eq = item.IndexOf('='), slash = item.LastIndexOf('/', eq), dot = item.IndexOf('.', slash + 1);
@@ -112,12 +112,22 @@ namespace UnityEngine
             FieldInfo f = type.GetField(field);
             PropertyInfo p = f == null ? type.GetProperty(field) : null;
             Type ft = f != null ? f.FieldType : p.PropertyType;
-            object v;
-            if (ft == typeof(GameObject)) v = Child(go.transform, value).gameObject;
-            else if (typeof(Component).IsAssignableFrom(ft)) { GameObject ch = Child(go.transform, value).gameObject; v = ch.GetComponent(ft) ?? ch.AddComponent(ft); }
-            else if (ft == typeof(Vector3)) { float[] xyz = Array.ConvertAll(value.Split(','), n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)); v = new Vector3(xyz[0], xyz[1], xyz[2]); }
-            else v = ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
+            object v = Value(go, ft, value);
             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+        }
+
+        static object Value(GameObject go, Type ft, string value)
+        {
+            if (ft == typeof(GameObject)) return Child(go.transform, value).gameObject;
+            if (typeof(Component).IsAssignableFrom(ft)) { GameObject ch = Child(go.transform, value).gameObject; return ch.GetComponent(ft) ?? ch.AddComponent(ft); }
+            if (ft == typeof(Vector3)) { float[] xyz = Array.ConvertAll(value.Split(','), n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)); return new Vector3(xyz[0], xyz[1], xyz[2]); }
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                System.Collections.IList lst = (System.Collections.IList)Activator.CreateInstance(ft);
+                foreach (string each in value.Split(';')) lst.Add(Value(go, ft.GetGenericArguments()[0], each));
+                return lst;
+            }
+            return ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         static Transform Child(Transform t, string path)

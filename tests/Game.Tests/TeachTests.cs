@@ -1,0 +1,70 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using dradevan.Item;
+
+public class TeachTests : TestScene
+{
+    const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
+
+    // 第一关物件组里这种教学触发器的路径 (touch 用)
+    static string TeachTrigger(Enum_ItemTriggerEffectType type)
+    {
+        string path = "/Triggers/000";
+        for (Transform t = Object.FindObjectsOfType<ItemNode>().First(n => n.triggerEffectType == type).transform; t != null; t = t.parent) path = "/" + t.name + path;
+        return path.Substring(1);
+    }
+
+    void StartStageOne()
+    {
+        Start();
+        Frames(60);
+        GodBLL.GoToSelectStageUI();
+        Frames(5);
+        Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>().ClickStage(1);
+        Frames(2);
+        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
+        Frames(150);
+    }
+
+    // 第一次玩第一关是教学: 停下要求左划, 划错不算; 左划了接着跑; 对话框"完成了基础操作", 点屏幕继续; 放开操作, 记下教学已完成, 再玩没有教学
+    [Fact]
+    public void FirstRunOfStageOneTeachesTheSwipes()
+    {
+        StartStageOne();
+        PlayerManager pm = PlayerManager.ins;
+        Assert.True(pm.isTeachModel);
+        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.TeachOperation));
+        Frames(5);
+        Assert.True(pm.waitForInput);
+        Assert.Contains("Teach_MoveLeft", Cmd("screen"));
+        Cmd("swipe right");
+        Frames(30);
+        Assert.True(pm.waitForInput);
+        Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
+        Cmd("swipe left");
+        Frames(30);
+        Assert.False(pm.waitForInput);
+        Assert.Equal(Enum_PlayerCurrentRoad.Left, pm.playerCurrentRoad);
+        Assert.Equal(1f, Time.timeScale);
+
+        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.ShowDialog));
+        Frames(2);
+        Assert.Equal(Enum_GameState.Game_UI_Pause, GodBLL.gameState);
+        Assert.Contains("基础操作", Cmd("screen"));
+        Cmd("click GodBLL/TeachPool/Teach_Dialog001/ContinueRun");
+        Frames(2);
+        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
+        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.AllowOperation));
+        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.TeachFinish));
+        Frames(2);
+        Assert.False(pm.isTeachModel);
+        Cmd("swipe right");
+        Frames(30);
+        Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
+
+        Restart();
+        StartStageOne();
+        Assert.False(PlayerManager.ins.isTeachModel);
+    }
+}
