@@ -246,7 +246,7 @@ public class ZhuanPanUiRoor_CS : MonoBehaviour {
     public void InitRan(ref int iValue)
     {
         objKey_RB.SetActive(false);
-        int iRan = ConstTools.RandomInRange(0, iGaiLv_num);
+        int iRan = ConstTools.RandomExceptMax(0, iGaiLv_num);
         ID_Level = 0;
         for (int i = 0; i < iRange.GetLength(0); i++)
         {
