@@ -168,9 +168,10 @@ public class EditorTests : TestScene
     }
 
     // 场景编辑器里存一关: 直路组 000 (起点) - 左弯 - 直路组 001, 每组上一个物件组
-    void SaveStage(string name, string group1, string group2)
+    void SaveStage(string name, string group1, string group2, bool bTestPlay = false)
     {
-        Start("SE_Manager");
+        SE_StraightManager.iStraightIndex = 0;  // 新开的编辑器: 直路组从 000 编起 (静态的, 上一个测试留下的)
+        if (bTestPlay) Start("SE_Manager", "GodBLL"); else Start("SE_Manager");
         SE_Manager se = Object.FindObjectOfType<SE_Manager>();
         WireStageEditor(se);
         Frames(2);
@@ -189,9 +190,24 @@ public class EditorTests : TestScene
         Frames(2);
         se.UpdateRoadConnect();
         se.SetFileName(name);
-        se.Save();
+        if (bTestPlay) se.TestStage(); else se.Save();
         if (se.messageBox.objButtonYesNo.activeSelf) se.messageBox.ClickConfirm();
         Frames(1);
+    }
+
+    // 场景编辑器里测试一关 (存好就跑): 游戏读这一关的路, 英雄在跑
+    [Fact]
+    public void StageIsTestPlayedFromTheEditor()
+    {
+        SaveStageOneItemGroups();
+        SaveStage("MyStage", "Stage_1_01", "Stage_1_02", true);
+        Frames(150);
+        Assert.Equal("MyStage", GameMainBLL.ins.strStageName);
+        Assert.Equal(2, GameMainBLL.ins.roadManager.scriptStraightManager.GetStraightList().Count);
+        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
+        Vector3 pos = PlayerManager.ins.transform.position;
+        Frames(30);
+        Assert.True(PlayerManager.ins.transform.position.z > pos.z);
     }
 
     // 存一个物件组再读回来: 同样的物件、跑道、事件

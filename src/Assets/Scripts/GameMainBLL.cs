@@ -257,6 +257,8 @@ public class GameMainBLL : ParentBLL
 			}
 			missionStageIndex = ConstValue.iStageIndex;
 		}
+		string strTestStage = ConstValue.GetTempValue(ConstValue.TempKeys.StageName);	// 场景编辑器里测试的关卡 (SE_ShortcutKey)
+		if(strTestStage != null) strStageName = strTestStage;
 		
 		this.LoadStage(strStageName, Enum_ViewModel.Base);
 		CountTools.UM_StageStart(missionStageIndex);

@@ -9,7 +9,7 @@ public class SE_ShortcutKey : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+        if (GodBLL.ins) { GodBLL.ins.InitAwake(); GodBLL.ins.InitStart(); }
 	}
 	
 	// Update is called once per frame
@@ -31,7 +31,10 @@ public class SE_ShortcutKey : MonoBehaviour {
         if (stageObj)
         {
             dradevan.Tools.ConstValue.SetTempValue(dradevan.Tools.ConstValue.TempKeys.StageName, stageName);
-            objGame = Instantiate(stageObj) as GameObject;
+            stageObj.GetComponent<GameMainBLL>();
+            objGame = PathologicalGames.PoolManager.Pools[Enum_PoolName.God.ToString()].Spawn(stageObj.transform).gameObject;
+            GameObject objLoading = Instantiate(Resources.Load(dradevan.Tools.ConstTools.GetPrefabPath("BigLoadingRoot", Enum_PrefabType.UI))) as GameObject;
+            objLoading.GetComponent<BigLoadingBLL>().game = objGame.GetComponent<GameRootBLL>().currentBLL as GameMainBLL;
             ChildEvent(false);
             isStartCheck = true;
         }

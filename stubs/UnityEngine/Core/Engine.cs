@@ -79,6 +79,7 @@ namespace UnityEngine
             foreach (GameObject go in lstRoot.ToArray()) AddTree(go.transform, lst);
             return lst;
         }
+        static List<GameObject> AllObjects(Transform t) { List<GameObject> lst = new List<GameObject>(); AddTree(t, lst); return lst; }
         static void AddTree(Transform t, List<GameObject> lst)
         {
             lst.Add(t.gameObject);
@@ -345,16 +346,19 @@ namespace UnityEngine
             return lst;
         }
 
-        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体, 没有就挂一个空的占位子物体;
-        // 场景连上的引用数组 (长度场景才知道): iWireArray 个占位子物体
+        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体 (一个组件的两个字段不连同一个), 没有就挂一个空的占位子物体;
+        // 场景连上的引用数组 (长度场景才知道): iWireArray 个占位子物体;
+        // 第 3 层不再挂新的游戏组件 (挂上的连不到, 字段全空; 占位挂占位不会没完)
         const int iWireArray = 8;
         static void Wire(Component c)
         {
+            List<Object> lstUsed = new List<Object>();
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
                 if (f.IsDefined(typeof(HideInInspector), false)) continue; // Inspector 里看不到的, 场景连不上
                 Type t = f.FieldType;
-                if (t.IsArray && IsRef(t.GetElementType()) && ((Array)f.GetValue(c)).Length == 0)
+                bool bStop = iWireDepth >= 3 && (t.IsArray ? t.GetElementType() : t).Assembly != typeof(Engine).Assembly;
+                if (t.IsArray && IsRef(t.GetElementType()) && ((Array)f.GetValue(c)).Length == 0 && !bStop)
                 {
                     Array arr = Array.CreateInstance(t.GetElementType(), iWireArray);
                     for (int i = 0; i < iWireArray; i++) arr.SetValue(WireChild(c, f.Name + i, t.GetElementType()), i);
@@ -373,8 +377,24 @@ namespace UnityEngine
                             if (t.IsInstanceOfType(each)) { live = each; break; }
                     if (live == null) live = Object.FindObjectOfType(t);
                 }
+                if (lstUsed.Contains(live)) live = null;
+                if (live == null && bStop) continue;
                 f.SetValue(c, live != null ? live : WireChild(c, f.Name, t));
+                lstUsed.Add((Object)f.GetValue(c));
             }
+        }
+
+        // 只写出几个值的预设: 整棵都算占位, 没写的引用照样连
+        internal static void WirePlaceholder(GameObject go)
+        {
+            iWireDepth++;
+            foreach (GameObject each in AllObjects(go.transform))
+            {
+                each.isPlaceholder = true;
+                foreach (Component c in each.engComponents.ToArray())
+                    if (c.GetType().Assembly != typeof(Engine).Assembly) Wire(c);
+            }
+            iWireDepth--;
         }
 
         static bool IsRef(Type t) { return (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && !t.IsAbstract; }

@@ -64,6 +64,7 @@ namespace UnityEngine
             {
                 GameObject go = new GameObject(parts[0], false);
                 for (int i = 1; i < parts.Length; i++) SetValue(go, parts[i]);
+                if (folder == "Prefabs/UI") Engine.WirePlaceholder(go); // 界面预设只写出几个值, 其余同占位
                 dicAsset[key] = obj = go;
             }
             return (GameObject)obj;
@@ -101,7 +102,7 @@ namespace UnityEngine
             return obj;
         }
 
-        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z", List 的是 "a;b"
+        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z", List 和数组的是 "a;b"
         static void SetValue(GameObject go, string item)
         {
             int eq = item.IndexOf('='), slash = item.LastIndexOf('/', eq), dot = item.IndexOf('.', slash + 1);
@@ -121,11 +122,15 @@ namespace UnityEngine
             if (ft == typeof(GameObject)) return Child(go.transform, value).gameObject;
             if (typeof(Component).IsAssignableFrom(ft)) { GameObject ch = Child(go.transform, value).gameObject; return ch.GetComponent(ft) ?? ch.AddComponent(ft); }
             if (ft == typeof(Vector3)) { float[] xyz = Array.ConvertAll(value.Split(','), n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)); return new Vector3(xyz[0], xyz[1], xyz[2]); }
-            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
             {
-                System.Collections.IList lst = (System.Collections.IList)Activator.CreateInstance(ft);
-                foreach (string each in value.Split(';')) lst.Add(Value(go, ft.GetGenericArguments()[0], each));
-                return lst;
+                Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                System.Collections.IList lst = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
+                foreach (string each in value.Split(';')) lst.Add(Value(go, et, each));
+                if (!ft.IsArray) return lst;
+                Array arr = Array.CreateInstance(et, lst.Count);
+                lst.CopyTo(arr, 0);
+                return arr;
             }
             return ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
         }

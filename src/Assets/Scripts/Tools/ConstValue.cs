@@ -100,6 +100,14 @@ namespace dradevan.Tools
             tableTemp[key] = value;
         }
 
+        // 取出临时数据, 取一次就清掉 (没有时为 null)
+        public static string GetTempValue(TempKeys key)
+        {
+            string value;
+            tableTemp.Remove(key, out value);
+            return value;
+        }
+
         //---------- 角色 ----------
         public static string[,] str_changeRole = new string[,]
         {
