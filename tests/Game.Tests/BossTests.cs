@@ -16,7 +16,7 @@ public class BossTests : TestScene
         Frames(60);
         GodBLL.GoToSelectStageUI();
         Frames(5);
-        Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>().ClickStage(1);
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1");
         Frames(2);
         Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
         Frames(150);

@@ -14,7 +14,7 @@ public class RunTests : TestScene
         Frames(60);
         GodBLL.GoToSelectStageUI();
         Frames(5);
-        Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>().ClickStage(1);
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1");
         Frames(2);
         Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
         Frames(150);
@@ -90,7 +90,7 @@ public class RunTests : TestScene
         Assert.False(pm.playerBuff.bCiTie);
     }
 
-    // 撞上障碍少一颗心; 没有心了这一跑结束, 出复活界面
+    // 撞上障碍少一颗心; 没有心了这一跑结束, 出复活界面; 放弃, 失败界面上买能量瓶复活: 商店不给, 还是失败
     [Fact]
     public void ObstacleCostsAHeartAndTheLastOneEndsTheRun()
     {
@@ -106,6 +106,12 @@ public class RunTests : TestScene
         Assert.Equal(0, pm.iHeart);
         Assert.NotEqual(Enum_GameState.Game_Running, GodBLL.gameState);
         Assert.NotNull(GameObject.Find("GodBLL/UI/FirstRevive"));
+        Cmd("click GodBLL/UI/FirstRevive/ClickGiveUp");
+        Frames(2);
+        Cmd("click GodBLL/UI/GameFailUiRoot_33/ClickSave");    // 没有复活道具: 买能量瓶复活, 商店不给
+        Frames(2);
+        Assert.Null(Object.FindObjectOfType<new_LiBaoView_CS>());    // 买到了才推复活礼包, 关掉它就复活
+        Assert.Equal("2元复活", GameObject.Find("GodBLL/UI/GameFailUiRoot_33/scriptChange").GetComponent<UILabel>().text);
     }
 
     // 点暂停: 停在原地, 出暂停界面; 点"继续": 倒数后接着跑

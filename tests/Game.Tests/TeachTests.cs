@@ -21,7 +21,7 @@ public class TeachTests : TestScene
         Frames(60);
         GodBLL.GoToSelectStageUI();
         Frames(5);
-        Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>().ClickStage(1);
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1");
         Frames(2);
         Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
         Frames(150);
@@ -66,5 +66,36 @@ public class TeachTests : TestScene
         Restart();
         StartStageOne();
         Assert.False(PlayerManager.ins.isTeachModel);
+    }
+
+    // 第一次进选关是界面教学 (SelectStage 组): 第一关亮出来, 点别的关不算; 点第一关到开始界面, 亮出开始按钮; 点开始教学结束, 记下, 再进选关没有教学
+    [Fact]
+    public void FirstStageSelectTeachesTapStageOneThenStart()
+    {
+        Start();
+        Frames(60);
+        Cmd("click GodBLL/God/MainMenuRoot_33/MainMenu/ClickStage_EnterGame");
+        Cmd("click GodBLL/UI/StoryRoot/Quit");
+        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
+        Frames(60);
+        Assert.NotNull(GameObject.Find("GodBLL/UI/TeachRoot/transNewParent/StageNode_1"));
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode1/StageNode_2");
+        Frames(60);
+        Assert.NotNull(GameObject.Find("GodBLL/UI/TeachRoot/transNewParent/StageNode_1"));
+        Cmd("click GodBLL/UI/TeachRoot/transNewParent/StageNode_1");
+        Frames(60);
+        Assert.NotNull(GameObject.Find("GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1"));
+        Assert.NotNull(GameObject.Find("GodBLL/UI/TeachRoot/transNewParent/ClickButton2"));
+        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
+        Frames(2);
+        Assert.Null(TeachBLL.ins);
+        Assert.Null(GameObject.Find("GodBLL/UI/TeachRoot"));
+
+        Restart();
+        Start();
+        Frames(60);
+        GodBLL.GoToSelectStageUI();
+        Frames(60);
+        Assert.Null(TeachBLL.ins);
     }
 }

@@ -6,6 +6,7 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject engOwner;
+        internal System.Collections.Generic.List<string> engLeftEmpty = new System.Collections.Generic.List<string>(); // 预设里写明留空的引用字段: 占位规则不连
 
         public GameObject gameObject { get { return engOwner; } }
         public Transform transform { get { return engOwner == null ? null : engOwner.transform; } }

@@ -355,7 +355,7 @@ namespace UnityEngine
             List<Object> lstUsed = new List<Object>();
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
-                if (f.IsDefined(typeof(HideInInspector), false)) continue; // Inspector 里看不到的, 场景连不上
+                if (f.IsDefined(typeof(HideInInspector), false) || c.engLeftEmpty.Contains(f.Name)) continue; // Inspector 里看不到的, 场景连不上; 预设写明留空的
                 Type t = f.FieldType;
                 bool bStop = iWireDepth >= 3 && (t.IsArray ? t.GetElementType() : t).Assembly != typeof(Engine).Assembly;
                 if (t.IsArray && IsRef(t.GetElementType()) && ((Array)f.GetValue(c)).Length == 0 && !bStop)

@@ -102,7 +102,7 @@ namespace UnityEngine
             return obj;
         }
 
-        // "[子物体路径/]组件.字段=值"; 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z", List 和数组的是 "a;b"
+        // "[子物体路径/]组件.字段=值" ("字段=" 留空); 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z", List 和数组的是 "a;b"
         static void SetValue(GameObject go, string item)
         {
             int eq = item.IndexOf('='), slash = item.LastIndexOf('/', eq), dot = item.IndexOf('.', slash + 1);
@@ -110,6 +110,7 @@ namespace UnityEngine
             Type type = FindType(item.Substring(slash + 1, dot - slash - 1));
             Component c = t.gameObject.GetComponent(type) ?? t.gameObject.AddComponent(type);
             string field = item.Substring(dot + 1, eq - dot - 1), value = item.Substring(eq + 1);
+            if (value == "") { c.engLeftEmpty.Add(field); return; } // "字段=": prefab 里是空的 (代码运行时才设), 不连
             FieldInfo f = type.GetField(field);
             PropertyInfo p = f == null ? type.GetProperty(field) : null;
             Type ft = f != null ? f.FieldType : p.PropertyType;
@@ -151,7 +152,7 @@ namespace UnityEngine
         {
             foreach (Type t in Assembly.Load("Assembly-CSharp").GetTypes())
                 if (t.Name == name && typeof(Component).IsAssignableFrom(t)) return t;
-            return Type.GetType("UnityEngine." + name);
+            return Type.GetType("UnityEngine." + name) ?? Type.GetType(name); // 引擎的, 或插件的 (全局命名空间)
         }
 
         internal static void Reset() { dicAsset.Clear(); }
