@@ -9,19 +9,6 @@ public class BossTests : TestScene
     const string strItems = "GodBLL/God/GameMainRoot/objBaseViewParent/itemManager/ItemGroup001/000/TempRoot/";
     const string strBoss = strItems + "004/001";     // 第一关第一段 100 米处的 Boss (Stage_1_01)
 
-    // 选第一关, 点"开始", 跑起来
-    void StartRun()
-    {
-        Start();
-        Frames(60);
-        GodBLL.GoToSelectStageUI();
-        Frames(5);
-        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1");
-        Frames(2);
-        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
-        Frames(150);
-    }
-
     // 玩家碰到 Boss 的出场触发器
     ZhutianTongzi MeetBoss()
     {
@@ -32,7 +19,7 @@ public class BossTests : TestScene
     [Fact]
     public void BossActivatesAtItsTriggerLosesLifeToTheSkillAndDies()
     {
-        StartRun();
+        StartStageOne();
         ZhutianTongzi boss = MeetBoss();
         boss.transform.Find("skill").GetComponent<MeleeNormalSkill>().enabled = false;
         Frames(150);
@@ -68,7 +55,7 @@ public class BossTests : TestScene
     [Fact]
     public void BossMeleeInThePlayersLaneTakesAHeart()
     {
-        StartRun();
+        StartStageOne();
         ZhutianTongzi boss = MeetBoss();
         boss.transform.position += Vector3.up * (PlayerManager.ins.transform.position.y - boss.transform.position.y); // 玩家还悬在出生高度 (没有落地的碰撞), Boss 站在路面
         int iHeart = PlayerManager.ins.iHeart;
@@ -80,7 +67,7 @@ public class BossTests : TestScene
     [Fact]
     public void EnemyHitByTheAttackFliesOutAndDropsCoins()
     {
-        StartRun();
+        StartStageOne();
         Frames(60);
         Transform enemy = GameObject.Find(strItems + "003/001").transform;
         Vector3 pos = enemy.position;
@@ -98,7 +85,7 @@ public class BossTests : TestScene
     [Fact]
     public void QteAnsweredRightWinsAndWrongLoses()
     {
-        StartRun();
+        StartStageOne();
         GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
         foreach (bool bRight in new bool[] { true, false })
         {

@@ -7,17 +7,10 @@ using dradevan.Item;
 public class RunTests : TestScene
 {
     // 选第一关, 开始界面点"开始", 读取条走完: 关卡 (StreamStage/Stage_1.btb) 建好, 英雄在跑
-    PlayerManager StartStageOne()
+    PlayerManager StartRun()
     {
         PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);   // 教学关已通过, 自由操作
-        Start();
-        Frames(60);
-        GodBLL.GoToSelectStageUI();
-        Frames(5);
-        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1");
-        Frames(2);
-        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
-        Frames(150);
+        StartStageOne();
         Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
         return PlayerManager.ins;
     }
@@ -26,7 +19,7 @@ public class RunTests : TestScene
     [Fact]
     public void SwipeLeftChangesLane()
     {
-        PlayerManager pm = StartStageOne();
+        PlayerManager pm = StartRun();
         Vector3 pos = pm.transform.position;
         Cmd("swipe left");
         Frames(30);
@@ -52,7 +45,7 @@ public class RunTests : TestScene
     [Fact]
     public void SwipeUpJumpsAndSwipeDownSlides()
     {
-        PlayerManager pm = StartStageOne();
+        PlayerManager pm = StartRun();
         Cmd("swipe up");
         Frames(10);
         Assert.Equal((int)Enum_PlayerAnimatorState.jump, AnimatorState(pm));
@@ -69,7 +62,7 @@ public class RunTests : TestScene
     [Fact]
     public void TouchingACoinAddsAndSavesIt()
     {
-        PlayerManager pm = StartStageOne();
+        PlayerManager pm = StartRun();
         int coins = GodBLL.publicData.attrJinBi;
         Cmd("touch " + strPlayer + " " + Trigger("Item_Money", "Eat"));
         Frames(2);
@@ -82,7 +75,7 @@ public class RunTests : TestScene
     [Fact]
     public void MagnetBuffStartsAndEnds()
     {
-        PlayerManager pm = StartStageOne();
+        PlayerManager pm = StartRun();
         Cmd("touch " + strPlayer + " " + Trigger("Item_CiTie", "Eat"));
         Frames(2);
         Assert.True(pm.playerBuff.bCiTie);
@@ -94,7 +87,7 @@ public class RunTests : TestScene
     [Fact]
     public void ObstacleCostsAHeartAndTheLastOneEndsTheRun()
     {
-        PlayerManager pm = StartStageOne();
+        PlayerManager pm = StartRun();
         int hearts = pm.iHeart;
         Cmd("touch " + strPlayer + " " + Trigger("ZhangAi_Box", "Hurt"));
         Frames(2);
@@ -118,7 +111,7 @@ public class RunTests : TestScene
     [Fact]
     public void PauseAndResume()
     {
-        PlayerManager pm = StartStageOne();
+        PlayerManager pm = StartRun();
         Cmd("click GodBLL/God/GameMainRoot/objPauseRoot/Pause");
         Frames(5);
         Vector3 pos = pm.transform.position;
@@ -135,7 +128,7 @@ public class RunTests : TestScene
     [Fact]
     public void DrawingTheShownGestureClearsTheGestureGate()
     {
-        PlayerManager pm = StartStageOne();
+        PlayerManager pm = StartRun();
         for (int i = 0; i < 100 && !Object.FindObjectsOfType<ItemNode>().Any(n => n.strPrefabName == "ZA_Gesture"); i++) Frames(10);   // 转过弯, 第二段路的物件出来
         Cmd("touch " + strPlayer + " " + Trigger("ZA_Gesture", "Gesture"));
         Frames(2);
@@ -163,7 +156,7 @@ public class RunTests : TestScene
     [Fact]
     public void ReachingTheEndWinsSavesStarsAndShowsCoins()
     {
-        StartStageOne();
+        StartRun();
         int coins = GodBLL.publicData.attrJinBi;
         Cmd("touch " + strPlayer + " " + Trigger("Item_Money", "Eat"));
         Frames(620);
@@ -179,7 +172,7 @@ public class RunTests : TestScene
     [Fact]
     public void DicePickedUpOpensTheLotteryAfterTheWin()
     {
-        StartStageOne();
+        StartRun();
         Frames(620);
         Cmd("touch " + strPlayer + " " + Trigger("Item_TouZi", "Eat"));
         TouchWinTriggers();

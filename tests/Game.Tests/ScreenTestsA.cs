@@ -162,7 +162,7 @@ public class ScreenTestsA : TestScene
     }
 
     [Fact]
-    public void ShopBuyingGiftPackItemsOrEnergyBottleIsRefusedByTheStore()
+    public void ShopBuyingGiftPackOrItemsIsRefusedByTheStore()
     {
         ToMainMenu();
         Cmd("click " + strMenu + "ClickLiBaoShangCheng");

@@ -15,18 +15,6 @@ public class TeachTests : TestScene
         return path.Substring(1);
     }
 
-    void StartStageOne()
-    {
-        Start();
-        Frames(60);
-        GodBLL.GoToSelectStageUI();
-        Frames(5);
-        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1");
-        Frames(2);
-        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
-        Frames(150);
-    }
-
     // 第一次玩第一关是教学: 停下要求左划, 划错不算; 左划了接着跑; 对话框"完成了基础操作", 点屏幕继续; 放开操作, 记下教学已完成, 再玩没有教学
     [Fact]
     public void FirstRunOfStageOneTeachesTheSwipes()

@@ -17,6 +17,19 @@ public abstract class TestScene : IDisposable
 
     protected void Frames(int n) { Engine.RunFrames(n); }
 
+    // 主菜单 → 选关界面 → 点第一关 → 开始界面点"开始", 读取条走完, 英雄在跑
+    protected void StartStageOne()
+    {
+        Start();
+        Frames(60);
+        GodBLL.GoToSelectStageUI();
+        Frames(5);
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode0/StageNode_1");
+        Frames(2);
+        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
+        Frames(150);
+    }
+
     protected string Cmd(string line)
     {
         string res = Program.Command(line);
