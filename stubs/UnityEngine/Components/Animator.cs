@@ -17,9 +17,5 @@ namespace UnityEngine
         public int GetInteger(string name) { object o; return dicParam.TryGetValue(name, out o) ? (int)o : 0; }
         public void SetFloat(string name, float value) { dicParam[name] = value; }
         public float GetFloat(string name) { object o; return dicParam.TryGetValue(name, out o) ? (float)o : 0f; }
-        public void SetBool(string name, bool value) { dicParam[name] = value; }
-        public bool GetBool(string name) { object o; return dicParam.TryGetValue(name, out o) && (bool)o; }
-        public void SetTrigger(string name) { dicParam[name] = true; }
-        public void ResetTrigger(string name) { dicParam[name] = false; }
     }
 }

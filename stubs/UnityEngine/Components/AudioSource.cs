@@ -11,7 +11,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     public class AudioSource : Behaviour

@@ -6,12 +6,8 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public float depth;
-        public int cullingMask = -1;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         float[] arrLayerCullDistances = new float[32];
 
         // 场景里标记为 MainCamera 的相机, 没有就是第一个相机
@@ -38,8 +34,6 @@ namespace UnityEngine
         }
 
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
         public float aspect { get { Rect r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; } }
 
         // 距离 dist 处视野的半高
@@ -70,16 +64,5 @@ namespace UnityEngine
             return new Vector3(r.x + (nx + 1f) * 0.5f * r.width, r.y + (ny + 1f) * 0.5f * r.height, local.z);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            Rect r = pixelRect;
-            return ScreenToWorldPoint(new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z));
-        }
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            Vector3 s = WorldToScreenPoint(position);
-            Rect r = pixelRect;
-            return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
-        }
     }
 }

@@ -6,8 +6,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
-
         // 世界空间的包围盒
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
@@ -60,7 +58,6 @@ namespace UnityEngine
 
     public class MeshCollider : Collider
     {
-        public bool convex;
     }
 
     // 碰撞信息: 对方物体 (host 的 touch 命令构造)
@@ -72,6 +69,5 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
         public Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
-        public Vector3 relativeVelocity { get { Rigidbody r = rigidbody; return r != null ? r.velocity : Vector3.zero; } }
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public float time { get { CheckAwake(); return bPlaying || bPaused ? (loop ? Elapsed() % duration : Mathf.Min(Elapsed(), duration)) : 0f; } }
         public bool isPlaying { get { CheckAwake(); return bPlaying && !bPaused && (loop || Elapsed() < duration + startLifetime); } }
-        public bool isPaused { get { CheckAwake(); return bPaused; } }
         public bool isStopped { get { return !isPlaying && !bPaused; } }
 
         public void Play()

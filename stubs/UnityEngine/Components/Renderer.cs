@@ -58,13 +58,11 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        public bool useWorldSpace = true;
         Vector3[] arrPos = new Vector3[0];
 
         public int positionCount { get { return arrPos.Length; } set { System.Array.Resize(ref arrPos, value); } }
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 position) { arrPos[index] = position; }
-        public Vector3 GetPosition(int index) { return arrPos[index]; }
     }
 
     public class Shader : Object
@@ -116,9 +114,7 @@ namespace UnityEngine
         public void SetColor(string propertyName, Color value) { dicColor[propertyName] = value; }
         public Color GetColor(string propertyName) { Color c; return dicColor.TryGetValue(propertyName, out c) ? c : Color.white; }
         public void SetTextureOffset(string propertyName, Vector2 offset) { dicOffset[propertyName] = offset; }
-        public Vector2 GetTextureOffset(string propertyName) { Vector2 v; dicOffset.TryGetValue(propertyName, out v); return v; }
         public void SetTextureScale(string propertyName, Vector2 scale) { dicScale[propertyName] = scale; }
-        public Vector2 GetTextureScale(string propertyName) { Vector2 v; return dicScale.TryGetValue(propertyName, out v) ? v : Vector2.one; }
     }
 
     public static class RenderSettings

@@ -25,6 +25,5 @@ namespace UnityEngine
         public void CancelInvoke() { Engine.lstInvoke.RemoveAll(i => i.mb == this); }
         public void CancelInvoke(string methodName) { Engine.lstInvoke.RemoveAll(i => i.mb == this && i.strMethod == methodName); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 }

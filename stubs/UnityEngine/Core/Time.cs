@@ -12,7 +12,6 @@ namespace UnityEngine
         public static int frameCount { get; internal set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedTime { get { return time; } }
-        public static float timeSinceLevelLoad { get { return time; } }
 
         internal static void Advance(float fStep)
         {

@@ -19,13 +19,6 @@ namespace UnityEngine
             lstName.Add(layerName);
             return lstName.Count - 1;
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < lstName.Count ? lstName[layer] : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string s in layerNames) { int i = NameToLayer(s); if (i >= 0) mask |= 1 << i; }
-            return mask;
-        }
 
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int intVal) { LayerMask m; m.value = intVal; return m; }

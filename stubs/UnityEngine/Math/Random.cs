@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random rnd = new System.Random();
 
-        public static int seed { set { rnd = new System.Random(value); } }
-
         // max 不含 (同 Unity); min >= max 时返回 min
         public static int Range(int min, int max) { return min >= max ? min : rnd.Next(min, max); }
         // max 含在内

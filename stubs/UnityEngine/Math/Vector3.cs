@@ -40,7 +40,6 @@ namespace UnityEngine
             return m > 1E-05f ? value / m : zero;
         }
         public static float Magnitude(Vector3 v) { return v.magnitude; }
-        public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b)
@@ -65,11 +64,6 @@ namespace UnityEngine
             float den = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
             if (den < 1E-15f) return 0f;
             return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / den, -1f, 1f)) * Mathf.Rad2Deg;
-        }
-        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-        {
-            float sq = Dot(onNormal, onNormal);
-            return sq < Mathf.Epsilon ? zero : onNormal * (Dot(vector, onNormal) / sq);
         }
         // 球面插值: 方向按角度转, 长度线性插值
         public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
