@@ -1,7 +1,6 @@
 // Stand-in for Camera Path Animator (Jasper Stocker): CameraPathAnimator. After Play it moves animationObject along the
 // CameraPath's control points (on the same object) at pathSpeed in the frame loop, looking at orientationTarget when there is one
-// (else along the points' trackDirection), and raises AnimationFinishedEvent at the last point.
-using System;
+// (else along the points' trackDirection), and stops at the last point.
 using UnityEngine;
 
 public class CameraPathAnimator : MonoBehaviour
@@ -9,7 +8,6 @@ public class CameraPathAnimator : MonoBehaviour
     public Transform animationObject;
     public Transform orientationTarget;
     public float pathSpeed = 10f;
-    public event Action AnimationFinishedEvent;
 
     private bool isPlaying = false;
     private int iSegment = 0;       // from point iSegment to iSegment + 1
@@ -41,7 +39,6 @@ public class CameraPathAnimator : MonoBehaviour
         {
             if (path.numberOfPoints > 0) Place(path[path.numberOfPoints - 1].worldPosition, path[path.numberOfPoints - 1].trackDirection);
             isPlaying = false;
-            if (AnimationFinishedEvent != null) AnimationFinishedEvent();
             return;
         }
         CameraPathControlPoint a = path[iSegment], b = path[iSegment + 1];

@@ -10,11 +10,11 @@ using UnityEngine;
 
 public class PointCloudRegognizer : MonoBehaviour
 {
+    // 一个点 (这里只画一笔, 没有笔画号)
     public struct Point
     {
-        public int StrokeId;
         public Vector2 Position;
-        public Point(int strokeId, Vector2 position) { StrokeId = strokeId; Position = position; }
+        public Point(Vector2 position) { Position = position; }
     }
 
     public List<PointCloudGestureTemplate> Templates = new List<PointCloudGestureTemplate>();
@@ -38,7 +38,7 @@ public class PointCloudRegognizer : MonoBehaviour
             for (int i = 1; i < parts.Length; i++)
             {
                 string[] xy = parts[i].Split(',');
-                template.AddPoint(0, float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                template.lstPoints.Add(new Point(new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))));
             }
             Templates.Add(template);
         }
@@ -54,7 +54,7 @@ public class PointCloudRegognizer : MonoBehaviour
             int last = gesture.RawPoints.Count - 1;
             if (last < 0 || Vector2.Distance(gesture.RawPoints[last].Position, pos) >= fMinDistanceBetweenSamples)
             {
-                gesture.RawPoints.Add(new Point(0, pos));
+                gesture.RawPoints.Add(new Point(pos));
                 gesture.State = GestureRecognitionState.InProgress;
                 if (OnGesture != null) OnGesture(gesture);
             }
@@ -86,32 +86,28 @@ public class PointCloudRegognizer : MonoBehaviour
         }
     }
 
-    // resample to iSamples points along the strokes, scale to the unit box, move the centroid to the origin
+    // resample to iSamples points along the stroke, scale to the unit box, move the centroid to the origin
     static List<Vector2> Normalize(List<Point> points)
     {
+        List<Vector2> src = points.ConvertAll(p => p.Position);
         float fLength = 0f;
-        for (int i = 1; i < points.Count; i++)
-        {
-            if (points[i].StrokeId == points[i - 1].StrokeId) fLength += Vector2.Distance(points[i - 1].Position, points[i].Position);
-        }
+        for (int i = 1; i < src.Count; i++) fLength += Vector2.Distance(src[i - 1], src[i]);
         float fStep = fLength / (iSamples - 1), fD = 0f;
-        List<Point> src = new List<Point>(points);
         List<Vector2> result = new List<Vector2>();
-        result.Add(src[0].Position);
+        result.Add(src[0]);
         for (int i = 1; i < src.Count && result.Count < iSamples; i++)
         {
-            if (src[i].StrokeId != src[i - 1].StrokeId) continue;
-            float d = Vector2.Distance(src[i - 1].Position, src[i].Position);
+            float d = Vector2.Distance(src[i - 1], src[i]);
             if (fD + d >= fStep && d > 0f)
             {
-                Vector2 q = src[i - 1].Position + (src[i].Position - src[i - 1].Position) * ((fStep - fD) / d);
+                Vector2 q = src[i - 1] + (src[i] - src[i - 1]) * ((fStep - fD) / d);
                 result.Add(q);
-                src.Insert(i, new Point(src[i].StrokeId, q));
+                src.Insert(i, q);
                 fD = 0f;
             }
             else fD += d;
         }
-        while (result.Count < iSamples) result.Add(src[src.Count - 1].Position);
+        while (result.Count < iSamples) result.Add(src[src.Count - 1]);
 
         Vector2 min = result[0], max = result[0], centroid = Vector2.zero;
         foreach (Vector2 p in result)

@@ -1,14 +1,11 @@
-// Stand-in for NGUI (Tasharen): UIPlayTween. Plays the tweens on its target (its own object when none is set).
+// Stand-in for NGUI (Tasharen): UIPlayTween. Plays the tweens on its own object (no tweenTarget is set here).
 using UnityEngine;
 
 public class UIPlayTween : MonoBehaviour
 {
-	public GameObject tweenTarget;
-
 	public void Play(bool forward)
 	{
-		GameObject go = (tweenTarget == null) ? gameObject : tweenTarget;
-		UITweener[] tweens = go.GetComponents<UITweener>();
+		UITweener[] tweens = GetComponents<UITweener>();
 		for (int i = 0; i < tweens.Length; i++)
 		{
 			tweens[i].Play(forward);

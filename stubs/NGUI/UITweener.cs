@@ -5,20 +5,12 @@ using UnityEngine;
 
 public class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once }
 
-	public Method method = Method.Linear;
 	public Style style = Style.Once;
-	public bool ignoreTimeScale = true;
-	public float delay = 0f;
 	public float duration = 1f;
 	public List<Action> onFinished = new List<Action>();
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
-	bool mStarted;
-	float mStartTime;
 	float mDuration;
 	float mAmountPerDelta = 1000f;
 	float mFactor;
@@ -43,44 +35,10 @@ public class UITweener : MonoBehaviour
 
 	protected void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
+		// NGUI 的 tween 默认不受 timeScale 影响
+		mFactor += amountPerDelta * Time.unscaledDeltaTime;
 
-		if (!mStarted)
-		{
-			mStarted = true;
-			mStartTime = time + delay;
-		}
-		if (time < mStartTime)
-		{
-			return;
-		}
-
-		mFactor += amountPerDelta * delta;
-
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor -= Mathf.Floor(mFactor);
-			}
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
-				mAmountPerDelta = -mAmountPerDelta;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mFactor -= Mathf.Floor(mFactor);
-				mAmountPerDelta = -mAmountPerDelta;
-			}
-		}
-
-		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
@@ -91,10 +49,6 @@ public class UITweener : MonoBehaviour
 			for (int i = 0; i < list.Count; i++)
 			{
 				list[i]();
-			}
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-			{
-				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		else
@@ -113,20 +67,7 @@ public class UITweener : MonoBehaviour
 
 	public void Sample(float factor, bool isFinished)
 	{
-		float val = Mathf.Clamp01(factor);
-		if (method == Method.EaseIn)
-		{
-			val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-		}
-		else if (method == Method.EaseOut)
-		{
-			val = Mathf.Sin(0.5f * Mathf.PI * val);
-		}
-		else if (method == Method.EaseInOut)
-		{
-			val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
-		}
-		OnUpdate(val, isFinished);
+		OnUpdate(Mathf.Clamp01(factor), isFinished);
 	}
 
 	// 子类按插值因子设置自己的值
@@ -147,7 +88,6 @@ public class UITweener : MonoBehaviour
 
 	public void ResetToBeginning()
 	{
-		mStarted = false;
 		mFactor = (amountPerDelta < 0f) ? 1f : 0f;
 		Sample(mFactor, false);
 	}
@@ -159,11 +99,9 @@ public class UITweener : MonoBehaviour
 		{
 			comp = go.AddComponent<T>();
 		}
-		comp.mStarted = false;
 		comp.duration = duration;
 		comp.mFactor = 0f;
 		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
-		comp.style = Style.Once;
 		comp.enabled = true;
 		return comp;
 	}

@@ -55,10 +55,11 @@ public static class GameServer
 
         MemoryStream ms = new MemoryStream();
         BinaryWriter w = new BinaryWriter(ms);
-        w.Write(actionId == 1000 || actionId == 1001 ? 0 : 1);
+        bool bKnown = actionId == 1000 || actionId == 1001;
+        w.Write(bKnown ? 0 : 1);
         w.Write(msgId);
         w.Write(actionId);
-        w.Write(actionId == 1000 || actionId == 1001 ? "" : "unknown action " + actionId);
+        w.Write(bKnown ? "" : "unknown action " + actionId);
         lock (dicRow)
         {
             if (actionId == 1000) w.Write(AddRank((int)lst[0], (string)lst[1], (int)lst[2]));

@@ -1,5 +1,4 @@
-// Stand-in for Umeng game analytics (Umeng.GA, the Unity SDK): keeps each thing it is told in GA.lstRecord and logs it; nothing is sent.
-using System.Collections.Generic;
+// Stand-in for Umeng game analytics (Umeng.GA, the Unity SDK): logs each thing it is told; nothing is sent.
 using UnityEngine;
 
 namespace Umeng
@@ -9,17 +8,13 @@ namespace Umeng
         public enum BonusSource { RMB购买 = 1, 任务奖励, 兑换码, 关卡获得, 成就奖励, 登陆奖励, 礼包奖励, 转盘抽奖 }
         public enum PaySource { AppStore = 1, 支付宝, 网银, 财付通, 移动, 联通, 电信, Paypal }
 
-        public static List<string> lstRecord = new List<string>();
-
         static void Record(string str)
         {
-            lstRecord.Add(str);
             Debug.Log("Umeng.GA " + str);
         }
 
         public static void Event(string eventId) { Record("Event " + eventId); }
         public static void Event(string eventId, string label) { Record("Event " + eventId + " " + label); }
-        public static void Pay(double cash, PaySource source, double coin) { Record("Pay " + cash + " " + source + " " + coin); }
         public static void Pay(double cash, PaySource source, string item, int amount, double price) { Record("Pay " + cash + " " + source + " " + item + " " + amount + " " + price); }
         public static void Buy(string item, int amount, double price) { Record("Buy " + item + " " + amount + " " + price); }
         public static void Use(string item, int amount, double price) { Record("Use " + item + " " + amount + " " + price); }

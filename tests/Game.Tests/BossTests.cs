@@ -5,7 +5,6 @@ using Xunit;
 
 public class BossTests : TestScene
 {
-    const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
     const string strItems = "GodBLL/God/GameMainRoot/objBaseViewParent/itemManager/ItemGroup001/000/TempRoot/";
     const string strBoss = strItems + "004/001";     // 第一关第一段 100 米处的 Boss (Stage_1_01)
 

@@ -2,17 +2,14 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 using dradevan.Event;
 using dradevan.Item;
 using dradevan.Road;
 
 public class EditorTests : TestScene
 {
-    readonly ITestOutputHelper output;
-    public EditorTests(ITestOutputHelper o)
+    public EditorTests()
     {
-        output = o;
         // 编辑器存到工程下的 Assets/MapEditor/Data/… (测试里是程序的目录)
         Directory.CreateDirectory("Assets/MapEditor/Data/DiWuData");
         Directory.CreateDirectory("Assets/MapEditor/Data/StageData");
@@ -41,6 +38,7 @@ public class EditorTests : TestScene
     // 地物编辑器里存一个物件组: 名字、长度 (路块的预设名), 摆放
     void SaveItemGroup(string name, Enum_RoadPrefabName[] roads, System.Action<MapEditorManager> place)
     {
+        ME_ItemNodeUsed.iIndex = 0;    // 新开的编辑器: 物件从 000000 编起 (静态的, 上一个测试留下的)
         Start("MapEditorManager", "ME_ItemListManager");
         Frames(2);
         MapEditorManager me = Object.FindObjectOfType<MapEditorManager>();
@@ -167,11 +165,11 @@ public class EditorTests : TestScene
         se.objCornerParent.GetComponent<SE_CornerManager>().straightManager = straight;
     }
 
-    // 场景编辑器里存一关: 直路组 000 (起点) - 左弯 - 直路组 001, 每组上一个物件组
-    void SaveStage(string name, string group1, string group2, bool bTestPlay = false)
+    // 场景编辑器里做一关: 直路组 000 (起点) - 左弯 - 直路组 001, 每组上一个物件组; 存好就测试 (游戏的读取步骤)
+    void TestPlayStage(string name, string group1, string group2)
     {
         SE_StraightManager.iStraightIndex = 0;  // 新开的编辑器: 直路组从 000 编起 (静态的, 上一个测试留下的)
-        if (bTestPlay) Start("SE_Manager", "GodBLL"); else Start("SE_Manager");
+        Start("SE_Manager", "GodBLL");
         SE_Manager se = Object.FindObjectOfType<SE_Manager>();
         WireStageEditor(se);
         Frames(2);
@@ -190,20 +188,24 @@ public class EditorTests : TestScene
         Frames(2);
         se.UpdateRoadConnect();
         se.SetFileName(name);
-        if (bTestPlay) se.TestStage(); else se.Save();
+        se.TestStage();
         if (se.messageBox.objButtonYesNo.activeSelf) se.messageBox.ClickConfirm();
         Frames(1);
     }
 
-    // 场景编辑器里测试一关 (存好就跑): 游戏读这一关的路, 英雄在跑
+    // 场景编辑器里测试一关 (存好就跑): 游戏自己的读取 (ParentBLL.LoadStage, DataReader) 读出直路、弯路和物件组, 英雄在跑
     [Fact]
     public void StageIsTestPlayedFromTheEditor()
     {
         SaveStageOneItemGroups();
-        SaveStage("MyStage", "Stage_1_01", "Stage_1_02", true);
+        TestPlayStage("MyStage", "Stage_1_01", "Stage_1_02");
         Frames(150);
-        Assert.Equal("MyStage", GameMainBLL.ins.strStageName);
-        Assert.Equal(2, GameMainBLL.ins.roadManager.scriptStraightManager.GetStraightList().Count);
+        GameMainBLL game = GameMainBLL.ins;
+        Assert.Equal("MyStage", game.strStageName);
+        Assert.Equal(224, game.stageDistance);
+        Assert.Equal(2, game.roadManager.scriptStraightManager.GetStraightList().Count);
+        Assert.Single(game.roadManager.scriptCornerManager.GetCornerList());
+        Assert.Equal("Stage_1_02.btb", game.roadManager.scriptStraightManager.GetStraightList()[1].scriptBoundItemGroup.listItemGroupNode[0].strFileName);
         Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
         Vector3 pos = PlayerManager.ins.transform.position;
         Frames(30);
@@ -232,25 +234,6 @@ public class EditorTests : TestScene
         Assert.True(hidden.isStartHide);
         Assert.Equal(1, hidden.listEvent[0].GetComponentsInChildren<ME_Condition>().Length);
         Assert.Equal(Enum_ItemTriggerEffectType.ShowWin, me.objModelList.GetComponentsInChildren<ME_ItemNodeUsed>().Last().triggerEffectType);
-    }
-
-    // 场景编辑器存的关卡, 游戏自己的读取 (ParentBLL.LoadStage, DataReader) 读得出直路、弯路和物件组
-    [Fact]
-    public void StageIsReadByTheRunsLoader()
-    {
-        SaveStageOneItemGroups();
-        SaveStage("Stage_1", "Stage_1_01", "Stage_1_02");
-        Start();
-        Frames(60);
-        GameObject root = new GameObject("GameMainBLL");
-        root.isPlaceholder = true;
-        GameMainBLL game = root.AddComponent<GameMainBLL>();
-        Frames(2);
-        game.LoadStage("Stage_1", Enum_ViewModel.Base);
-        Assert.Equal(224, game.stageDistance);
-        Assert.Equal(2, game.roadManager.scriptStraightManager.GetStraightList().Count);
-        Assert.Single(game.roadManager.scriptCornerManager.GetCornerList());
-        Assert.Equal("Stage_1_02.btb", game.roadManager.scriptStraightManager.GetStraightList()[1].scriptBoundItemGroup.listItemGroupNode[0].strFileName);
     }
 
     // 无尽关 (随机拼接): 游戏自己的读取读出 Random_ 物件组, 按等级铺路放物件组

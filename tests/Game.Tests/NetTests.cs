@@ -25,9 +25,7 @@ public class NetTests : TestScene
         Start();
         Until(() => MainMenuBLL.ins != null && PaiHangMgr.Singleton().selfPaiMing != 0);    // 主菜单的第一次排行请求有了结果
         GodBLL.ins.SaveHighScore(1234);
-        string menu = MainMenuBLL.ins.name;
-        for (Transform t = MainMenuBLL.ins.transform.parent; t != null; t = t.parent) menu = t.name + "/" + menu;
-        Cmd("click " + menu + "/ClicPaiHangBang");      // 主菜单的排行榜按钮
+        Cmd("click " + strMenu + "ClicPaiHangBang");      // 主菜单的排行榜按钮
         Until(() => PlayerPrefs.HasKey("KeyPaihangbang_1"));
     }
 

@@ -28,16 +28,8 @@ public class RunTests : TestScene
         Assert.True(pm.transform.position.z > pos.z);
     }
 
-    const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
-
     // 路上第一个这种物件的触发器, 路径 (touch 用)
     static string Trigger(string prefab, string trigger) { return Trigger(n => n.strPrefabName == prefab, trigger); }
-    static string Trigger(System.Func<ItemNode, bool> match, string trigger)
-    {
-        string path = "/Triggers/" + trigger;
-        for (Transform t = Object.FindObjectsOfType<ItemNode>().First(match).transform; t != null; t = t.parent) path = "/" + t.name + path;
-        return path.Substring(1);
-    }
 
     static int AnimatorState(PlayerManager pm) { return pm.playerAnimator.GetComponent<Animator>().GetInteger("iAnimatorState"); }
 

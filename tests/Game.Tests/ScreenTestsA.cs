@@ -6,10 +6,6 @@ using dradevan.Item;
 // 主菜单点进去的界面: 剧情, 签到, 公告/客服, 设置, 选关, 无尽, 寻宝, 礼包/道具购买, 道具升级
 public class ScreenTestsA : TestScene
 {
-    const string strMenu = "GodBLL/God/MainMenuRoot_33/MainMenu/";
-
-    void ToMainMenu() { Start(); Frames(60); }
-
     [Fact]
     public void StoryIsReadSkippedAndLeadsToStageSelect()
     {
@@ -76,18 +72,6 @@ public class ScreenTestsA : TestScene
         Assert.True(MainMenuBLL.ins.objPhone1.activeSelf);
         Assert.False(MainMenuBLL.ins.objPhone2.activeSelf);
     }
-
-    // 第一次进选关先出开场剧情, 关掉就是选关界面
-    void ToStageSelect()
-    {
-        ToMainMenu();
-        Cmd("click " + strMenu + "ClickStage_EnterGame");
-        Cmd("click GodBLL/UI/StoryRoot/Quit");
-        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext"); // 第一次先选主角
-        Frames(2);
-    }
-
-    string Message() { MessageBox mb = Object.FindObjectOfType<MessageBox>(); return mb == null ? null : mb.labelInfo.text; }
 
     [Fact]
     public void ChooseAStageAndStartItLockedStageRefused()

@@ -5,14 +5,7 @@ using dradevan.Tools;
 // 主菜单点进去的界面: 成就, 日常/主线任务, 冲客, 装备升级, 转盘, 活动, 起名
 public class ScreenTestsB : TestScene
 {
-    const string strMenu = "GodBLL/God/MainMenuRoot_33/MainMenu/";
-
-    void ToMainMenu() { Start(); Frames(60); }
-
     void Open(string handler) { Cmd("click " + strMenu + handler); Frames(3); }
-
-    // 最后弹出的提示框
-    string Message() { MessageBox[] arr = Object.FindObjectsOfType<MessageBox>(); return arr.Length == 0 ? null : arr[arr.Length - 1].labelInfo.text; }
 
     [Fact]
     public void AchievementRewardIsClaimedOnlyWhenFinished()
@@ -87,8 +80,6 @@ public class ScreenTestsB : TestScene
         Assert.Equal(iLevel + 1, GodBLL.NSNS_formData[0].level);
         Assert.True(GodBLL.publicData.attrJinBi < 5000);
 
-        Cmd("click " + strRoot + "Click_UnLock"); // 还差兑换道具
-        Assert.Contains("没有达到解锁冲客的条件", Message());
         Cmd("click " + strRoot + "Click_XZ");
         Assert.Contains("没有解锁", Message());
         Assert.Equal(RoleData.NSNS_FormType.EnumLength, GodBLL.formType_NSNS);

@@ -5,10 +5,6 @@ using dradevan.Tools;
 // 主菜单点进去的: iOS 充值商店
 public class ScreenTestsC : TestScene
 {
-    const string strMenu = "GodBLL/God/MainMenuRoot_33/MainMenu/";
-
-    void ToMainMenu() { Start(); Frames(60); }
-
     // 右上角的 "+": 充值商店; 人民币的走商店 (不付钱: 什么也不给), 金币用钻石买
     [Fact]
     public void CoinShopBuysThroughTheStoreAndCoinsWithDiamonds()
@@ -45,7 +41,8 @@ public class ScreenTestsC : TestScene
         string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/";
         string strKey = "Unlock_" + RoleData.NSNS_FormType.Nvchongke;
         GodBLL.publicData.JinBi_Add(150);
-        Cmd("click " + strRoot + "Click_UnLock");
+        Cmd("click " + strRoot + "Click_UnLock"); // 还差兑换道具
+        Assert.Contains("没有达到解锁冲客的条件", Message());
         Assert.False(PlayerPrefs.HasKey(strKey));
         Assert.Equal(150, GodBLL.publicData.attrJinBi);
 

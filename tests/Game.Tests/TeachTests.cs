@@ -1,19 +1,11 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using dradevan.Item;
 
 public class TeachTests : TestScene
 {
-    const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
-
     // 第一关物件组里这种教学触发器的路径 (touch 用)
-    static string TeachTrigger(Enum_ItemTriggerEffectType type)
-    {
-        string path = "/Triggers/000";
-        for (Transform t = Object.FindObjectsOfType<ItemNode>().First(n => n.triggerEffectType == type).transform; t != null; t = t.parent) path = "/" + t.name + path;
-        return path.Substring(1);
-    }
+    static string TeachTrigger(Enum_ItemTriggerEffectType type) { return Trigger(n => n.triggerEffectType == type, "000"); }
 
     // 第一次玩第一关是教学: 停下要求左划, 划错不算; 左划了接着跑; 对话框"完成了基础操作", 点屏幕继续; 放开操作, 记下教学已完成, 再玩没有教学
     [Fact]
@@ -60,12 +52,8 @@ public class TeachTests : TestScene
     [Fact]
     public void FirstStageSelectTeachesTapStageOneThenStart()
     {
-        Start();
-        Frames(60);
-        Cmd("click GodBLL/God/MainMenuRoot_33/MainMenu/ClickStage_EnterGame");
-        Cmd("click GodBLL/UI/StoryRoot/Quit");
-        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
-        Frames(60);
+        ToStageSelect();
+        Frames(58);
         Assert.NotNull(GameObject.Find("GodBLL/UI/TeachRoot/transNewParent/StageNode_1"));
         Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode1/StageNode_2");
         Frames(60);

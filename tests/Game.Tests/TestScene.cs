@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using dradevan.Item;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -16,6 +18,32 @@ public abstract class TestScene : IDisposable
     protected void Start(params string[] names) { Program.BuildScene(names); }
 
     protected void Frames(int n) { Engine.RunFrames(n); }
+
+    protected const string strMenu = "GodBLL/God/MainMenuRoot_33/MainMenu/";
+    protected const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
+
+    protected void ToMainMenu() { Start(); Frames(60); }
+
+    // 第一次进选关: 主菜单 → 开场剧情, 关掉 → 先选主角 → 选关界面
+    protected void ToStageSelect()
+    {
+        ToMainMenu();
+        Cmd("click " + strMenu + "ClickStage_EnterGame");
+        Cmd("click GodBLL/UI/StoryRoot/Quit");
+        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
+        Frames(2);
+    }
+
+    // 最后弹出的提示框
+    protected string Message() { MessageBox[] arr = UnityEngine.Object.FindObjectsOfType<MessageBox>(); return arr.Length == 0 ? null : arr[arr.Length - 1].labelInfo.text; }
+
+    // 路上第一个这样的物件的触发器, 路径 (touch 用)
+    protected static string Trigger(Func<ItemNode, bool> match, string trigger)
+    {
+        string path = "/Triggers/" + trigger;
+        for (Transform t = UnityEngine.Object.FindObjectsOfType<ItemNode>().First(match).transform; t != null; t = t.parent) path = "/" + t.name + path;
+        return path.Substring(1);
+    }
 
     // 主菜单 → 选关界面 → 点第一关 → 开始界面点"开始", 读取条走完, 英雄在跑
     protected void StartStageOne()

@@ -62,8 +62,7 @@ public class GodBLL : MonoBehaviour
         set
         {
             eQuality = value;
-            PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyQuality.ToString(), (int)value);
-            PlayerPrefs.Save();
+            ConstTools.SetPlayerPrefsState(Enum_PlayerPrefsKey.KeyQuality.ToString(), (int)value);
         }
     }
 
@@ -453,14 +452,12 @@ public class GodBLL : MonoBehaviour
     /// </summary>
     public int GetPrefab_StageStar(int iStage)
     {
-        string strKey = GetStageKey(Enum_PlayerPrefsKey.KeyStageStarSave, iStage);
-        return PlayerPrefs.HasKey(strKey) ? PlayerPrefs.GetInt(strKey) : -1;
+        return ConstTools.GetPlayerPrefsState(GetStageKey(Enum_PlayerPrefsKey.KeyStageStarSave, iStage));
     }
 
     public void SavePrefab_StageStar(int iStage, int iStar)
     {
-        PlayerPrefs.SetInt(GetStageKey(Enum_PlayerPrefsKey.KeyStageStarSave, iStage), iStar);
-        PlayerPrefs.Save();
+        ConstTools.SetPlayerPrefsState(GetStageKey(Enum_PlayerPrefsKey.KeyStageStarSave, iStage), iStar);
         if (iStage >= 1 && iStage <= ConstValue.iStageCount)
         {
             ConstValue.arrNewStars[iStage - 1] = true;
@@ -533,8 +530,7 @@ public class GodBLL : MonoBehaviour
         if (isHighMeter)
         {
             HighMeter = iMeter;
-            PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyEndlessHighScore.ToString(), HighMeter);
-            PlayerPrefs.Save();
+            ConstTools.SetPlayerPrefsState(Enum_PlayerPrefsKey.KeyEndlessHighScore.ToString(), HighMeter);
         }
     }
 
@@ -548,8 +544,7 @@ public class GodBLL : MonoBehaviour
 
     public void Save_FristPassStage_JiangLi(int iStage)
     {
-        PlayerPrefs.SetInt(GetStageKey(Enum_PlayerPrefsKey.KeyFirstPassStageJiangLi, iStage), 1);
-        PlayerPrefs.Save();
+        ConstTools.SetPlayerPrefsState(GetStageKey(Enum_PlayerPrefsKey.KeyFirstPassStageJiangLi, iStage), 1);
     }
 
     /// <summary>
@@ -562,8 +557,7 @@ public class GodBLL : MonoBehaviour
 
     public void Save_OtherMission_Stage(int iStage, int iFinished)
     {
-        PlayerPrefs.SetInt(GetStageKey(Enum_PlayerPrefsKey.KeyOtherMissionStage, iStage), iFinished);
-        PlayerPrefs.Save();
+        ConstTools.SetPlayerPrefsState(GetStageKey(Enum_PlayerPrefsKey.KeyOtherMissionStage, iStage), iFinished);
     }
 
     /// <summary>
@@ -619,8 +613,7 @@ public class GodBLL : MonoBehaviour
 
     public void Save_XunBao_Model()
     {
-        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.Key_XunBao_Model_Times.ToString(), Get_XunBao_Model() + 1);
-        PlayerPrefs.Save();
+        ConstTools.SetPlayerPrefsState(Enum_PlayerPrefsKey.Key_XunBao_Model_Times.ToString(), Get_XunBao_Model() + 1);
     }
 
     /// <summary>

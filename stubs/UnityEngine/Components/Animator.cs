@@ -10,12 +10,9 @@ namespace UnityEngine
         [System.NonSerialized] Dictionary<string, object> dicParam = new Dictionary<string, object>();     // 参数 (克隆体从空表开始)
 
         public void Play(string stateName) { strState = stateName; }
-        public void Play(string stateName, int layer) { strState = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { strState = stateName; }
 
         public void SetInteger(string name, int value) { dicParam[name] = value; }
         public int GetInteger(string name) { object o; return dicParam.TryGetValue(name, out o) ? (int)o : 0; }
         public void SetFloat(string name, float value) { dicParam[name] = value; }
-        public float GetFloat(string name) { object o; return dicParam.TryGetValue(name, out o) ? (float)o : 0f; }
     }
 }

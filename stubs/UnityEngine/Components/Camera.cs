@@ -1,11 +1,9 @@
-// Stand-in for Unity's engine type Camera: holds its settings and maps screen <-> world with plain perspective/orthographic math from its transform; no rendering.
+// Stand-in for Unity's engine type Camera: holds its settings and maps screen <-> world with plain perspective math from its transform; no rendering.
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
         public float depth;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         float[] arrLayerCullDistances = new float[32];
@@ -39,7 +37,7 @@ namespace UnityEngine
         // 距离 dist 处视野的半高
         float HalfHeight(float dist)
         {
-            return orthographic ? orthographicSize : dist * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return dist * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
         }
 
         // position.z: 离相机的距离 (沿相机前方)

@@ -6,17 +6,16 @@ namespace UnityEngine
         public float duration = 5f;
         public float startLifetime = 5f;
         public bool loop;
-        public bool playOnAwake = true;
         [System.NonSerialized] bool bStarted;
         [System.NonSerialized] bool bPlaying;
         [System.NonSerialized] bool bPaused;
         [System.NonSerialized] float fStartTime;
         [System.NonSerialized] float fPausedAt;
 
-        // playOnAwake: 第一次被问时开始播放
+        // play on awake: 第一次被问时开始播放
         void CheckAwake()
         {
-            if (!bStarted && playOnAwake) Play();
+            if (!bStarted) Play();
         }
 
         float Elapsed() { return bPaused ? fPausedAt : Time.time - fStartTime; }

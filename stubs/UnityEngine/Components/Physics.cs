@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine types Physics, Rigidbody, RigidbodyConstraints and ForceMode: values are held; nothing is simulated.
+// Stand-in for Unity's engine types Physics, Rigidbody and RigidbodyConstraints: values are held; nothing is simulated.
 using System;
 
 namespace UnityEngine
@@ -23,27 +23,15 @@ namespace UnityEngine
         FreezeAll = 126
     }
 
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
-        public float drag;
         public bool useGravity = true;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
 
-        // 施力只改变速度 (一个物理步的效果), 不移动物体
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (isKinematic) return;
-            if (mode == ForceMode.Force) velocity += force / mass * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Acceleration) velocity += force * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Impulse) velocity += force / mass;
-            else velocity += force;
-        }
+        // 施力只改变速度 (一个物理步的效果, 质量 1), 不移动物体
+        public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
+        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
     }
 }

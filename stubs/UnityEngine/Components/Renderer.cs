@@ -110,7 +110,6 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
         public void SetFloat(string propertyName, float value) { dicFloat[propertyName] = value; }
-        public float GetFloat(string propertyName) { float f; dicFloat.TryGetValue(propertyName, out f); return f; }
         public void SetColor(string propertyName, Color value) { dicColor[propertyName] = value; }
         public Color GetColor(string propertyName) { Color c; return dicColor.TryGetValue(propertyName, out c) ? c : Color.white; }
         public void SetTextureOffset(string propertyName, Vector2 offset) { dicOffset[propertyName] = offset; }

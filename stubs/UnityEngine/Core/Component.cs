@@ -30,7 +30,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return engOwner.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return engOwner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return engOwner.GetComponentsInChildren<T>(includeInactive); }
-        public bool CompareTag(string tag) { return engOwner.tag == tag; }
 
         public void SendMessage(string methodName) { engOwner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { engOwner.SendMessage(methodName, value); }

@@ -287,8 +287,6 @@ namespace UnityEngine
             if (bEndOfFrame || co.iStepFrame == Time.frameCount) return false;
             if (w is WaitForSeconds) return Time.time + 0.0001f >= co.fWaitUntil;
             if (w is Coroutine) return ((Coroutine)w).bDone;
-            if (w is WWW) return ((WWW)w).isDone;
-            if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
             return true;
         }
 

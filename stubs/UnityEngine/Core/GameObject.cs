@@ -11,7 +11,6 @@ namespace UnityEngine
         // 场景数据不写: 占位物体 (Resources 找不到的 prefab, 它的克隆, host 的根物体) 的 GetComponent 会补上组件
         public bool isPlaceholder;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -113,8 +112,6 @@ namespace UnityEngine
             for (int i = 0; i < arr.Length; i++) res[i] = (T)(object)arr[i];
             return res;
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver); }

@@ -103,7 +103,6 @@ namespace UnityEngine
 
         // 自身坐标系移动 (Space.Self)
         public void Translate(Vector3 translation) { position = position + rotation * translation; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 eulerAngles) { localRotation = quatLocal * Quaternion.Euler(eulerAngles); }
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
         public void Rotate(Vector3 axis, float angle) { localRotation = quatLocal * Quaternion.AngleAxis(angle, axis); }

@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine.WWW: reads a local path or file:// URL at once; other URLs answer an error.
-using System;
 using System.IO;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         byte[] arrBytes = new byte[0];
         string strError;
@@ -17,11 +16,8 @@ namespace UnityEngine
             else arrBytes = File.ReadAllBytes(path);
         }
 
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public string error { get { return strError; } }
         public byte[] bytes { get { return arrBytes; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(arrBytes).TrimStart('\uFEFF'); } }
-        public void Dispose() { }
     }
 }

@@ -10,13 +10,5 @@ namespace UnityEngine
         // max 含在内
         public static float Range(float min, float max) { return min + (max - min) * value; }
         public static float value { get { return (float)rnd.Next(0, 16777217) / 16777216f; } }
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = Range(0f, Mathf.PI * 2f), r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
     }
 }

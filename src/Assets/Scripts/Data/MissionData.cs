@@ -77,16 +77,11 @@ public class MissionData
     {
         bool isRiChang = type == Read_Data_33.Enum_ReadType.RiChang;
         GodBLL.ins.enum_MissionType_Load = isRiChang ? GodBLL.Enum_MissionType_Load.日常任务 : GodBLL.Enum_MissionType_Load.成就;
-        string[,] rows = new string[data.GetLength(0), data.GetLength(1)];
+        List<MissionCondition> list = isRiChang ? listRiChang : listChengJiu;
         for (int i = 0; i < data.GetLength(0); i++)
         {
-            string[] row = Read_Data_33.GetRow(data, i);
-            for (int k = 0; k < row.Length; k++) rows[i, k] = row[k];
-        }
-        List<MissionCondition> list = isRiChang ? listRiChang : listChengJiu;
-        for (int i = 0; i < rows.GetLength(0); i++)
-        {
-            MissionCondition con = new MissionCondition(rows, i);
+            for (int k = 0; k < data.GetLength(1); k++) data[i, k] = data[i, k].Trim(); // 去掉换行
+            MissionCondition con = new MissionCondition(data, i);
             con.dataMission = new CollectData();
             list.Add(con);
         }
@@ -228,7 +223,7 @@ public class MissionData
 
         con.enumChengJiuState = MissionCondition.Enum_ChengJiuState.YiLingQu;
         GodBLL.publicData.JinBi_Add(con.iAwardMoney);
-        GodBLL.publicData.attrChengJiu += con.iPoint;
+        GodBLL.publicData.ChengJiu_Add(con.iPoint);
         if (!string.IsNullOrEmpty(con.strAwardItem) && con.strAwardItem != "0")
         {
             string[] spl = con.strAwardItem.Split('*');
