@@ -526,7 +526,6 @@ public class GameMainBLL : ParentBLL
 		
 		
 		trans.name = strName;
-		trans.tag = "Player";	// 英雄预制件的标签 (预制件没写出来)
 		PlayerCamera camera = trans.GetComponent<PlayerCamera>();
 		if(camera)
 			camera.cameraObject = this.mainCamera.gameObject;
@@ -845,7 +844,6 @@ public class GameMainBLL : ParentBLL
 				
 				if(trans)
 				{
-					trans.GetComponent<PauseView>();	// 暂停界面的脚本 (预制件上的)
 					Footprint_CS.isOpenFoot = true;
 					Footprint_CS.PressIn(GameRootBLL.ins.gameObject);
 				}

@@ -31,7 +31,6 @@ public class SE_ShortcutKey : MonoBehaviour {
         if (stageObj)
         {
             dradevan.Tools.ConstValue.SetTempValue(dradevan.Tools.ConstValue.TempKeys.StageName, stageName);
-            stageObj.GetComponent<GameMainBLL>();
             objGame = PathologicalGames.PoolManager.Pools[Enum_PoolName.God.ToString()].Spawn(stageObj.transform).gameObject;
             GameObject objLoading = Instantiate(Resources.Load(dradevan.Tools.ConstTools.GetPrefabPath("BigLoadingRoot", Enum_PrefabType.UI))) as GameObject;
             objLoading.GetComponent<BigLoadingBLL>().game = objGame.GetComponent<GameRootBLL>().currentBLL as GameMainBLL;

@@ -71,6 +71,7 @@ namespace UnityEngine
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!bStub && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                     if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+                    if (!bStub && f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1) continue; // 多维数组 Unity 不序列化: 克隆的是字段初值
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
         }

@@ -64,7 +64,7 @@ namespace UnityEngine
             {
                 GameObject go = new GameObject(parts[0], false);
                 for (int i = 1; i < parts.Length; i++) SetValue(go, parts[i]);
-                if (folder == "Prefabs/UI") Engine.WirePlaceholder(go); // 界面预设只写出几个值, 其余同占位
+                if (folder == "Prefabs/UI" || folder == "Prefabs/Hero") Engine.WirePlaceholder(go); // 界面和英雄的预设只写出几个值, 其余同占位
                 dicAsset[key] = obj = go;
             }
             return (GameObject)obj;
@@ -102,13 +102,16 @@ namespace UnityEngine
             return obj;
         }
 
-        // "[子物体路径/]组件.字段=值" ("字段=" 留空); 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z", List 和数组的是 "a;b"
+        // "[子物体路径/]组件.字段=值" ("字段=" 留空; 只写 "[子物体路径/]组件" 是挂上它; "GameObject.activeSelf=False" 是不激活); 引用字段 (物体、组件) 的值是子物体路径, Vector3 的值是 "x,y,z", List 和数组的是 "a;b"
         static void SetValue(GameObject go, string item)
         {
+            if (item.IndexOf('=') < 0) item += ".="; // 只写 "[子物体/]组件": prefab 上挂着这个脚本, 不设值
             int eq = item.IndexOf('='), slash = item.LastIndexOf('/', eq), dot = item.IndexOf('.', slash + 1);
             Transform t = slash > 0 ? Child(go.transform, item.Substring(0, slash)) : go.transform;
             Type type = FindType(item.Substring(slash + 1, dot - slash - 1));
+            if (type == typeof(GameObject)) { t.gameObject.SetActive(bool.Parse(item.Substring(eq + 1))); return; } // "[子物体/]GameObject.activeSelf=False"
             Component c = t.gameObject.GetComponent(type) ?? t.gameObject.AddComponent(type);
+            if (eq == dot + 1) return;
             string field = item.Substring(dot + 1, eq - dot - 1), value = item.Substring(eq + 1);
             if (value == "") { c.engLeftEmpty.Add(field); return; } // "字段=": prefab 里是空的 (代码运行时才设), 不连
             FieldInfo f = type.GetField(field);

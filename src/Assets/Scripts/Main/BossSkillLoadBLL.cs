@@ -285,7 +285,6 @@ public class BigLoadingBLL : MonoBehaviour
         if (objInGame)
         {
              //实例化 game Object
-            objInGame.GetComponent<GameMainBLL>();
             Transform transGo = PoolManager.Pools[Enum_PoolName.God.ToString()].Spawn(objInGame.transform);
             transGo.name = transGo.name.Substring(0, name.Length);
             game = transGo.GetComponent<GameRootBLL>().currentBLL as GameMainBLL;

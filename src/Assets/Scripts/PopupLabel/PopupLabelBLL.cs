@@ -68,7 +68,7 @@ public class PopupLabelBLL : MonoBehaviour
     public static void ShowLabel(Vector3 startPosition, string title, Color colorTitle)
     {
         if (ins == null) {
-            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform); trans.GetComponent<PopupLabelBLL>(); // 预制件上的脚本
+            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform);
             trans.localPosition = new Vector3(1234, 321, 0);
         }
         ins.AddLabel(Enum_Type.Label, startPosition, title, string.Empty,colorTitle,Color.white, string.Empty, false);
@@ -77,7 +77,7 @@ public class PopupLabelBLL : MonoBehaviour
     public static void ShowLabelAndIcon(Vector3 startPosition, string strValue, Color colorValue, string spriteName)
     {
         if (ins == null) {
-            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform); trans.GetComponent<PopupLabelBLL>(); // 预制件上的脚本
+            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform);
             trans.localPosition = new Vector3(1234, 321, 0);
         }
         ins.AddLabel(Enum_Type.LabelAndIcon, startPosition, string.Empty, strValue,Color.white,colorValue, spriteName,false);
@@ -86,7 +86,7 @@ public class PopupLabelBLL : MonoBehaviour
     public static void ShowEarnItem(Vector3 startPosition, string itemName, string itemNum, string spriteName)
     {
         if (ins == null) {
-            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform); trans.GetComponent<PopupLabelBLL>(); // 预制件上的脚本
+            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform);
             trans.localPosition = new Vector3(1234, 321, 0);
         }
         ins.AddLabel(Enum_Type.EarnItem, startPosition, itemName, itemNum,Color.white,Color.white, spriteName, false);
@@ -95,7 +95,7 @@ public class PopupLabelBLL : MonoBehaviour
     public static void ShowEarnItem(Vector3 startPosition, string itemName, string itemNum, string spriteName,bool isSub)
     {
         if (ins == null) {
-            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform); trans.GetComponent<PopupLabelBLL>(); // 预制件上的脚本
+            Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.PopupLabelRoot.ToString(), Enum_PrefabType.UI, GodBLL.ins.transform);
             trans.localPosition = new Vector3(1234, 321, 0);
         }
         ins.AddLabel(Enum_Type.EarnItem, startPosition, itemName, itemNum, Color.white, Color.white, spriteName, isSub);

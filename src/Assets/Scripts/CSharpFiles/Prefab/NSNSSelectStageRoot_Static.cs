@@ -111,7 +111,6 @@ public class NSNSSelectStageRoot_Static : MonoBehaviour
         if (objFirstPrefab)
         {
             Transform transFirstRoot = PoolManager.Pools[Enum_PoolName.God.ToString()].Spawn(objFirstPrefab.transform);
-            transFirstRoot.GetComponent<BigLoadingBLL>();
             LoadArrData();
             ConstValue.isScreenTouch = false;//不能touch
         }
@@ -279,7 +278,6 @@ public class NSNSSelectStageRoot_Static : MonoBehaviour
         {
             ConstValue.enumLoadStageMode = Enum_StageMode.无尽模式;
             Transform transFirstRoot = PoolManager.Pools[Enum_PoolName.God.ToString()].Spawn(objFirstPrefab.transform);
-            transFirstRoot.GetComponent<BigLoadingBLL>();
             ConstValue.isEndless = true;
             ConstValue.isScreenTouch = false;
             DestroyImmediate(gameObject.transform.parent.gameObject);

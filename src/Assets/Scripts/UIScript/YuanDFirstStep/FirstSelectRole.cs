@@ -60,7 +60,6 @@ public class FirstSelectRole : MonoBehaviour
 		PlayerPrefs.Save();
 
 		Transform trans = ConstTools.NewPrefab(Enum_PrefabName.NSNSSelectStageRoot_33.ToString(),Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
-		trans.GetComponent<NSNSSelectStageRoot_Dynamic>();
 		DestroyImmediate(transform.parent.gameObject);
 	}
 

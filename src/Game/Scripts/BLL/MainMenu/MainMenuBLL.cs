@@ -300,7 +300,6 @@ public class MainMenuBLL : MonoBehaviour
 		{
 			Transform objPrefab = ConstTools.NewPrefab(Enum_PrefabName.OneDayUiRoot_33.ToString(), 
 			    Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
-			objPrefab.GetComponent<OneDayUiRoot>();
 			objPrefab.localPosition = new Vector3(-3000, -3000, 0);
 		}
 		else 
@@ -363,7 +362,6 @@ public class MainMenuBLL : MonoBehaviour
         isInitSetting = true;
         objMusic.SetActive(SoundManager.soundOn);
         objEffect.SetActive(SoundManager.soundEffect);
-        objPhone1.SetActive(false); objPhone2.SetActive(false); objPhone3.SetActive(false); // 预制件里三个勾都不显示
         if (GodBLL.quality == Enum_Quality.Low)
         {
             ClickPhone1();
@@ -400,14 +398,13 @@ public class MainMenuBLL : MonoBehaviour
     {
         if (StoryBLL.IsShowStory()) // 剧情
         {
-            ConstTools.NewPrefab(Enum_PrefabName.StoryRoot.ToString()).GetComponent<StoryBLL>();
+            ConstTools.NewPrefab(Enum_PrefabName.StoryRoot.ToString());
             DestroyMenu();
             return;
         }
         Transform trans = ConstTools.NewPrefab(Enum_PrefabName.NSNSSelectStageRoot_33.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
         if (trans)
         {
-            trans.GetComponent<NSNSSelectStageRoot_Dynamic>();
             GodBLL.publicData.liBaoPushBLL.StartPush(LiBaoPushBLL.Enum_ViewType.选关界面);
 
             DestroyMenu();
@@ -470,7 +467,6 @@ public class MainMenuBLL : MonoBehaviour
     public void ClickGongGao()
     {
         Transform objPrefab = ConstTools.NewPrefab("HuoDong_View_UiRoot", Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
-        objPrefab.GetComponent<HuoDongUiRoot_CS>();
     }
 
     public void ClickSetting()
@@ -537,7 +533,6 @@ public class MainMenuBLL : MonoBehaviour
         Transform trans = ConstTools.NewPrefab(Enum_PrefabName.ChengJiuUiRoot_33.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
         if (trans)
         {
-            trans.GetComponent<AchieveRoot>(); // prefab 上的脚本
             GodBLL.publicData.liBaoPushBLL.StartPush(LiBaoPushBLL.Enum_ViewType.成就);
             DestroyMenu();
         }
@@ -548,7 +543,6 @@ public class MainMenuBLL : MonoBehaviour
         Transform trans = ConstTools.LoadNewPrefab(Enum_PrefabName.WeaponRoot_New_2.ToString(), Enum_PrefabType.UI, objOtherParent.transform);
         if (trans)
         {
-            trans.GetComponent<WeaponRoot>(); // prefab 上的脚本
             ConstValue.iZhuangBeiState = 6;
         }
     }
@@ -582,7 +576,6 @@ public class MainMenuBLL : MonoBehaviour
         if (trans)
         {
             DaoJuUiRoot.typeEnter = DaoJuUiRoot.EnumTypeEnter.DaoJu_LiBao;
-            trans.GetComponent<DaoJuUiRoot>();
             DestroyMenu();
         }
     }
@@ -593,7 +586,6 @@ public class MainMenuBLL : MonoBehaviour
         if (trans)
         {
             DaoJuUiRoot.typeEnter = DaoJuUiRoot.EnumTypeEnter.DaoJu_ShengJi;
-            trans.GetComponent<DaoJuUiRoot>();
             GodBLL.publicData.liBaoPushBLL.StartPush(LiBaoPushBLL.Enum_ViewType.道具);
             DestroyMenu();
         }
@@ -609,7 +601,6 @@ public class MainMenuBLL : MonoBehaviour
         Transform trans = ConstTools.NewPrefab(Enum_PrefabName.HuaZhuangJianRoot_33.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
         if (trans)
         {
-            trans.GetComponent<HuaZhuangJianRoot>(); // prefab 上的脚本
             GodBLL.publicData.liBaoPushBLL.StartPush(LiBaoPushBLL.Enum_ViewType.我的冲客);
             DestroyImmediate(transform.parent.gameObject);
         }
@@ -626,7 +617,6 @@ public class MainMenuBLL : MonoBehaviour
         Transform trans = ConstTools.NewPrefab(Enum_PrefabName.ActiveModel.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
         if (trans)
         {
-            trans.GetComponent<Active_CS>(); // prefab 上的脚本
             DestroyImmediate(transform.parent.gameObject);
         }
     }
@@ -653,7 +643,6 @@ public class MainMenuBLL : MonoBehaviour
         Transform trans = ConstTools.NewPrefab(Enum_PrefabName.MissionView_33.ToString(), Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
         if (trans)
         {
-            trans.GetComponent<MissionView_New>(); // prefab 上的脚本
             GodBLL.publicData.liBaoPushBLL.StartPush(LiBaoPushBLL.Enum_ViewType.任务);
             DestroyMenu();
 
@@ -722,7 +711,6 @@ public class MainMenuBLL : MonoBehaviour
         Transform trans = ConstTools.NewPrefab("UI_KeFu", Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
         if (trans)
         {
-            trans.GetComponent<UI_KeFu_View_CS>();
         }
     }
 
@@ -731,8 +719,6 @@ public class MainMenuBLL : MonoBehaviour
         Transform trans = ConstTools.NewPrefab("ZhuanPan_View_UiRoot", Enum_PrefabType.UI, Enum_PoolName.UI.ToString());
         if (trans)
         {
-            trans.GetComponent<ZhuanPanUiRoor_CS>(); // prefab 上的脚本
-            trans.FindChild("ZhuanPan").GetComponent<UI_ZhuanPan_CS>(); // 转盘
         }
     }
 

@@ -186,7 +186,7 @@ public class StoryBLL : MonoBehaviour
         }
         else if (!PlayerPrefs.HasKey(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString())) // 第一次: 先选主角, 选好了再选关
         {
-            ConstTools.NewPrefab(Enum_PrefabName.SelectRoleRoot_33.ToString()).Find("FirstSelectRole").GetComponent<FirstSelectRole>();
+            ConstTools.NewPrefab(Enum_PrefabName.SelectRoleRoot_33.ToString());
         }
         else
         {
