@@ -81,17 +81,7 @@ namespace dradevan.Item {
 
         }
 
-        //没有物理：玩家跑进本段的碰撞盒（SetCollider）时，和碰到它一样
-        bool isPlayerIn = false;
-        void Update() {
-            if (!isPlayerIn && PlayerManager.ins != null && collider.bounds.Contains(PlayerManager.ins.posRoleInMiddle)) {
-                isPlayerIn = true;
-                OnTriggerEnter(PlayerManager.ins.collider);
-            }
-        }
-
         void OnSpawned() {
-            isPlayerIn = false;
             if (objTempRoot) {
                 objTempRoot = null;
             }

@@ -24,10 +24,15 @@ namespace PathologicalGames
             }
         }
 
+        // 要的名字就是池的名字 (物体名 poolName + "Pool"); 先设好名字再醒
         public SpawnPool Create(string poolName)
         {
             GameObject owner = new GameObject(poolName + "Pool");
-            return owner.AddComponent<SpawnPool>();
+            owner.SetActive(false);
+            SpawnPool pool = owner.AddComponent<SpawnPool>();
+            pool.poolName = poolName;
+            owner.SetActive(true);
+            return pool;
         }
 
         internal void Add(SpawnPool pool) { dicPools[pool.poolName] = pool; }

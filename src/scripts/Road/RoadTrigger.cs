@@ -17,22 +17,16 @@ namespace dradevan.Road
             isEnter = false;
         }
 
-        //没有物理：玩家沿路跑过触发器所在处（这块路的范围里），和碰到它一样
-        void Update()
-        {
-            if (isEnter || PlayerManager.ins == null) return;
-            Vector3 pos = transform.InverseTransformPoint(PlayerManager.ins.posRoleInMiddle);
-            if (pos.z >= 0 && pos.z < 55.9f && Mathf.Abs(pos.x) < 27.95f)
-            {
-                OnTriggerEnter(PlayerManager.ins.collider);
-            }
-        }
-
         public void OnTriggerEnter(Collider colliderObj)
         {
             if (isEnter || !colliderObj.tag.Equals("Player")) return;
             isEnter = true;
             RoadManager.ins.OnTriggerEnterEvent(type, roadNode);
+        }
+
+        public void OnTriggerExit(Collider colliderObj)
+        {
+            if (colliderObj.tag.Equals("Player")) RoadManager.ins.OnTriggerExitEvent(type, roadNode);
         }
     }
 }

@@ -1,10 +1,13 @@
-// Stand-in for Unity's engine types Collider, BoxCollider, SphereCollider, CapsuleCollider, MeshCollider and Collision: they hold their shape; no physics.
+// Stand-in for Unity's engine types Collider, BoxCollider, SphereCollider, CapsuleCollider, MeshCollider and Collision: they hold
+// their shape; the physics stand-in (Physics.Step) uses those whose shape was given (by a prefab line or by the game's code).
 namespace UnityEngine
 {
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
+        // 形状给过 (预设的一行或游戏代码设过): 占位规则补上的碰撞器不知道多大, 不参加物理, 只走 host 的 touch
+        internal bool engShaped;
 
         // 世界空间的包围盒
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -24,34 +27,39 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
-        public Vector3 size = Vector3.one;
+        Vector3 v3Center = Vector3.zero, v3Size = Vector3.one;
 
-        public override Bounds bounds { get { return WorldBounds(center, size); } }
+        public Vector3 center { get { return v3Center; } set { v3Center = value; engShaped = true; } }
+        public Vector3 size { get { return v3Size; } set { v3Size = value; engShaped = true; } }
+        public override Bounds bounds { get { return WorldBounds(v3Center, v3Size); } }
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
+        Vector3 v3Center = Vector3.zero;
+        float fRadius = 0.5f;
 
-        public override Bounds bounds { get { return WorldBounds(center, Vector3.one * radius * 2f); } }
+        public Vector3 center { get { return v3Center; } set { v3Center = value; engShaped = true; } }
+        public float radius { get { return fRadius; } set { fRadius = value; engShaped = true; } }
+        public override Bounds bounds { get { return WorldBounds(v3Center, Vector3.one * fRadius * 2f); } }
     }
 
     public class CapsuleCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        public float height = 2f;
+        Vector3 v3Center = Vector3.zero;
+        float fRadius = 0.5f, fHeight = 2f;
         public int direction = 1;       // 0: X, 1: Y, 2: Z
 
+        public Vector3 center { get { return v3Center; } set { v3Center = value; engShaped = true; } }
+        public float radius { get { return fRadius; } set { fRadius = value; engShaped = true; } }
+        public float height { get { return fHeight; } set { fHeight = value; engShaped = true; } }
         public override Bounds bounds
         {
             get
             {
-                Vector3 size = Vector3.one * radius * 2f;
-                size[direction] = Mathf.Max(height, radius * 2f);
-                return WorldBounds(center, size);
+                Vector3 size = Vector3.one * fRadius * 2f;
+                size[direction] = Mathf.Max(fHeight, fRadius * 2f);
+                return WorldBounds(v3Center, size);
             }
         }
     }
@@ -60,7 +68,7 @@ namespace UnityEngine
     {
     }
 
-    // 碰撞信息: 对方物体 (host 的 touch 命令构造)
+    // 碰撞信息: 对方物体 (物理步和 host 的 touch 命令构造)
     public class Collision
     {
         public Collision(GameObject other) { gameObject = other; }

@@ -38,7 +38,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(src.name, false);
-            go.tag = src.tag; go.engActiveSelf = src.engActiveSelf; go.isPlaceholder = src.isPlaceholder;
+            go.tag = src.tag; go.engActiveSelf = src.engActiveSelf; go.isPlaceholder = src.isPlaceholder; go.engPrefab = src.engPrefab; go.engContainer = src.engContainer;
             Transform ts = src.transform, tn = go.transform;
             tn.localPosition = ts.localPosition; tn.localRotation = ts.localRotation; tn.localScale = ts.localScale;
             map[src] = go;

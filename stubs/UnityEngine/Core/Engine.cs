@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static List<InvokeNode> lstInvoke = new List<InvokeNode>();
         static Dictionary<ValueTuple<Type, string, bool>, MethodInfo> dicMethod = new Dictionary<ValueTuple<Type, string, bool>, MethodInfo>();
         static int iWireDepth;
+        static float fFixedTime;        // 还没走的物理时间 (按 timeScale 缩放)
         static List<MonoBehaviour> lstWakeLater = new List<MonoBehaviour>();
 
         internal class InvokeNode { public MonoBehaviour mb; public string strMethod; public float fTime, fRate; }
@@ -33,6 +34,8 @@ namespace UnityEngine
             Input.Reset();
             GUI.Reset();
             Resources.Reset();
+            Physics.Reset();
+            fFixedTime = 0f;
         }
 
         public static void RunFrames(int n)
@@ -47,7 +50,12 @@ namespace UnityEngine
             List<MonoBehaviour> lst = ActiveBehaviours();
             foreach (MonoBehaviour mb in lst)
                 if (!mb.engStarted && Live(mb)) { mb.engStarted = true; CallAuto(mb, "Start"); }
-            foreach (MonoBehaviour mb in lst) if (Live(mb)) Call(mb, "FixedUpdate", null, false);
+            // 物理步: 每 fixedDeltaTime 的游戏时间一步, FixedUpdate 然后物理
+            for (fFixedTime += Time.deltaTime; fFixedTime >= Time.fixedDeltaTime - 0.0001f; fFixedTime -= Time.fixedDeltaTime)
+            {
+                foreach (MonoBehaviour mb in lst) if (Live(mb)) Call(mb, "FixedUpdate", null, false);
+                Physics.Step(Time.fixedDeltaTime);
+            }
             foreach (MonoBehaviour mb in lst) if (Live(mb)) Call(mb, "Update", null, false);
             RunInvokes();
             RunCoroutines(false);
@@ -344,7 +352,7 @@ namespace UnityEngine
             return lst;
         }
 
-        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体 (一个组件的两个字段不连同一个), 没有就挂一个空的占位子物体;
+        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体 (一个组件的两个字段不连同一个), 没有就挂一个空的占位子物体 (场景里的物体的: 空容器, 找不到的子物体不补);
         // 场景连上的引用数组 (长度场景才知道): iWireArray 个占位子物体;
         // 第 3 层不再挂新的游戏组件 (挂上的连不到, 字段全空; 占位挂占位不会没完)
         const int iWireArray = 8;
@@ -401,6 +409,8 @@ namespace UnityEngine
         {
             GameObject child = new GameObject(name);
             child.isPlaceholder = true;
+            child.engPrefab = c.gameObject.engPrefab;
+            child.engContainer = !child.engPrefab;      // 场景连上的: 空容器
             child.transform.SetParent(c.transform, false);
             return t == typeof(GameObject) ? (Object)child : child.GetComponent(t);
         }

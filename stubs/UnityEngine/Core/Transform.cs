@@ -48,7 +48,7 @@ namespace UnityEngine
             return false;
         }
 
-        // 相对路径 "a/b", 不活动的子物体也找; 占位物体 (prefab 没写) 的子物体找不到就补一个空的占位子物体
+        // 相对路径 "a/b", 不活动的子物体也找; 占位物体 (prefab 没写) 的子物体找不到就补一个空的占位子物体, 场景的空容器里不补
         public Transform Find(string name)
         {
             Transform t = this;
@@ -57,10 +57,11 @@ namespace UnityEngine
                 Transform found = null;
                 foreach (Transform ch in t.engChildren)
                     if (ch.name == part) { found = ch; break; }
-                if (found == null && t.gameObject.isPlaceholder)
+                if (found == null && t.gameObject.isPlaceholder && !t.gameObject.engContainer)
                 {
                     GameObject child = new GameObject(part);
                     child.isPlaceholder = true;
+                    child.engPrefab = t.gameObject.engPrefab;
                     child.transform.SetParent(t, false);
                     found = child.transform;
                 }
