@@ -18,7 +18,7 @@ public class BossTests : TestScene
     [Fact]
     public void BossActivatesAtItsTriggerLosesLifeToTheSkillAndDies()
     {
-        StartStageOne();
+        StartRun();
         ZhutianTongzi boss = MeetBoss();
         boss.transform.Find("skill").GetComponent<MeleeNormalSkill>().enabled = false;
         Frames(150);
@@ -54,9 +54,8 @@ public class BossTests : TestScene
     [Fact]
     public void BossMeleeInThePlayersLaneTakesAHeart()
     {
-        StartStageOne();
-        ZhutianTongzi boss = MeetBoss();
-        boss.transform.position += Vector3.up * (PlayerManager.ins.transform.position.y - boss.transform.position.y); // 玩家还悬在出生高度 (没有落地的碰撞), Boss 站在路面
+        StartRun();
+        MeetBoss();
         int iHeart = PlayerManager.ins.iHeart;
         Frames(300);
         Assert.True(PlayerManager.ins.iHeart < iHeart);
@@ -66,7 +65,7 @@ public class BossTests : TestScene
     [Fact]
     public void EnemyHitByTheAttackFliesOutAndDropsCoins()
     {
-        StartStageOne();
+        StartRun();
         Frames(60);
         Transform enemy = GameObject.Find(strItems + "003/001").transform;
         Vector3 pos = enemy.position;
@@ -84,7 +83,7 @@ public class BossTests : TestScene
     [Fact]
     public void QteAnsweredRightWinsAndWrongLoses()
     {
-        StartStageOne();
+        StartRun();
         GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
         foreach (bool bRight in new bool[] { true, false })
         {

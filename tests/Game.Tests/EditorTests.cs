@@ -212,6 +212,41 @@ public class EditorTests : TestScene
         Assert.True(PlayerManager.ins.transform.position.z > pos.z);
     }
 
+    // 场景编辑器, 用户的操作 (host 的命令, 同 README): 直路组 001 上放两个物件组, 后一个接在前一个后面; 左弯连起直路组 000 和 001
+    // (UpdateRoadConnect): 001 转到弯后, 它的两个物件组跟着它
+    [Fact]
+    public void ItemGroupsOnAStraightFollowOneAnotherAndMoveWithIt()
+    {
+        SaveStageOneItemGroups();
+        SE_StraightManager.iStraightIndex = 0;
+        Start("SE_Manager", "GodBLL");
+        string add = "SE_Manager/scriptAddDiWuManager/", list = "SE_Manager/objDiWuList/";
+        string[] lines = {
+            "set " + add + "scriptDiWuList SE_DiWuListManager scriptStraightManager SE_Manager/objStraightParent", "frames 1",   // 场景里连上的
+            "set SE_Manager/objStraightParent/scriptCurrentRoadGroup GameObject active false",
+            "set " + add + "popupListName UIPopupList eventReceiver SE_Manager/scriptAddDiWuManager",
+            "set " + add + "popupListName UIPopupList functionName SetCurrentSelected", "frames 1",
+            "set " + add + "popupListName UIPopupList value Stage_1_01", "click " + add + "AddCurrentSelected", "frames 1",
+            "set " + list + "000/000-Stage_1_01 SE_DiWuGroupInfo isAddGrounds true",
+            "set SE_Manager/objStraightParent SE_StraightManager add true", "frames 2",
+            "set SE_Manager/objStraightParent/001 SE_StraightGroup isSelected true", "frames 1",
+            "set " + add + "popupListName UIPopupList value Stage_1_02", "click " + add + "AddCurrentSelected", "frames 1",
+            "set " + add + "popupListName UIPopupList value Stage_1_01", "click " + add + "AddCurrentSelected", "frames 1",
+            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo listName Road_City_Left",
+            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
+            "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iStartIndex 0",
+            "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iEndIndex 1" };
+        foreach (string line in lines) Assert.Equal("", Cmd(line));
+        Transform first = GameObject.Find(list + "001/000-Stage_1_02").transform, second = GameObject.Find(list + "001/001-Stage_1_01").transform;
+        Assert.True((second.position - first.position - Vector3.forward * 112).magnitude < 0.01f);
+        Cmd("click SE_Manager/UpdateRoadConnect");
+        Frames(1);
+        Transform straight = GameObject.Find("SE_Manager/objStraightParent/001").transform;
+        Assert.True(straight.position.magnitude > 100f);
+        Assert.True((first.position - straight.position).magnitude < 0.01f);
+        Assert.True((second.position - first.position - straight.forward * 112).magnitude < 0.01f);
+    }
+
     // 存一个物件组再读回来: 同样的物件、跑道、事件
     [Fact]
     public void ItemGroupIsSavedAndLoadedBack()

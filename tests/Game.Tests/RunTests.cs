@@ -6,15 +6,6 @@ using dradevan.Item;
 
 public class RunTests : TestScene
 {
-    // 选第一关, 开始界面点"开始", 读取条走完: 关卡 (StreamStage/Stage_1.btb) 建好, 英雄在跑
-    PlayerManager StartRun()
-    {
-        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);   // 教学关已通过, 自由操作
-        StartStageOne();
-        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
-        return PlayerManager.ins;
-    }
-
     // 向左划: 换到左边的跑道, 一直向前跑
     [Fact]
     public void SwipeLeftChangesLane()
@@ -33,16 +24,20 @@ public class RunTests : TestScene
 
     static int AnimatorState(PlayerManager pm) { return pm.playerAnimator.GetComponent<Animator>().GetInteger("iAnimatorState"); }
 
-    // 向上划跳起, 落地接着跑; 向下划滑铲, 铲完接着跑
+    // 英雄从出生的高处落到路面上跑; 向上划跳起, 落回路面接着跑; 向下划滑铲, 铲完接着跑
     [Fact]
     public void SwipeUpJumpsAndSwipeDownSlides()
     {
         PlayerManager pm = StartRun();
+        float fGround = pm.transform.position.y;
+        Assert.InRange(fGround, 0f, 0.01f);    // 轴心在路面 (transGround), 隔着接触距离
         Cmd("swipe up");
-        Frames(10);
+        Frames(20);
         Assert.Equal((int)Enum_PlayerAnimatorState.jump, AnimatorState(pm));
-        Frames(60);
+        Assert.True(pm.transform.position.y > fGround + 2f);
+        Frames(50);
         Assert.Equal((int)Enum_PlayerAnimatorState.moubing, AnimatorState(pm));
+        Assert.Equal(fGround, pm.transform.position.y, 3);
         Cmd("swipe down");
         Frames(10);
         Assert.Equal((int)Enum_PlayerAnimatorState.crouchWalk, AnimatorState(pm));
@@ -50,14 +45,17 @@ public class RunTests : TestScene
         Assert.Equal((int)Enum_PlayerAnimatorState.moubing, AnimatorState(pm));
     }
 
-    // 碰到金币: 金币加一, 存进存档; 这一关赚的也加一
+    // 跳在半空碰到金币: 金币加一, 存进存档; 这一关赚的也加一; 金币是触发器, 跳跃不断
     [Fact]
     public void TouchingACoinAddsAndSavesIt()
     {
         PlayerManager pm = StartRun();
         int coins = GodBLL.publicData.attrJinBi;
+        Cmd("swipe up");
+        Frames(10);
         Cmd("touch " + strPlayer + " " + Trigger("Item_Money", "Eat"));
         Frames(2);
+        Assert.Equal((int)Enum_PlayerAnimatorState.jump, AnimatorState(pm));
         Assert.Equal(coins + 1, GodBLL.publicData.attrJinBi);
         Assert.Equal(1, GameMainBLL.ins.iStageEarnMoney);
         Assert.Equal(coins + 1, new PublicData().attrJinBi);
@@ -137,23 +135,14 @@ public class RunTests : TestScene
         Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
     }
 
-    // 关底: 碰过关触发器, 再碰终点柱子前的胜利触发器
-    void TouchWinTriggers()
-    {
-        foreach (Enum_ItemTriggerEffectType effect in new[] { Enum_ItemTriggerEffectType.ShowWin, Enum_ItemTriggerEffectType.SetTimeScaleWhenWin })
-            Cmd("touch " + strPlayer + " " + Trigger(n => n.triggerEffectType == effect, "000"));
-    }
-
-    // 跑过弯道到关底, 碰胜利触发器, 跑过柱子: 过关, 星存下, 结算界面显示金币 (吃的一个 + 三星奖励 300); 没吃骰子不摇奖
+    // 跑过弯道到关底, 跑过胜利触发器和柱子: 过关, 星存下, 结算界面显示金币 (吃的一个 + 三星奖励 300); 没吃骰子不摇奖
     [Fact]
     public void ReachingTheEndWinsSavesStarsAndShowsCoins()
     {
         StartRun();
         int coins = GodBLL.publicData.attrJinBi;
         Cmd("touch " + strPlayer + " " + Trigger("Item_Money", "Eat"));
-        Frames(620);
-        TouchWinTriggers();
-        Frames(700);
+        Frames(1320);
         Assert.Equal(Enum_GameState.Account, GodBLL.gameState);
         Assert.Equal(3, GodBLL.ins.GetPrefab_StageStar(1));
         Assert.Equal((coins + 1 + 300).ToString(), GameObject.Find("GodBLL/UI/GameAccountUiRoot_33/objRT/AnchorRT2/label_jinbi").GetComponent<UILabel>().text);
@@ -167,8 +156,7 @@ public class RunTests : TestScene
         StartRun();
         Frames(620);
         Cmd("touch " + strPlayer + " " + Trigger("Item_TouZi", "Eat"));
-        TouchWinTriggers();
-        Frames(300);
+        Frames(600);
         Assert.NotNull(GameObject.Find("GodBLL/UI/GameAccountUiRoot_33"));
         Assert.Equal("1", GameObject.Find("GodBLL/UI/ChouJiangRoot/labelTime").GetComponent<UILabel>().text);
     }

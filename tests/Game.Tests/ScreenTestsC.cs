@@ -5,7 +5,7 @@ using dradevan.Tools;
 // 主菜单点进去的: iOS 充值商店
 public class ScreenTestsC : TestScene
 {
-    // 右上角的 "+": 充值商店; 人民币的走商店 (不付钱: 什么也不给), 金币用钻石买
+    // 右上角的 "+": 充值商店; 人民币的走商店 (不付钱: 什么也不给), 金币用钻石买; 返回后别的界面照常打开
     [Fact]
     public void CoinShopBuysThroughTheStoreAndCoinsWithDiamonds()
     {
@@ -29,6 +29,14 @@ public class ScreenTestsC : TestScene
         Cmd("click GodBLL/God/MessageBox001/ClickButtonYes");
         Assert.Equal(110, GodBLL.publicData.attrGouYu);
         Assert.Equal(2000, GodBLL.publicData.attrJinBi);
+
+        // 返回; 之后打开的界面 (排行榜) 照样在 UI 池里
+        Cmd("click GodBLL/UI/IosShop_New/Anchors/Anchor-Botton/BottonButton/back");
+        Frames(2);
+        Cmd("click " + strMenu + "ClicPaiHangBang");
+        Frames(3);
+        Transform ui = Object.FindObjectOfType<PaiHangRoot>().transform.parent;
+        Assert.Equal("GodBLL/UI", ui.parent.name + "/" + ui.name);
     }
 
     // 解锁冲客: 金币, 成就, 和 N 个粉丝碎片 (40019, 刀兵掉落)

@@ -4,18 +4,15 @@ using dradevan.Item;
 
 public class TeachTests : TestScene
 {
-    // 第一关物件组里这种教学触发器的路径 (touch 用)
-    static string TeachTrigger(Enum_ItemTriggerEffectType type) { return Trigger(n => n.triggerEffectType == type, "000"); }
-
-    // 第一次玩第一关是教学: 停下要求左划, 划错不算; 左划了接着跑; 对话框"完成了基础操作", 点屏幕继续; 放开操作, 记下教学已完成, 再玩没有教学
+    // 第一次玩第一关是教学: 跑到教学触发器慢下来要求左划, 划错不算; 左划了接着跑; 再要求跳; 对话框"完成了基础操作", 点屏幕继续;
+    // 放开操作, 记下教学已完成, 再玩没有教学
     [Fact]
     public void FirstRunOfStageOneTeachesTheSwipes()
     {
         StartStageOne();
         PlayerManager pm = PlayerManager.ins;
         Assert.True(pm.isTeachModel);
-        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.TeachOperation));
-        Frames(5);
+        for (int i = 0; i < 300 && !pm.waitForInput; i++) Frames(1);
         Assert.True(pm.waitForInput);
         Assert.Contains("Teach_MoveLeft", Cmd("screen"));
         Cmd("swipe right");
@@ -23,20 +20,20 @@ public class TeachTests : TestScene
         Assert.True(pm.waitForInput);
         Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
         Cmd("swipe left");
-        Frames(30);
+        Frames(10);
         Assert.False(pm.waitForInput);
-        Assert.Equal(Enum_PlayerCurrentRoad.Left, pm.playerCurrentRoad);
         Assert.Equal(1f, Time.timeScale);
 
-        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.ShowDialog));
-        Frames(2);
+        for (int i = 0; i < 300 && !pm.waitForInput; i++) Frames(1);
+        Assert.Equal(Enum_PlayerCurrentRoad.Left, pm.playerCurrentRoad);
+        Assert.Contains("Teach_Jump", Cmd("screen"));
+        Cmd("swipe up");
+        for (int i = 0; i < 300 && GodBLL.gameState == Enum_GameState.Game_Running; i++) Frames(1);
         Assert.Equal(Enum_GameState.Game_UI_Pause, GodBLL.gameState);
         Assert.Contains("基础操作", Cmd("screen"));
         Cmd("click GodBLL/TeachPool/Teach_Dialog001/ContinueRun");
         Frames(2);
         Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
-        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.AllowOperation));
-        Cmd("touch " + strPlayer + " " + TeachTrigger(Enum_ItemTriggerEffectType.TeachFinish));
         Frames(2);
         Assert.False(pm.isTeachModel);
         Cmd("swipe right");

@@ -58,6 +58,15 @@ public abstract class TestScene : IDisposable
         Frames(150);
     }
 
+    // 教学关已通过 (存档), 自由操作: 第一关读取条走完, 关卡 (StreamStage/Stage_1.btb) 建好, 英雄在跑
+    protected PlayerManager StartRun()
+    {
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);
+        StartStageOne();
+        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
+        return PlayerManager.ins;
+    }
+
     protected string Cmd(string line)
     {
         string res = Program.Command(line);

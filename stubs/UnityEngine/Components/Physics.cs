@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine types Physics, Rigidbody and RigidbodyConstraints, and its physics step: a Rigidbody moves by its
 // velocity, with Physics.gravity when useGravity; coming down onto the top of a solid collider it stops there (OnCollisionEnter to
-// both), leaving every top it stood on it gets OnCollisionExit; its colliders overlapping a trigger's box get OnTriggerEnter (once
+// both) within the contact offset, leaving every top it stood on it gets OnCollisionExit; its colliders overlapping a trigger's box get OnTriggerEnter (once
 // per entry) and OnTriggerExit. Only colliders whose shape was given take part (Collider.engShaped); no rotation, no other contacts.
 using System;
 using System.Collections.Generic;
@@ -11,7 +11,8 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
-        const float fSkin = 0.01f;
+        const float fContactOffset = 0.01f;     // 同 Unity 的 Physics.defaultContactOffset: 落在顶面上, 停在这个距离之内
+        const float fSkin = 0.02f;
         static HashSet<ValueTuple<Collider, Collider>> setTrigger = new HashSet<ValueTuple<Collider, Collider>>();
 
         internal static void Reset() { setTrigger.Clear(); }
@@ -92,7 +93,7 @@ namespace UnityEngine
                 }
             if (ground != null)
             {
-                rb.transform.position += Vector3.up * (fTop - fNow);
+                rb.transform.position += Vector3.up * (fTop + fContactOffset * 0.5f - fNow);
                 rb.velocity = new Vector3(v.x, 0f, v.z);
                 if (rb.engGround == null) CollisionMsg(lstMine[0], ground, "OnCollisionEnter");
                 rb.engGround = ground;
