@@ -111,16 +111,9 @@ public class ScreenTestsB : TestScene
         Assert.Equal(1, data.levelWeapon);
 
         data.level = 2;
+        GodBLL.publicData.JinBi_Add(99); // 装备表: 升到2级 99 金币
         Cmd("click " + strRoot + "Click_LevelUp");
         Assert.Equal(2, GodBLL.roleData[(int)GodBLL.roleType].levelWeapon);
-    }
-
-    // 金币和转盘给的道具
-    int Owned()
-    {
-        int n = GodBLL.publicData.attrJinBi;
-        foreach (int id in new int[] { 40000, 40001, 40003, 40009 }) n += GodBLL.publicData.Get_JiangLi_DaoJu_Num(id);
-        return n;
     }
 
     [Fact]

@@ -12,7 +12,11 @@ public abstract class TestScene : IDisposable
 {
     protected readonly string strPrefsFile = Path.Combine(Path.GetTempPath(), "prefs_" + Guid.NewGuid().ToString("N") + ".json");
 
-    protected TestScene() { PlayerPrefs.strFilePath = strPrefsFile; }
+    protected TestScene()
+    {
+        PlayerPrefs.strFilePath = strPrefsFile;
+        dradevan.Tools.ConstValue.isGeted = false; // 新的进程: 还没看过今天的签到 (主菜单据此弹签到或推礼包)
+    }
 
     // 和 host 一样: 没有类名就是第一个场景
     protected void Start(params string[] names) { Program.BuildScene(names); }
@@ -32,6 +36,14 @@ public abstract class TestScene : IDisposable
         Cmd("click GodBLL/UI/StoryRoot/Quit");
         Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
         Frames(2);
+    }
+
+    // 金币和转盘给的道具
+    protected static int Owned()
+    {
+        int n = GodBLL.publicData.attrJinBi;
+        foreach (int id in new int[] { 40000, 40001, 40003, 40009 }) n += GodBLL.publicData.Get_JiangLi_DaoJu_Num(id);
+        return n;
     }
 
     // 最后弹出的提示框

@@ -41,10 +41,18 @@ public class LiBaoPushBLL
     /// </summary>
     public static bool bPushForbidden = false;
 
-    // 每个界面推送的礼包ID
-    private static Dictionary<Enum_ViewType, int[]> tablePush = new Dictionary<Enum_ViewType, int[]>()
+    // 每个界面推送的礼包: 能付费的礼包 (SomeCode 的计费点), 按名字配给界面
+    private static Dictionary<Enum_ViewType, Read_Data_33.Enum_ID_LiBao[]> tablePush = new Dictionary<Enum_ViewType, Read_Data_33.Enum_ID_LiBao[]>()
     {
-        { Enum_ViewType.游戏内复活后, new int[] { (int)Read_Data_33.Enum_ID_LiBao.复活大礼包 } },
+        { Enum_ViewType.主界面, new[] { Read_Data_33.Enum_ID_LiBao.冲关大礼包 } },
+        { Enum_ViewType.选关界面, new[] { Read_Data_33.Enum_ID_LiBao.冲关大礼包, Read_Data_33.Enum_ID_LiBao.体验礼包 } },
+        { Enum_ViewType.成就, new[] { Read_Data_33.Enum_ID_LiBao.挑战大礼包 } },
+        { Enum_ViewType.道具, new[] { Read_Data_33.Enum_ID_LiBao.体验礼包 } },
+        { Enum_ViewType.礼包, new[] { Read_Data_33.Enum_ID_LiBao.冲关大礼包, Read_Data_33.Enum_ID_LiBao.复活大礼包, Read_Data_33.Enum_ID_LiBao.挑战大礼包 } }, // 大礼包 (LiBao_TuHao)
+        { Enum_ViewType.我的冲客, new[] { Read_Data_33.Enum_ID_LiBao.挑战大礼包 } },
+        { Enum_ViewType.任务, new[] { Read_Data_33.Enum_ID_LiBao.冲关大礼包 } },
+        { Enum_ViewType.商店, new[] { Read_Data_33.Enum_ID_LiBao.复活大礼包, Read_Data_33.Enum_ID_LiBao.体验礼包 } }, // 商店列表里没有的
+        { Enum_ViewType.游戏内复活后, new[] { Read_Data_33.Enum_ID_LiBao.复活大礼包 } },
     };
 
     private Queue<int> queueLiBao = new Queue<int>();
@@ -54,12 +62,12 @@ public class LiBaoPushBLL
     {
         queueLiBao.Clear();
         isShowed = false;
-        int[] arrID;
+        Read_Data_33.Enum_ID_LiBao[] arrID;
         if (!bPushForbidden && tablePush.TryGetValue(eView, out arrID))
         {
-            foreach (int id in arrID)
+            foreach (Read_Data_33.Enum_ID_LiBao id in arrID)
             {
-                queueLiBao.Enqueue(id);
+                queueLiBao.Enqueue((int)id);
             }
         }
         ShowNext();

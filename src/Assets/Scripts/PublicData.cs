@@ -142,6 +142,10 @@ public class PublicData : EncryptionData
     public List<DaoJu_Node_33> list_DaoJu_QiTa = new List<DaoJu_Node_33>();
 
     public List<DaoJu_Node_33> list_DaoJu_EachOf = new List<DaoJu_Node_33>();
+    /// <summary>
+    /// 装备表 (Weapon.btb) 的行
+    /// </summary>
+    public List<string[]> list_Weapon = new List<string[]>();
 
 
     public List<MissionOther_Node_33> list_Mission_Other = new List<MissionOther_Node_33>();// 原 ChengJiu_Data_Node
@@ -659,9 +663,7 @@ public class PublicData : EncryptionData
 
     public string GetWeaponData(int ID, int hang, int lie)
     {
-        if (lie == 7) return GodBLL.roleData[ID / 100 - 1].hp.ToString();// 护甲(ID x02)的生命列：角色的生命数
-        if (lie == 9) return (10 * (hang + 1)).ToString();// 武器(ID x01)的技能伤害列 (武器表不在工程里)：每级10
-        return "0";
+        return list_Weapon.FindAll(row => row[0] == ID.ToString())[hang][lie];
     }
 
     public bool JinBi_Add(int num)

@@ -209,6 +209,17 @@ public class GodBLL : MonoBehaviour
         isLogoAction = false;
         LoadMainMenu();
     }
+
+    /// <summary>
+    /// 活动表(Active.btb)的一行: 开放这个活动, 剩余时间是它的活动期限(如"7天")
+    /// </summary>
+    public void OpenActive(Active_Data_Node node)
+    {
+        List_Active_ser.Add(int.Parse(node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动ID]));
+        TimeSpan span = TimeSpan.FromDays(int.Parse(node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动期限].TrimEnd('天')));
+        Active_Data_Static.ins.seconds = span.TotalSeconds;
+        Active_Data_Static.ins.list_DateTimeCurr = new List<int> { span.Days, span.Hours, span.Minutes, span.Seconds };
+    }
     #endregion
 
     #region 界面跳转
@@ -235,6 +246,8 @@ public class GodBLL : MonoBehaviour
             Transform trans = ConstTools.LoadNewPrefab("AnchorRT2", Enum_PrefabType.UI, parentRT);
             anchorRT = trans.GetComponent<AnchorRT2>();
             anchorRT.stateScript = typeRT;
+            anchorRT.DrawJinBi();
+            anchorRT.DrawGouYu();
         }
     }
 

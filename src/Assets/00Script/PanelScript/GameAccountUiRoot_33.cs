@@ -366,6 +366,9 @@ public class GameAccountUiRoot_33 : MonoBehaviour
         Active_Data_Static.ins.AutoCompelteTimes = 0;
 
         Active_Data_Static.ins.Judge_Words();
+
+        //这一局的日常任务进度
+        GodBLL.missionData.SaveMissionData(true);
     }
 
     void JiangLi_JinBi()

@@ -13,6 +13,7 @@ public class Read_Data_33
 		MissionMain,        //主线任务
 		Active,             //活动
 		Active_ZhuanPan,    //转盘
+		Weapon,             //装备 (武器 护甲 鞋子)
 		RiChang,            //日常任务 (MissionData读)
 		ChengJiu,           //成就 (MissionData读)
 	}
@@ -75,8 +76,8 @@ public class Read_Data_33
 					pd.list_DaoJu_EachOf.Add(node);
 					if (node.iType == 0) pd.list_DaoJu_ShengJi.Add(node);
 					else if (node.iType == 1) pd.list_DaoJu_ChuShou.Add(node);
-					else if (node.iType == 2) pd.list_DaoJu_LiBao.Add(node);
-					else if (node.iType == 3) pd.list_DaoJu_QiTa.Add(node);
+					else if (node.iType == 2) pd.list_DaoJu_QiTa.Add(node);
+					else if (node.iType == 3) pd.list_DaoJu_LiBao.Add(node);
 					break;
 				case Enum_ReadType.StageStar:
 					StageStar_Node star = new StageStar_Node();
@@ -104,6 +105,10 @@ public class Read_Data_33
 					Active_Data_Node active = new Active_Data_Node();
 					active.strStageStarData = row;
 					(type == Enum_ReadType.Active ? pd.List_Active_Data : pd.List_Active_Data_ZhuanPan).Add(active);
+					if (type == Enum_ReadType.Active) GodBLL.ins.OpenActive(active);
+					break;
+				case Enum_ReadType.Weapon:
+					pd.list_Weapon.Add(row);
 					break;
 			}
 		}
@@ -120,7 +125,9 @@ public class Read_Data_33
 		return row;
 	}
 
-	//列：类型#道具ID#枚举编号#名称#枚举名#图标#图标底#描述#飘字#数量#升级金币#持续时间#升级持续时间#使用次数#角色_等级#礼包道具ID#礼包道具数量#礼包道具枚举
+	//装备表的列：0 ID((角色+1)*100 + 1武器/2护甲/3鞋子), 1 名称, 5 当前属性, 6 升级效果, 7 生命(护甲), 9 技能伤害(武器), 13 升到下一级的金币; 每个ID 5行, 第n行是n+1级
+
+	//列：类型(0升级 1出售 2其他 3礼包)#道具ID#枚举编号#名称#枚举名#图标#图标底#描述#飘字#数量#升级金币#持续时间#升级持续时间#使用次数#角色_等级#礼包道具ID#礼包道具数量#礼包道具枚举
 	private static DaoJu_Node_33 NewDaoJu(string[] row)
 	{
 		DaoJu_Node_33 node = new DaoJu_Node_33();
