@@ -69,7 +69,7 @@ public class ScreenTestsB : TestScene
     {
         ToMainMenu();
         Open("ClickJueSe");
-        string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/";
+        string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/";
         int iLevel = GodBLL.NSNS_formData[0].level;
         Cmd("click " + strRoot + "bnLevelUp/ClickLevelUp");
         Assert.Contains("金钱不足", Message());
@@ -91,8 +91,8 @@ public class ScreenTestsB : TestScene
     {
         ToMainMenu();
         Open("ClickJueSe");
-        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/Click_OneKey_Buy");
-        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/ClickOneKeyFull");
+        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/Click_OneKey_Buy");
+        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/ClickOneKeyFull");
         Assert.Equal(1, GodBLL.NSNS_formData[0].level);
         Assert.False(PlayerPrefs.HasKey("Unlock_" + RoleData.NSNS_FormType.Nvchongke));
         Assert.Equal(RoleData.NSNS_FormType.EnumLength, GodBLL.formType_NSNS);

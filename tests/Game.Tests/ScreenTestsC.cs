@@ -46,7 +46,7 @@ public class ScreenTestsC : TestScene
         ToMainMenu();
         Cmd("click " + strMenu + "ClickJueSe");
         Frames(3);
-        string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/";
+        string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/";
         string strKey = "Unlock_" + RoleData.NSNS_FormType.Nvchongke;
         GodBLL.publicData.JinBi_Add(150);
         Cmd("click " + strRoot + "Click_UnLock"); // 还差兑换道具

@@ -10,8 +10,6 @@ public class InputNameBLL : MonoBehaviour{
 	void Start ()
     {
         names = new PaiHangName();
-        input.eventReceiver = gameObject; // 输入框回车提交名字
-        input.functionName = "SubmitName";
 	}
 
     bool SubmitNameIphone(string str)

@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Xunit;
+using dradevan.Tools;
+using dradevan.Item;
+
+// 预设里写出的脚本和 Inspector 值: 冲客界面, 复活, 磁铁, 无尽的结束和起名, 解锁教学, 测试场景的特效
+public class PrefabLineTests : TestScene
+{
+    const string strRevive = "GodBLL/UI/FirstRevive/";
+
+    // 冲客界面的脚本在子物体上: 返回关掉的是界面自己, 主菜单回来了, 还能再打开
+    [Fact]
+    public void CharacterScreenBackReturnsToAWorkingMenu()
+    {
+        ToMainMenu();
+        Cmd("click " + strMenu + "ClickJueSe");
+        Frames(2);
+        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/ClickBack");
+        Frames(2);
+        Assert.Null(Object.FindObjectOfType<HuaZhuangJianRoot>());
+        Assert.False(GodBLL.ins.objUi == null);     // 界面的池还在
+        Assert.False(MainMenuBLL.ins.objUI == null);
+        Cmd("click " + strMenu + "ClickJueSe");
+        Frames(2);
+        Assert.NotNull(Object.FindObjectOfType<HuaZhuangJianRoot>());
+    }
+
+    // 第一关撞三下障碍, 心没了: 复活的指针游戏; 开始后指针扫过中间 (±8 度) 时停下就复活, 心满了接着跑; 扫过头再停, 复活失败
+    [Theory]
+    [InlineData(9, true)]
+    [InlineData(30, false)]
+    public void TimingGameRevivesOnlyWhenStoppedInTheWindow(int frames, bool revived)
+    {
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);   // 教学关已通过 (之前玩过)
+        StartStageOne();
+        PlayerManager pm = PlayerManager.ins;
+        string box = Trigger(n => n.strPrefabName == "ZhangAi_Box", "Hurt");
+        for (int i = 0; i < 3; i++) { Cmd("touch " + strPlayer + " " + box); Frames(5); }
+        Frames(100);
+        FirstRevive_CS game = Object.FindObjectOfType<FirstRevive_CS>();
+        Cmd("click " + strRevive + "ClickStartPoint");
+        Frames(frames);
+        Cmd("click " + strRevive + "ClickStop");
+        Frames(60);
+        Vector3 pos = pm.transform.position;
+        Frames(30);
+        Assert.Equal(revived ? pm.iMaxHeart : 0, pm.iHeart);
+        Assert.Equal(revived, pm.transform.position.z > pos.z);
+        Assert.Equal(revived, game == null);
+        if (!revived) Assert.True(game.obj_no.activeSelf);
+    }
+
+    // 无尽 (第五关已过, 存档里): 时间到是第一次死, 指针游戏复活后至少还有 10 秒; 再到时第二次死: 划金币界面倒数完, 出无尽的失败界面
+    [Fact]
+    public void SecondDeathShowsTheCoinSwipeThenTheFailScreen()
+    {
+        StartEndless();
+        RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 4000);
+        Cmd("click " + strRevive + "ClickStartPoint");
+        Frames(9);
+        Cmd("click " + strRevive + "ClickStop");
+        Frames(60);
+        Assert.Equal(PlayerManager.ins.iMaxHeart, PlayerManager.ins.iHeart);
+        Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 8f, 10f);
+        RunUntil(() => Object.FindObjectOfType<HuaDongJinBi_CS>() != null, 1000);
+        Assert.Null(Object.FindObjectOfType<GameFailBLL_Endless>());
+        RunUntil(() => Object.FindObjectOfType<GameFailBLL_Endless>() != null, 400);
+        Assert.Null(Object.FindObjectOfType<HuaDongJinBi_CS>());
+    }
+
+    // 吃到磁铁: 英雄身上出磁铁特效, 它碰到的金币飞向英雄
+    [Fact]
+    public void MagnetDrawsACoinToTheHero()
+    {
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);   // 教学关已通过 (之前玩过)
+        StartStageOne();
+        Cmd("touch " + strPlayer + " " + Trigger(n => n.strPrefabName == "Item_CiTie", "Eat"));
+        Frames(2);
+        ItemCiTieEffect magnet = Object.FindObjectOfType<ItemCiTieEffect>();
+        Assert.Equal(PlayerManager.ins.transform, magnet.transform.parent);
+        ItemNode coin = Object.FindObjectsOfType<ItemNode>().First(n => n.strPrefabName == "Item_Money" && n.transform.position.z > PlayerManager.ins.transform.position.z);
+        Vector3 pos = coin.transform.position;
+        Cmd("touch " + strPlayer + "/" + magnet.name + " " + Trigger(n => n == coin, "Eat"));
+        Frames(10);
+        Assert.True(coin.transform.position.z < pos.z);
+    }
+
+    // 无尽 (第五关已过, 存档里): 从 60 秒倒数, 到 0 这一跑结束; 不复活, 放弃: 无尽的结算, 要起名字; 空的和敏感词不行, 好的名字交上去, 排行榜里有它
+    [Fact]
+    public void EndlessRunEndsOnItsResultAndRanksTheNamedPlayer()
+    {
+        typeof(PaiHangMgr).GetField("ins", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        string url = File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "Net.txt")).Trim();
+        GameServer.Start(new Uri(url).Port);
+        try
+        {
+            for (int i = 1; i <= 20; i++) OtherPlayer(url, "P" + i, 100 * i);   // 排行榜上别的玩家 (他们玩过, 在服务器上)
+            StringWriter log = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                StartEndless();
+                Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 55f, 60f);
+                RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 4000);
+            }
+            finally { Console.SetOut(console); }
+            Assert.DoesNotContain("Exception:", log.ToString());      // 随机段落 (ItemGroupNode) 进入时不出错
+            Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
+            Cmd("click " + strRevive + "ClickGiveUp");
+            Frames(2);
+            Cmd("click GodBLL/UI/GameFailUiRoot_Endless_33/ClickGiveUp");
+            Until(() => Object.FindObjectOfType<InputNameBLL>() != null);     // 结算先取排行 (回包)
+            AccountRoot_Endless result = Object.FindObjectOfType<AccountRoot_Endless>();
+            Assert.True(result.iLuCheng > 0);
+            Assert.Equal(result.iLuCheng, GodBLL.HighMeter);
+
+            string input = "GodBLL/UI/InputNameRoot/input";
+            foreach (string name in new[] { "", "笨蛋" })
+            {
+                Cmd("set " + input + " UIInput value " + name);
+                Cmd("click " + input);
+                Cmd("key Return");
+                Frames(2);
+                Assert.Contains(name == "" ? "名字不能为空" : "敏感词", Message());
+                Assert.NotNull(Object.FindObjectOfType<InputNameBLL>());
+            }
+            Cmd("set " + input + " UIInput value Hero");
+            Cmd("click " + input);
+            Cmd("key Return");
+            Until(() => Object.FindObjectOfType<PaiHangRoot>() != null && Cmd("screen").Contains("[00ff00]Hero[-]"));
+            Assert.Equal("Hero", PlayerPrefs.GetString(Enum_PlayerPrefsKey.KeyPlayerName.ToString()));
+            Until(() => PlayerPrefs.HasKey(Enum_PlayerPrefsKey.KeyUserID.ToString()));     // 1000 到了服务器, 给了玩家 ID
+        }
+        finally { GameServer.Stop(); }
+    }
+
+    // 过了第一关 (存档里) 回主菜单: 解锁冲客的教学一秒后亮出"冲客"按钮
+    [Fact]
+    public void MenuUnlockStepHighlightsTheCharacterButton()
+    {
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), 2);
+        ToMainMenu();
+        Frames(60);
+        TeachInfo step = Object.FindObjectsOfType<TeachInfo>().Single(t => t.group == Enum_TeachGroup.UnlockFensi_Main);
+        Assert.Equal("ClickJueSe", step.name);
+        Assert.Equal(TeachBLL.ins.transNewParent, step.transform.parent);
+        Assert.True(TeachBLL.ins.transHand.gameObject.activeSelf);
+    }
+
+    // 测试场景 TestParticleSystem: 点 New 出一个 bianshen 特效, 粒子放完 (时长加寿命 10 秒) 它回到池里
+    [Fact]
+    public void TestSceneEffectDespawnsWhenItsParticlesStop()
+    {
+        Start("TestParticleSystem");
+        Frames(1);
+        Cmd("click New");
+        Frames(2);
+        Assert.Contains("bianshen", Cmd("screen"));
+        Frames(550);
+        Assert.DoesNotContain("bianshen", Cmd("screen"));
+    }
+
+    // 第五关已过 (存档里, 选关的教学也做过): 选关界面点无尽模式, 读完进无尽; 第一次无尽的说明点继续
+    void StartEndless()
+    {
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), 6);
+        PlayerPrefs.SetString(Enum_PlayerPrefsKey.KeySelectStageFirst.ToString(), Enum_TeachGroup.SelectStage.ToString());
+        ToStageSelect();
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/rootStatic/ClickWuJinMoShi");
+        Frames(300);
+        Cmd("click GodBLL/TeachPool/Teach_Dialog001/ContinueRun");
+        Frames(50);
+    }
+
+    void RunUntil(Func<bool> cond, int max)
+    {
+        for (int i = 0; i < max && !cond(); i++) Frames(1);
+        Assert.True(cond());
+    }
+
+    // 回包在游戏线程的帧里到: 跑帧等到 (最多 10 秒)
+    void Until(Func<bool> cond)
+    {
+        for (int i = 0; i < 1000 && !cond(); i++) { Frames(1); Thread.Sleep(10); }
+        Assert.True(cond());
+    }
+
+    // 别的玩家的客户端发来的 1000: 新玩家, 名字, 最高分 (请求包同 Net)
+    static void OtherPlayer(string url, string name, int score)
+    {
+        MemoryStream ms = new MemoryStream();
+        BinaryWriter w = new BinaryWriter(ms);
+        w.Write(0); w.Write(1000); w.Write(3);
+        w.Write((byte)0); w.Write(-1);
+        w.Write((byte)1); w.Write(name);
+        w.Write((byte)0); w.Write(score);
+        using (HttpClient client = new HttpClient()) client.PostAsync(url, new ByteArrayContent(ms.ToArray())).Result.EnsureSuccessStatusCode();
+    }
+}
