@@ -19,6 +19,7 @@ public class PrefabLineTests : TestScene
     [Fact]
     public void CharacterScreenBackReturnsToAWorkingMenu()
     {
+        HuaZhuangJianRoot.ClickBack_Teach = null;     // 进程里的静态 (别的测试第一次过第一关时设下): 从头来
         ToMainMenu();
         Cmd("click " + strMenu + "ClickJueSe");
         Frames(2);
