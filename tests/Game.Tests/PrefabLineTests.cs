@@ -39,9 +39,7 @@ public class PrefabLineTests : TestScene
     [InlineData(30, false)]
     public void TimingGameRevivesOnlyWhenStoppedInTheWindow(int frames, bool revived)
     {
-        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);   // 教学关已通过 (之前玩过)
-        StartStageOne();
-        PlayerManager pm = PlayerManager.ins;
+        PlayerManager pm = StartRun();
         string box = Trigger(n => n.strPrefabName == "ZhangAi_Box", "Hurt");
         for (int i = 0; i < 3; i++) { Cmd("touch " + strPlayer + " " + box); Frames(5); }
         Frames(100);
@@ -80,8 +78,7 @@ public class PrefabLineTests : TestScene
     [Fact]
     public void MagnetDrawsACoinToTheHero()
     {
-        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);   // 教学关已通过 (之前玩过)
-        StartStageOne();
+        StartRun();
         Cmd("touch " + strPlayer + " " + Trigger(n => n.strPrefabName == "Item_CiTie", "Eat"));
         Frames(2);
         ItemCiTieEffect magnet = Object.FindObjectOfType<ItemCiTieEffect>();
