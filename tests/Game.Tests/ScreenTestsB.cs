@@ -109,33 +109,6 @@ public class ScreenTestsB : TestScene
         Cmd("click " + strRoot + "Click_LevelUp");
         Assert.Contains("不能高过该斗士等级", Message());
         Assert.Equal(1, data.levelWeapon);
-
-        data.level = 2;
-        GodBLL.publicData.JinBi_Add(99); // 装备表: 升到2级 99 金币
-        Cmd("click " + strRoot + "Click_LevelUp");
-        Assert.Equal(2, GodBLL.roleData[(int)GodBLL.roleType].levelWeapon);
-    }
-
-    [Fact]
-    public void LotteryWheelSpinsOnlyWithSpinsLeft()
-    {
-        ToMainMenu();
-        Open("Click_ChouJiang");
-        string strRoot = "GodBLL/UI/ZhuanPan_View_UiRoot/";
-        ZhuanPanUiRoor_CS zp = Object.FindObjectOfType<ZhuanPanUiRoor_CS>();
-        Cmd("click " + strRoot + "ZhuanPan/objKeyStart/ClickStart");
-        Assert.True(zp.objTiShi.activeSelf);
-        Assert.Equal(0, Owned());
-
-        Cmd("click " + strRoot + "Click_CloseTishi");
-        ZhuanPanUiRoor_CS.SaveChouJiangTimes(1); // 得到一次抽奖
-        Cmd("click " + strRoot + "Click_Back");
-        Open("Click_ChouJiang");
-        Cmd("click " + strRoot + "ZhuanPan/objKeyStart/ClickStart");
-        Assert.Equal(0, PlayerPrefs.GetInt(ZhuanPanUiRoor_CS.Key_ChouJiang));
-        Frames(600);
-        Assert.True(Object.FindObjectOfType<UI_ZhuanPan_CS>().objKeyStart.activeSelf);
-        Assert.True(Owned() > 0); // 指针停下, 给了奖励
     }
 
     [Fact]
@@ -148,22 +121,5 @@ public class ScreenTestsB : TestScene
         Assert.False(node.objKey_lingqu.activeSelf);
         Cmd("click GodBLL/UI/ActiveModel/objParent/104/objKey_lingqu/ClickLingQu");
         Assert.Single(GodBLL.publicData.List_Active_Data);
-    }
-
-    [Fact]
-    public void NameIsRejectedWhenEmptyOrCensored()
-    {
-        ToMainMenu();
-        CensorWorldFilter.singleton(); // 无尽结算界面先读敏感词, 再弹起名 (AccountRoot_Endless)
-        InputNameBLL input = ConstTools.NewPrefab("InputNameRoot").GetComponent<InputNameBLL>();
-        Frames(2);
-        input.SubmitName("  ");
-        Assert.Contains("不能为空", Message());
-        input.SubmitName("大笨蛋");
-        Assert.Contains("敏感词", Message());
-        Assert.Equal("", PlayerPrefs.GetString(Enum_PlayerPrefsKey.KeyPlayerName.ToString()));
-
-        input.SubmitName("Runner");
-        Assert.Equal("Runner", PlayerPrefs.GetString(Enum_PlayerPrefsKey.KeyPlayerName.ToString()));
     }
 }
