@@ -83,8 +83,12 @@ public class RunTests : TestScene
         Frames(2);
         Assert.Equal(hearts - 1, pm.iHeart);
         Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
-        pm.iHeart = 1;
-        Cmd("touch " + strPlayer + " " + Trigger("ZhangAi_Box", "Hurt"));
+        string box = Trigger("ZhangAi_Box", "Hurt");
+        for (int i = 0; i < 10 && pm.iHeart > 0; i++)
+        {
+            Cmd("touch " + strPlayer + " " + box);
+            Frames(2);
+        }
         Frames(100);
         Assert.Equal(0, pm.iHeart);
         Assert.NotEqual(Enum_GameState.Game_Running, GodBLL.gameState);
