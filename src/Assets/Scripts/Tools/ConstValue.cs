@@ -42,7 +42,7 @@ namespace dradevan.Tools
         public static Enum_StageMode attrStageMode { get { return stageMode; } }
         public static Enum_StageMode enumLoadStageMode = Enum_StageMode.普通关卡;
         public static string strStageID_XunBao = string.Empty;
-        public static int iStageMaxID_XunBao = 10;
+        public static int iStageMaxID_XunBao = 1003;      // 最后一个寻宝关卡 (StageStar 表的 4 位 ID)
         public static int[] iStageJiangLi_XunBao = new int[4];  // 道具 数量 道具 数量
         public static int iPingZhengNum;            // 关卡凭证
 
@@ -142,7 +142,7 @@ namespace dradevan.Tools
         //---------- 道路 ----------
         public static Enum_ItemID[] arrDropItems = new Enum_ItemID[]
         {
-            Enum_ItemID.CiTie, Enum_ItemID.WuDi, Enum_ItemID.DoubleEnergy, Enum_ItemID.JinBiShuangBei, Enum_ItemID.AddSpeed,
+            Enum_ItemID.CiTie, Enum_ItemID.WuDi, Enum_ItemID.DoubleEnergy, Enum_ItemID.JinBiShuangBei, Enum_ItemID.AddSpeed, Enum_ItemID.FenSiSuiPian,
         };
         // 无尽模式的环境次序: 从城市开始 (天空盒 CitySunny), 打完 Boss 过渡到水路 (RoadManager 的过渡路段只有城市/水路)
         public static Enum_RoadEnvironment[,] arrRoadEnvironment = new Enum_RoadEnvironment[,]

@@ -199,6 +199,11 @@ public partial class PlayerManager : MonoBehaviour {
                             ChouJiangBLL.iChouJiangTime++;
                             break;
                         }
+                    //敌人掉落的粉丝碎片，解锁冲客用
+                    case Enum_ItemID.FenSiSuiPian: {
+                            GodBLL.publicData.ChangeItemNum(item.itemID, 1);
+                            break;
+                        }
                 }
                 break;
             }

@@ -218,7 +218,7 @@ public class StoryBLL : MonoBehaviour
 			}
 
             if (iStoryIndex >= 0 && 
-				iStoryIndex < Text.arrStory.Length && 
+				iStoryIndex < Text.arrStory.GetLength(0) && 
 				!string.IsNullOrEmpty(Text.arrStory[iStoryIndex, 0]))
             {
                 return true;
