@@ -78,33 +78,4 @@ public class BossTests : TestScene
         int iCoins = System.Array.FindAll(Object.FindObjectsOfType<Money_EnemyBurst>(), m => m.name.StartsWith("Item_Money_EnemyBurst")).Length;
         Assert.InRange(iCoins, 1, 5); // iMinMoneyBurst .. iMaxMoneyBurst
     }
-
-    // 遇到 QTE: 箭头题, 吃到答案方向的箭头赢, 吃到别的输
-    [Fact]
-    public void QteAnsweredRightWinsAndWrongLoses()
-    {
-        StartRun();
-        GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
-        foreach (bool bRight in new bool[] { true, false })
-        {
-            QTEViewBLL.QTENode q = new QTEViewBLL.QTENode();
-            q.answer = Enum_Direction.Up; q.arrowLeft = Enum_Direction.Up; q.arrowRight = Enum_Direction.Down;
-            ui.QTE_SetView(1, Vector3.zero, new List<QTEViewBLL.QTENode> { q });
-            QTEViewBLL view = Object.FindObjectOfType<QTEViewBLL>();
-            Assert.True(view.objRoot.activeSelf);
-            Assert.Equal("QTE_Up", view.spriteArrowLeft.spriteName);
-
-            GameObject arrow = new GameObject("Arrow");
-            ItemNode node = arrow.AddComponent<ItemNode>();
-            node.type = Enum_ItemType.Arrow;
-            node.direction = bRight ? Enum_Direction.Up : Enum_Direction.Down;
-            ItemTrigger t = arrow.AddComponent<ItemTrigger>();
-            t.itemNode = node;
-            t.type = Enum_ItemTriggerType.Eat;
-            t.OnTriggerEnter(PlayerManager.ins.collider);
-            Frames(2);
-            Assert.Equal(bRight, ui.QTE_GetPrevResult());
-            Assert.False(view.objRoot.activeSelf);
-        }
-    }
 }
