@@ -31,6 +31,7 @@ namespace PathologicalGames
 
         internal Transform SpawnInstance()
         {
+            lstDespawned.RemoveAll(t => t == null);     // 回收后随父物体一起销毁了的 (关卡的根物体), 不再拿出来
             if (lstDespawned.Count == 0) return SpawnNew();
             Transform inst = lstDespawned[0];
             lstDespawned.RemoveAt(0);

@@ -30,32 +30,41 @@ public class StageTests : TestScene
         Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
     }
 
-    // 跑到这样的物件跟前 (前方 5 米内)
-    void RunTo(System.Func<ItemNode, bool> match)
+    static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+    // 跑到条件成立为止
+    void RunUntil(System.Func<bool> done)
     {
-        Transform pm = PlayerManager.ins.transform;
-        for (int i = 0; i < 3000 && !Object.FindObjectsOfType<ItemNode>().Any(n => match(n) && Vector3.Dot(n.transform.position - pm.position, pm.forward) is > -1 and < 5); i++) Frames(1);
+        for (int i = 0; i < 5000 && !done(); i++) Frames(1);
+        Assert.True(done());
     }
 
-    // 关底: 过关触发器, 终点柱子前的胜利触发器; 然后结算
-    void Win()
+    // 像玩家一样跑完这一关: 教学停下来要划就照屏幕上的提示 (Teach_…) 划, 对话框点屏幕继续; 过关触发器和终点柱子是跑过去碰到的; 到结算
+    static readonly string[,] arrTeachSwipe = { { "Teach_MoveLeft", "left" }, { "Teach_MoveRight", "right" }, { "Teach_Jump", "up" }, { "Teach_Slide", "down" } };
+    void PlayToTheEnd()
     {
-        foreach (Enum_ItemTriggerEffectType effect in new[] { Enum_ItemTriggerEffectType.ShowWin, Enum_ItemTriggerEffectType.SetTimeScaleWhenWin })
+        RunUntil(() =>
         {
-            RunTo(n => n.triggerEffectType == effect);
-            Cmd("touch " + strPlayer + " " + Trigger(n => n.triggerEffectType == effect, "000"));
-        }
-        Frames(700);
-        Assert.Equal(Enum_GameState.Account, GodBLL.gameState);
+            if (PlayerManager.ins != null && PlayerManager.ins.waitForInput)
+            {
+                string screen = Cmd("screen");
+                for (int i = 0; i < arrTeachSwipe.GetLength(0); i++)
+                    if (screen.Contains(arrTeachSwipe[i, 0])) Cmd("swipe " + arrTeachSwipe[i, 1]);
+                Frames(10);
+            }
+            TeachDialog dialog = Object.FindObjectOfType<TeachDialog>();
+            if (dialog != null && dialog.gameObject.activeInHierarchy) Cmd("click " + PathOf(dialog.transform) + "/ContinueRun");
+            return GodBLL.gameState == Enum_GameState.Account;
+        });
+        Frames(300);   // 结算界面: 时间、星、金币一项项出来
     }
 
     // 三星过关: 结算界面上时间从 111 数到用时, 进度条走满, 三颗星都亮
     [Fact]
     public void ThreeStarWinShowsThreeStars()
     {
-        SavedProgress(0);
-        StartStageOne();
-        Win();
+        StartRun();
+        PlayToTheEnd();
         GameAccountUiRoot_33 account = Object.FindObjectOfType<GameAccountUiRoot_33>();
         Assert.All(account.objStars, star => Assert.True(star.activeSelf));
         Assert.Equal(1f, account.spriteStarsExp.fillAmount);
@@ -70,7 +79,7 @@ public class StageTests : TestScene
         for (int n = 1; n <= 5; n++)
         {
             PlayStage(n);
-            Win();
+            PlayToTheEnd();
             Assert.Equal(3, GodBLL.ins.GetPrefab_StageStar(n));
             Assert.Equal(3 * n, ConstValue.starGetAll);
             Cmd("click " + strAccount + "ClickSelectStage");
@@ -83,19 +92,8 @@ public class StageTests : TestScene
         Assert.Equal("Stage_Endless", GameMainBLL.ins.strStageName);
     }
 
-    // 跑到下一个这样的物件 (触发器还没碰过) 跟前, 碰它的触发器
-    void TouchNext(System.Func<ItemNode, bool> match, string trigger)
-    {
-        System.Func<ItemNode, bool> next = n => match(n) && n.transform.Find("Triggers/" + trigger).collider.enabled;
-        RunTo(next);
-        Cmd("touch " + strPlayer + " " + Trigger(next, trigger));
-        Frames(2);
-    }
-
-    void TouchNext(Enum_ItemTriggerEffectType type) { TouchNext(n => n.triggerEffectType == type, "000"); }
-
-    // 第三关 (答题模式) 第一次玩是最强大脑教学: 碰到 QTE 出箭头题 (答案向上); 教学要左划, 吃到左道的上箭头, 答对;
-    // 教学要右划回中间, 第二道题两个箭头都没吃到就过去了, 答错
+    // 第三关 (答题模式) 第一次玩是最强大脑教学: 跑到 QTE 出箭头题 (答案向上); 教学要左划, 左道的上箭头吃到, 答对;
+    // 教学要右划回中间, 第二道题两边的箭头都没吃到就过去了, 答错
     [Fact]
     public void QteInARunIsAnsweredRightThenWrong()
     {
@@ -105,32 +103,31 @@ public class StageTests : TestScene
         Cmd("click GodBLL/UI/StoryRoot/Quit");
         Frames(5);
         PlayStage(3);
+        PlayerManager pm = PlayerManager.ins;
         GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
         QTEViewBLL view = Object.FindObjectOfType<QTEViewBLL>();
 
-        TouchNext(Enum_ItemTriggerEffectType.QTE);
-        Assert.True(view.objRoot.activeSelf);
+        RunUntil(() => view.objRoot.activeSelf);
         Assert.Equal("QTE_Up", view.spriteArrowLeft.spriteName);
-        TouchNext(Enum_ItemTriggerEffectType.TeachOperation);
+        Assert.Equal("QTE_Down", view.spriteArrowRight.spriteName);
+        RunUntil(() => pm.waitForInput);
+        Assert.Contains("Teach_MoveLeft", Cmd("screen"));
         Cmd("swipe left");
-        Frames(30);
-        Assert.Equal(Enum_PlayerCurrentRoad.Left, PlayerManager.ins.playerCurrentRoad);
-        TouchNext(n => n.strPrefabName == "Arrow_Up", "Eat");
+        RunUntil(() => !view.objRoot.activeSelf);
         Assert.True(ui.QTE_GetPrevResult());
-        Assert.False(view.objRoot.activeSelf);
+        Assert.Equal(Enum_PlayerCurrentRoad.Left, pm.playerCurrentRoad);
 
-        TouchNext(Enum_ItemTriggerEffectType.TeachOperation);
+        RunUntil(() => pm.waitForInput);
+        Assert.Contains("Teach_MoveRight", Cmd("screen"));
         Cmd("swipe right");
-        Frames(30);
-        Assert.Equal(Enum_PlayerCurrentRoad.Middle, PlayerManager.ins.playerCurrentRoad);
-        TouchNext(Enum_ItemTriggerEffectType.QTE);
-        Assert.True(view.objRoot.activeSelf);
-        TouchNext(Enum_ItemTriggerEffectType.QTE_EatArrow);
+        RunUntil(() => view.objRoot.activeSelf);
+        RunUntil(() => !view.objRoot.activeSelf);
         Assert.False(ui.QTE_GetPrevResult());
-        Assert.False(view.objRoot.activeSelf);
+        Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
     }
 
-    // 第二关: 刀兵到跟前 (4 米内) 出刀, 打死的刀兵掉出粉丝碎片, 吃到就存下; 跑到关底过关
+    // 第二关: 刀兵到跟前 (4 米内) 英雄出刀 (刀兵的攻击触发器没有盒子, touch 就是碰到), 打死的刀兵掉出粉丝碎片, 跑过去吃到, 存下;
+    // 十个了, 跑到关底过关; 回主菜单进冲客界面, 李教练要 10 个粉丝碎片和 150 金币, 解锁
     [Fact]
     public void KilledDaoBingDropFanFragmentsThatUnlockACharacter()
     {
@@ -141,25 +138,21 @@ public class StageTests : TestScene
         Frames(5);
         PlayStage(2);
         Transform pm = PlayerManager.ins.transform;
-        System.Collections.Generic.HashSet<Vector3> attacked = new System.Collections.Generic.HashSet<Vector3>();
-        System.Func<ItemNode, bool> near = n => n.strPrefabName == "Enemy1" && !n.GetComponent<Enemy1>().bFly && !attacked.Contains(n.transform.position) && Vector3.Dot(n.transform.position - pm.position, pm.forward) is > 0 and < 4;
-        for (int f = 0; f < 2000 && GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian) < 10; f++)
+        System.Collections.Generic.List<ItemNode> lstMet = new System.Collections.Generic.List<ItemNode>();
+        RunUntil(() =>
         {
-            ItemNode enemy = Object.FindObjectsOfType<ItemNode>().FirstOrDefault(near);
+            ItemNode enemy = Object.FindObjectsOfType<ItemNode>().FirstOrDefault(n => n.strPrefabName == "Enemy1" && !n.GetComponent<Enemy1>().bFly && !lstMet.Contains(n) && Vector3.Dot(n.transform.position - pm.position, pm.forward) is > 0 and < 4);
             if (enemy != null)
             {
-                attacked.Add(enemy.transform.position);
+                lstMet.Add(enemy);
                 Cmd("touch " + strPlayer + " " + Trigger(n => n == enemy, "Attack"));
+                RunUntil(() => enemy.GetComponent<Enemy1>().bFly);
+                lstMet.Remove(enemy);   // 飞出去了, 对象池再拿出来就是新的刀兵
             }
-            ItemNode fragment = Object.FindObjectsOfType<ItemNode>().FirstOrDefault(n => n.strPrefabName == "Item_FenSiSuiPian" && n.gameObject.activeInHierarchy && n.transform.Find("Triggers/Eat").collider.enabled);
-            if (fragment != null) Cmd("touch " + strPlayer + " " + Trigger(n => n == fragment, "Eat"));
-            Frames(1);
-        }
-        Assert.Equal(10, GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian));
-        Win();
+            return GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian) == 10;
+        });
+        PlayToTheEnd();
 
-        // 回主菜单, 冲客界面: 李教练要 10 个粉丝碎片和 150 金币, 解锁
-        Frames(300);
         Cmd("click " + strAccount + "ClickSelectStage");
         Frames(5);
         Cmd("click " + strSelect + "ClickBack");
@@ -185,7 +178,7 @@ public class StageTests : TestScene
         Cmd("click GodBLL/UI/StoryRoot/Quit");
         Frames(5);
         PlayStage(3);
-        Win();
+        PlayToTheEnd();
         Frames(300);
         Assert.Equal(2, GodBLL.publicData.GetItemNum(Enum_ItemID.GuanQianPingZheng));
         Cmd("click " + strAccount + "ClickSelectStage");
@@ -196,7 +189,7 @@ public class StageTests : TestScene
         Frames(150);
         Assert.Equal("Xunbao_1001", GameMainBLL.ins.strStageName);
         Assert.Equal(0, GodBLL.publicData.GetItemNum(Enum_ItemID.GuanQianPingZheng));
-        Win();
+        PlayToTheEnd();
         Cmd("click " + strAccount + "ClickOnceMore");
         Assert.Contains("冷却", Message());
         Frames(300);
