@@ -160,7 +160,7 @@ public class StageTests : TestScene
         Cmd("click " + strMenu + "ClickJueSe");
         Frames(5);
         int coins = GodBLL.publicData.attrJinBi;
-        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/Click_UnLock");
+        Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/Click_UnLock");
         Frames(2);
         Assert.True(GodBLL.IsHaveChongKe((RoleData.NSNS_FormType)0));
         Assert.Equal(0, GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian));
@@ -209,5 +209,41 @@ public class StageTests : TestScene
         Assert.StartsWith("冷却时间:4分", first.label_3.text);
         Assert.False(second.objZheDang.activeSelf);
         Assert.True(nodes.Single(n => n.name == "1003").objZheDang.activeSelf);
+    }
+
+    // 两个 Boss 在各自的关卡: 第二关的独魔将, 第四关的诸天童子2 (进关前的剧情里出场的 Boss); 跑到 Boss 跟前它出场 (血条满),
+    // 近身砍掉英雄一颗心; 英雄放技能 (开跑时怒气是满的), 技能物体碰到 Boss 的受击盒子, 掉血, 打死了血条收起
+    [Fact]
+    public void TwoBossesAreMetInTheirStagesAttackLoseLifeAndDie()
+    {
+        foreach (int n in new int[] { 2, 4 })
+        {
+            Restart();
+            SavedProgress(n - 1);
+            ToMainMenu();
+            Cmd("click " + strMenu + "ClickStage_EnterGame");
+            Assert.NotNull(GameObject.Find("GodBLL/UI/StoryRoot/obj3D_parent/" + (n == 2 ? "Boss_DuMoJiang" : "Boss_ZhutianTongzi")));
+            Cmd("click GodBLL/UI/StoryRoot/Quit");
+            Frames(5);
+            PlayStage(n);
+            GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
+            RunUntil(() => BasicBoss.AliveAndActive());
+            BasicBoss boss = BasicBoss.ins;
+            Assert.IsType(n == 2 ? typeof(DuMoJiang) : typeof(ZhutianTongzi2), boss);
+            Assert.True(ui.objBossBlood.activeSelf);
+            Assert.Equal(1f, ui.spriteBossBlood.fillAmount);
+            int iHeart = PlayerManager.ins.iHeart;
+            RunUntil(() => PlayerManager.ins.iHeart < iHeart);
+
+            Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
+            RunUntil(() => Object.FindObjectsOfType<HeroSkill>().Any(h => h.gameObject.activeInHierarchy));
+            HeroSkill skill = Object.FindObjectsOfType<HeroSkill>().First(h => h.gameObject.activeInHierarchy);
+            Cmd("touch " + PathOf(skill.transform) + " " + PathOf(boss.transform) + "/Triggers/HitBoss");
+            Frames(2);
+            Assert.Equal(0f, boss.fBossLife);
+            Assert.False(boss.IsActive());
+            Assert.False(ui.objBossBlood.activeSelf);
+            Assert.True(boss.GetComponent<ItemNode>().isBossDead);
+        }
     }
 }
