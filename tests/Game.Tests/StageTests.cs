@@ -9,14 +9,24 @@ public class StageTests : TestScene
     const string strSelect = "GodBLL/UI/NSNSSelectStageRoot_33/";
     const string strAccount = "GodBLL/UI/GameAccountUiRoot_33/";
 
-    // 存档: 前 n 关都已三星通过, 教学关已玩过, 下一关的剧情还没看 (之前的游戏留下的)
-    void SavedProgress(int n)
+    // 之前的游戏留下的存档: 前 n-1 关都已三星通过, 教学关已玩过, 第 n 关前的剧情还没看; 开游戏, 主菜单点进关卡, 先出来这段剧情
+    void ToStoryBeforeStage(int n)
     {
         PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);
-        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStoryIndex.ToString(), n);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStoryIndex.ToString(), n - 1);
         PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString(), 1);
-        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), n + 1);
-        for (int i = 1; i <= n; i++) PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStageStarSave.ToString() + i, 3);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), n);
+        for (int i = 1; i < n; i++) PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStageStarSave.ToString() + i, 3);
+        ToMainMenu();
+        Cmd("click " + strMenu + "ClickStage_EnterGame");
+    }
+
+    // 关掉剧情, 到选关界面玩第 n 关
+    void QuitStoryAndPlay(int n)
+    {
+        Cmd("click GodBLL/UI/StoryRoot/Quit");
+        Frames(5);
+        PlayStage(n);
     }
 
     // 选关界面点第 n 关, 开始界面点"开始", 读取条走完
@@ -97,12 +107,8 @@ public class StageTests : TestScene
     [Fact]
     public void QteInARunIsAnsweredRightThenWrong()
     {
-        SavedProgress(2);
-        ToMainMenu();
-        Cmd("click " + strMenu + "ClickStage_EnterGame");
-        Cmd("click GodBLL/UI/StoryRoot/Quit");
-        Frames(5);
-        PlayStage(3);
+        ToStoryBeforeStage(3);
+        QuitStoryAndPlay(3);
         PlayerManager pm = PlayerManager.ins;
         GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
         QTEViewBLL view = Object.FindObjectOfType<QTEViewBLL>();
@@ -126,17 +132,13 @@ public class StageTests : TestScene
         Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
     }
 
-    // 第二关: 刀兵到跟前 (4 米内) 英雄出刀 (刀兵的攻击触发器没有盒子, touch 就是碰到), 打死的刀兵掉出粉丝碎片, 跑过去吃到, 存下;
+    // 第二关: 刀兵到跟前 (4 米内) 英雄出刀 (刀兵的攻击触发器没有盒子, touch 就是碰到), 打死的刀兵掉出粉丝碎片, 碎片飞到英雄身上, 存下;
     // 十个了, 跑到关底过关; 回主菜单进冲客界面, 李教练要 10 个粉丝碎片和 150 金币, 解锁
     [Fact]
     public void KilledDaoBingDropFanFragmentsThatUnlockACharacter()
     {
-        SavedProgress(1);
-        ToMainMenu();
-        Cmd("click " + strMenu + "ClickStage_EnterGame");
-        Cmd("click GodBLL/UI/StoryRoot/Quit");
-        Frames(5);
-        PlayStage(2);
+        ToStoryBeforeStage(2);
+        QuitStoryAndPlay(2);
         Transform pm = PlayerManager.ins.transform;
         System.Collections.Generic.List<ItemNode> lstMet = new System.Collections.Generic.List<ItemNode>();
         RunUntil(() =>
@@ -172,14 +174,9 @@ public class StageTests : TestScene
     [Fact]
     public void TreasureStageIsPlayedCoolsDownAndOpensTheNext()
     {
-        SavedProgress(2);
-        ToMainMenu();
-        Cmd("click " + strMenu + "ClickStage_EnterGame");
-        Cmd("click GodBLL/UI/StoryRoot/Quit");
-        Frames(5);
-        PlayStage(3);
+        ToStoryBeforeStage(3);
+        QuitStoryAndPlay(3);
         PlayToTheEnd();
-        Frames(300);
         Assert.Equal(2, GodBLL.publicData.GetItemNum(Enum_ItemID.GuanQianPingZheng));
         Cmd("click " + strAccount + "ClickSelectStage");
         Frames(5);
@@ -219,13 +216,9 @@ public class StageTests : TestScene
         foreach (int n in new int[] { 2, 4 })
         {
             Restart();
-            SavedProgress(n - 1);
-            ToMainMenu();
-            Cmd("click " + strMenu + "ClickStage_EnterGame");
+            ToStoryBeforeStage(n);
             Assert.NotNull(GameObject.Find("GodBLL/UI/StoryRoot/obj3D_parent/" + (n == 2 ? "Boss_DuMoJiang" : "Boss_ZhutianTongzi")));
-            Cmd("click GodBLL/UI/StoryRoot/Quit");
-            Frames(5);
-            PlayStage(n);
+            QuitStoryAndPlay(n);
             GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
             RunUntil(() => BasicBoss.AliveAndActive());
             BasicBoss boss = BasicBoss.ins;
