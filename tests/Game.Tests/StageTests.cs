@@ -239,4 +239,19 @@ public class StageTests : TestScene
             Assert.True(boss.GetComponent<ItemNode>().isBossDead);
         }
     }
+
+    // 第四关过了 (没有第五关前的剧情, 剧情表只有四行): 主菜单直接到选关; 第五关换到右道, 跑上弹跳蘑菇, 英雄弹到 9 米高, 落回路面接着跑
+    [Fact]
+    public void JumpPadLaunchesTheHeroWhoLandsAgain()
+    {
+        ToStoryBeforeStage(5);
+        Frames(5);
+        PlayStage(5);
+        PlayerManager pm = PlayerManager.ins;
+        Cmd("swipe right");
+        RunUntil(() => pm.transform.position.y > 9f);
+        RunUntil(() => pm.GetMoveState() == Enum_PlayerMoveState.sprint);
+        Assert.InRange(pm.transform.position.y, 0f, 0.01f);
+        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
+    }
 }

@@ -652,6 +652,9 @@ public partial class PlayerManager : MonoBehaviour
             fDis = fDis_ItemJump;
         }
         fSpeed_ItemJump = fDis / fTime_ItemJump / 2f;
+        //fTime_ItemJump 升到最高 fHeight_ItemJump，再同样落下：重力，和一个物理步里加上起跳速度的力（刚体质量 1）
+        fGrav_ItemJump = -2f * fHeight_ItemJump / (fTime_ItemJump * fTime_ItemJump);
+        fForce_ItemJump = 2f * fHeight_ItemJump / fTime_ItemJump / Time.fixedDeltaTime;
     }
 
     public void StartItemHMove()
