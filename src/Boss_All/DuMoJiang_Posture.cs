@@ -48,6 +48,7 @@ public class Common_Posture : BossPosture
 
     void Start()
     {
+        LoadPostures(subName);
     }
 
     public override void DoAttack()

@@ -46,12 +46,19 @@ public partial class PlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 按冲客特长调整道具时间、怒气增量
+    /// 按冲客特长调整道具时间、怒气增量; 技能撞碎障碍爆出的金币数
     /// </summary>
     private void AdjustBaseData()
     {
         iKillEnemyAddAnger = 1;
         iItemAddAnger = 1;
+        // 按障碍的伤害数 (ItemNode.iHurtNum) 取: 每颗心 1~5 个, 同刀兵 (EnemyAction) 的爆金币
+        lstBurstMoney = new MoneyMinMax[iMaxHeart + 1];
+        for (int i = 0; i < lstBurstMoney.Length; i++)
+        {
+            lstBurstMoney[i].iMinMoney = i;
+            lstBurstMoney[i].iMaxMoney = i * 5;
+        }
         if (GodBLL.formType_NSNS == RoleData.NSNS_FormType.EnumLength)
             return;
         fItemDoubleCoinTime += GodBLL.publicData.GetData_ByRoleSpecial(GodBLL.formType_NSNS, PublicData.Enum_PlayerSpecial.Special_DoubleGold);

@@ -49,6 +49,7 @@ public class HeroSkill : EffectParent
     }
     protected void OnSpawned()
     {
+        fDistanceTotal = 0;
         Start();
         base.OnSpawned();
     }
