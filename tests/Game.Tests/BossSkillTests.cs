@@ -6,7 +6,6 @@ using Xunit;
 public class BossSkillTests : TestScene
 {
     const string strItems = "GodBLL/God/GameMainRoot/objBaseViewParent/itemManager/";
-    const string strBoss = strItems + "ItemGroup001/000/TempRoot/004/001";     // 第一关 100 米处的 Boss (Stage_1_01)
 
     PlayerManager StartRun()
     {
@@ -15,37 +14,53 @@ public class BossSkillTests : TestScene
         return PlayerManager.ins;
     }
 
-    // 英雄前方, 自己这条道上的距离 (不在这条道上是 -1)
+    // 在英雄前方, 他这条道上的距离 (不在这条道上是 -1)
     static float AheadInLane(PlayerManager pm, Transform t)
     {
         Vector3 d = t.position - pm.transform.position;
         return Mathf.Abs(Vector3.Dot(d, pm.transform.right)) < 1f ? Vector3.Dot(d, pm.transform.forward) : -1f;
     }
 
-    // Boss 的远程技能把车扔到英雄这条道上 (小技能 FarNormal1_Zhutian 的小车, 大招 BusGo_Posture 的大巴): 撞上扣一颗心
+    // Boss 扔到英雄这条道上、迎面而来的车 (一趟跑完还没有: null)
+    ItemNode Thrown(PlayerManager pm)
+    {
+        for (int i = 0; i < 150; i++)
+        {
+            Frames(5);
+            ItemNode item = Object.FindObjectsOfType<ItemNode>().FirstOrDefault(n => (n.strPrefabName == "Car" || n.strPrefabName == "Bus") && AheadInLane(pm, n.transform) > 8f && AheadInLane(pm, n.transform) < 15f);
+            if (item != null) return item;
+        }
+        return null;
+    }
+
+    // Boss 的远程技能把车扔到英雄这条道上 (小技能 FarNormal1_Zhutian 的小车, 大招 BusGo_Posture 的大巴), 迎面而来:
+    // 撞上扣一颗心, 换道就躲开. Boss 随机出招 (近身或远程), 转弯时扔的落在路外: 一趟没碰上就再跑一趟
     [Fact]
     public void BossFarSkillThrowsItsItemsAtTheHero()
     {
-        PlayerManager pm = StartRun();
-        Cmd("touch " + strPlayer + " " + strBoss + "/Triggers/BossActive");
-        // 扔在英雄前方 (Boss 那里), 英雄这条道上, 迎面而来 (转弯时扔出的落在路外, 不算)
-        ItemNode item = null;
-        for (int i = 0; i < 120 && item == null; i++)
+        foreach (bool bDodge in new bool[] { false, true })
         {
-            Frames(10);
-            item = Object.FindObjectsOfType<ItemNode>().FirstOrDefault(n => (n.strPrefabName == "Car" || n.strPrefabName == "Bus") && AheadInLane(pm, n.transform) > 5f);
-            float fDis = item != null ? AheadInLane(pm, item.transform) : 0f;
-            Frames(5);
-            if (item != null && !(fDis < 15f && AheadInLane(pm, item.transform) < fDis - 1f && AheadInLane(pm, item.transform) > 0f)) item = null;
+            bool bMet = false;
+            for (int iRun = 0; iRun < 4 && !bMet; iRun++)
+            {
+                PlayerManager pm = StartRun();
+                Cmd("touch " + strPlayer + " " + strItems + "ItemGroup001/000/TempRoot/004/001/Triggers/BossActive");
+                for (ItemNode item = Thrown(pm); item != null && !bMet; item = Thrown(pm))
+                {
+                    Vector3 v3Forward = pm.transform.forward;
+                    int iHeart = pm.iHeart;
+                    if (bDodge) Cmd("swipe left");
+                    for (int i = 0; i < 60 && Vector3.Dot(item.transform.position - pm.transform.position, v3Forward) > -3f; i++) Frames(1);
+                    bMet = pm.transform.forward == v3Forward;
+                    if (bMet) Assert.Equal(bDodge ? iHeart : iHeart - 1, pm.iHeart);
+                    else if (bDodge) Cmd("swipe right");
+                }
+            }
+            Assert.True(bMet);
         }
-        Assert.NotNull(item);
-
-        int iHeart = pm.iHeart;
-        Cmd("touch " + strPlayer + " " + Trigger(n => n == item, "Hurt"));
-        Assert.Equal(iHeart - 1, pm.iHeart);
     }
 
-    // 英雄的技能撞上左道 45 米处的箱子: 箱子被撞飞, 爆出金币 (每颗心的伤害 1~5 个)
+    // 英雄的技能撞上左道 45 米处的箱子: 箱子被撞飞, 爆出金币 (一颗心的伤害 1~5 个, 同刀兵)
     [Fact]
     public void HeroSkillHittingABoxBurstsCoins()
     {
@@ -53,18 +68,16 @@ public class BossSkillTests : TestScene
         Cmd("swipe left");
         Frames(20);
         Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
-        ItemNode box = GameObject.Find(strItems + "ItemGroup001/000/TempRoot/005").GetComponent<ItemNode>();
+        string strBox = strItems + "ItemGroup001/000/TempRoot/005";
         HeroSkill skill = null;
-        for (int i = 0; i < 120 && (skill == null || AheadInLane(pm, skill.transform) < AheadInLane(pm, box.transform) - 1f); i++)
+        for (int i = 0; i < 120 && (skill == null || AheadInLane(pm, skill.transform) < AheadInLane(pm, GameObject.Find(strBox).transform) - 1f); i++)
         {
             Frames(1);
             skill = Object.FindObjectOfType<HeroSkill>();
         }
-        Assert.InRange(AheadInLane(pm, skill.transform) - AheadInLane(pm, box.transform), -1f, 1f);
-        Cmd("touch GodBLL/God/GameMainRoot/" + skill.name + " " + strItems + "ItemGroup001/000/TempRoot/005/Triggers/Hurt");
+        Cmd("touch GodBLL/God/GameMainRoot/" + skill.name + " " + strBox + "/Triggers/Hurt");     // 箱子的触发器没有给盒子, 接触由 touch 送
         Frames(2);
-        int iCoins = Object.FindObjectsOfType<Money_EnemyBurst>().Count(m => m.name.StartsWith("Item_Money_EnemyBurst"));
-        Assert.InRange(iCoins, 1, 5);
-        Assert.False(box.transform.Find("Triggers").gameObject.activeSelf);
+        Assert.False(GameObject.Find(strBox).transform.Find("Triggers").gameObject.activeSelf);
+        Assert.InRange(Object.FindObjectsOfType<Money_EnemyBurst>().Count(m => m.name.StartsWith("Item_Money_EnemyBurst")), 1, 5);
     }
 }

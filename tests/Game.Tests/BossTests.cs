@@ -20,26 +20,16 @@ public class BossTests : TestScene
     {
         StartRun();
         ZhutianTongzi boss = MeetBoss();
-        boss.transform.Find("skill").GetComponent<MeleeNormalSkill>().enabled = false;
-        Frames(150);
+        Frames(20);
         GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
         Assert.True(boss.IsActive());
         Assert.True(ui.objBossBlood.activeSelf);
         Assert.Equal(1f, ui.spriteBossBlood.fillAmount);
 
-        // 玩家点技能按钮放技能, 技能物体飞过 Boss 的受击触发器
+        // 玩家点技能按钮 (开跑时怒气是满的): 技能物体向前飞, 撞上 Boss 的受击盒子; 第一关的 Boss 挨一记技能就倒下
         Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
         Frames(60);
-        HeroSkill skill = Object.FindObjectOfType<HeroSkill>();
-        Assert.Equal("HeroSkill", skill.tag);
-        List<float> lstBlood = new List<float>();
-        for (int i = 0; i < 50 && BasicBoss.AliveAndActive(); i++)
-        {
-            boss.transform.Find("Triggers/HitBoss").SendMessage("OnTriggerEnter", skill.collider);
-            lstBlood.Add(ui.spriteBossBlood.fillAmount);
-            Frames(30);
-        }
-        Assert.True(lstBlood.Count > 1 && lstBlood[0] < 1f && lstBlood[1] < lstBlood[0]);
+        Assert.True(Object.FindObjectOfType<HeroSkill>().transform.position.z > boss.transform.position.z);
         Assert.Equal(0f, boss.fBossLife);
         Assert.False(boss.IsActive());
         Assert.False(ui.objBossBlood.activeSelf);
