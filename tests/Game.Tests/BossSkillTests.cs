@@ -7,13 +7,6 @@ public class BossSkillTests : TestScene
 {
     const string strItems = "GodBLL/God/GameMainRoot/objBaseViewParent/itemManager/";
 
-    PlayerManager StartRun()
-    {
-        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);   // 教学关已通过, 自由操作
-        StartStageOne();
-        return PlayerManager.ins;
-    }
-
     // 在英雄前方, 他这条道上的距离 (不在这条道上是 -1)
     static float AheadInLane(PlayerManager pm, Transform t)
     {
@@ -79,5 +72,31 @@ public class BossSkillTests : TestScene
         Frames(2);
         Assert.False(GameObject.Find(strBox).transform.Find("Triggers").gameObject.activeSelf);
         Assert.InRange(Object.FindObjectsOfType<Money_EnemyBurst>().Count(m => m.name.StartsWith("Item_Money_EnemyBurst")), 1, 5);
+    }
+
+    // 技能物体向前飞, 离英雄 120 米 (fDistanceFromPlayer) 才回到对象池; 池子再发出去的那个 (暂停界面点"重新开始", 再放一次) 也飞到头
+    [Fact]
+    public void ASkillHandedOutAgainByThePoolFliesItsWholeWay()
+    {
+        StartRun();
+        foreach (bool bAgain in new bool[] { false, true })
+        {
+            if (bAgain)
+            {
+                Cmd("click GodBLL/God/GameMainRoot/objPauseRoot/Pause");
+                Frames(5);
+                Cmd("click GodBLL/UI/GamePauseUiRoot/ClickButton1");
+                Frames(200);
+            }
+            Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
+            float fFar = 0f;
+            for (int i = 0; i < 300; i++)
+            {
+                Frames(1);
+                HeroSkill skill = Object.FindObjectOfType<HeroSkill>();
+                if (skill != null) fFar = Mathf.Max(fFar, Vector3.Distance(skill.transform.position, PlayerManager.ins.transform.position));
+            }
+            Assert.InRange(fFar, 110f, 121f);
+        }
     }
 }
