@@ -27,7 +27,7 @@ public class BossSkillTests : TestScene
     }
 
     // Boss 的远程技能把车扔到英雄这条道上 (小技能 FarNormal1_Zhutian 的小车, 大招 BusGo_Posture 的大巴), 迎面而来:
-    // 撞上扣一颗心, 换道就躲开. Boss 随机出招 (近身或远程), 转弯时扔的落在路外: 一趟没碰上就再跑一趟
+    // 撞上扣一颗心, 换道就躲开. Boss 随机出招 (近身或远程), 转弯时扔的落在路外, 手势关卡里换不了道: 一趟没碰上就再跑一趟
     [Fact]
     public void BossFarSkillThrowsItsItemsAtTheHero()
     {
@@ -43,10 +43,10 @@ public class BossSkillTests : TestScene
                     Vector3 v3Forward = pm.transform.forward;
                     int iHeart = pm.iHeart;
                     if (bDodge) Cmd("swipe left");
-                    for (int i = 0; i < 60 && Vector3.Dot(item.transform.position - pm.transform.position, v3Forward) > -3f; i++) Frames(1);
-                    bMet = pm.transform.forward == v3Forward;
+                    for (int i = 0; i < 60 && item != null && Vector3.Dot(item.transform.position - pm.transform.position, v3Forward) > -3f; i++) Frames(1);
+                    bMet = pm.transform.forward == v3Forward && (pm.playerCurrentRoad == Enum_PlayerCurrentRoad.Left) == bDodge;   // 手势关卡里划动不换道
                     if (bMet) Assert.Equal(bDodge ? iHeart : iHeart - 1, pm.iHeart);
-                    else if (bDodge) Cmd("swipe right");
+                    else if (pm.playerCurrentRoad == Enum_PlayerCurrentRoad.Left) Cmd("swipe right");
                 }
             }
             Assert.True(bMet);
