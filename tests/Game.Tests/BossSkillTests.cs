@@ -53,6 +53,38 @@ public class BossSkillTests : TestScene
         }
     }
 
+    // 独魔将 (第二关) 的远程技能照招式文件 (StreamingAssets/PostureData) 扔车: 落在英雄所在的道上 (他换到了左道),
+    // 朝他飞来 (比他自己跑得快), 撞上扣一颗心
+    [Fact]
+    public void DuMoJiangsPosturesThrowAtTheHerosLane()
+    {
+        // 之前的游戏留下的存档: 教学关玩过, 第一关三星过了, 第二关前的剧情看过了
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString(), 1);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStoryIndex.ToString(), 2);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), 2);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStageStarSave.ToString() + 1, 3);
+        ToMainMenu();
+        GodBLL.GoToSelectStageUI();
+        Frames(5);
+        Cmd("click GodBLL/UI/NSNSSelectStageRoot_33/arrStageNode1/StageNode_2");
+        Frames(2);
+        Cmd("click GodBLL/UI/GameStartPauseUiRoot/ClickButton2");
+        for (int i = 0; i < 1200 && !(BasicBoss.ins is DuMoJiang && BasicBoss.AliveAndActive()); i++) Frames(1);     // 跑到 Boss 跟前, 它出场
+        PlayerManager pm = PlayerManager.ins;
+        Cmd("swipe left");
+
+        ItemNode item = Thrown(pm);
+        Assert.Equal(Enum_PlayerCurrentRoad.Left, pm.playerCurrentRoad);
+        float fDis = AheadInLane(pm, item.transform);
+        Frames(5);
+        Assert.True(fDis - AheadInLane(pm, item.transform) > 2.5f);     // 英雄自己 5 帧跑 1.5 米
+        int iHeart = pm.iHeart;
+        for (int i = 0; i < 60 && pm.iHeart == iHeart; i++) Frames(1);     // 大招的第二辆随后就到, 只看这一辆
+        Assert.Equal(iHeart - 1, pm.iHeart);
+        Assert.True(Vector3.Dot(item.transform.position - pm.transform.position, pm.transform.forward) < 5f);      // 它到了跟前 (大巴长 8 米)
+    }
+
     // 英雄的技能撞上左道 45 米处的箱子: 箱子被撞飞, 爆出金币 (一颗心的伤害 1~5 个, 同刀兵)
     [Fact]
     public void HeroSkillHittingABoxBurstsCoins()

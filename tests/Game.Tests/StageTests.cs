@@ -49,12 +49,19 @@ public class StageTests : TestScene
         Assert.True(done());
     }
 
+    // Boss 出场了, 怒气满就放技能 (Boss 会把车扔到英雄道上, 不打它会被打死)
+    void SkillAtTheBoss()
+    {
+        if (BasicBoss.AliveAndActive() && PlayerManager.ins.IsAngerFull()) Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
+    }
+
     // 像玩家一样跑完这一关: 教学停下来要划就照屏幕上的提示 (Teach_…) 划, 对话框点屏幕继续; 过关触发器和终点柱子是跑过去碰到的; 到结算
     static readonly string[,] arrTeachSwipe = { { "Teach_MoveLeft", "left" }, { "Teach_MoveRight", "right" }, { "Teach_Jump", "up" }, { "Teach_Slide", "down" } };
     void PlayToTheEnd()
     {
         RunUntil(() =>
         {
+            SkillAtTheBoss();
             if (PlayerManager.ins != null && PlayerManager.ins.waitForInput)
             {
                 string screen = Cmd("screen");
@@ -143,6 +150,7 @@ public class StageTests : TestScene
         System.Collections.Generic.List<ItemNode> lstMet = new System.Collections.Generic.List<ItemNode>();
         RunUntil(() =>
         {
+            SkillAtTheBoss();
             ItemNode enemy = Object.FindObjectsOfType<ItemNode>().FirstOrDefault(n => n.strPrefabName == "Enemy1" && !n.GetComponent<Enemy1>().bFly && !lstMet.Contains(n) && Vector3.Dot(n.transform.position - pm.position, pm.forward) is > 0 and < 4);
             if (enemy != null)
             {
