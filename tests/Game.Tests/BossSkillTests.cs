@@ -5,7 +5,7 @@ using Xunit;
 
 public class BossSkillTests : TestScene
 {
-    const string strItems = "GodBLL/God/GameMainRoot/objBaseViewParent/itemManager/";
+    const string strItems = "GodBLL/God/GameMainRoot/GameMain/objBaseViewParent/itemManager/";
 
     // 在英雄前方, 他这条道上的距离 (不在这条道上是 -1)
     static float AheadInLane(PlayerManager pm, Transform t)
@@ -92,7 +92,7 @@ public class BossSkillTests : TestScene
         PlayerManager pm = StartRun();
         Cmd("swipe left");
         Frames(20);
-        Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
+        Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
         string strBox = strItems + "ItemGroup001/000/TempRoot/005";
         HeroSkill skill = null;
         for (int i = 0; i < 120 && (skill == null || AheadInLane(pm, skill.transform) < AheadInLane(pm, GameObject.Find(strBox).transform) - 1f); i++)
@@ -100,7 +100,7 @@ public class BossSkillTests : TestScene
             Frames(1);
             skill = Object.FindObjectOfType<HeroSkill>();
         }
-        Cmd("touch GodBLL/God/GameMainRoot/" + skill.name + " " + strBox + "/Triggers/Hurt");     // 箱子的触发器没有给盒子, 接触由 touch 送
+        Cmd("touch GodBLL/God/GameMainRoot/GameMain/" + skill.name + " " + strBox + "/Triggers/Hurt");     // 箱子的触发器没有给盒子, 接触由 touch 送
         Frames(2);
         Assert.False(GameObject.Find(strBox).transform.Find("Triggers").gameObject.activeSelf);
         Assert.InRange(Object.FindObjectsOfType<Money_EnemyBurst>().Count(m => m.name.StartsWith("Item_Money_EnemyBurst")), 1, 5);
@@ -115,12 +115,12 @@ public class BossSkillTests : TestScene
         {
             if (bAgain)
             {
-                Cmd("click GodBLL/God/GameMainRoot/objPauseRoot/Pause");
+                Cmd("click GodBLL/God/GameMainRoot/GameMain/objPauseRoot/Pause");
                 Frames(5);
                 Cmd("click GodBLL/UI/GamePauseUiRoot/ClickButton1");
                 Frames(200);
             }
-            Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
+            Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
             float fFar = 0f;
             for (int i = 0; i < 300; i++)
             {

@@ -5,7 +5,7 @@ using Xunit;
 
 public class BossTests : TestScene
 {
-    const string strItems = "GodBLL/God/GameMainRoot/objBaseViewParent/itemManager/ItemGroup001/000/TempRoot/";
+    const string strItems = "GodBLL/God/GameMainRoot/GameMain/objBaseViewParent/itemManager/ItemGroup001/000/TempRoot/";
     const string strBoss = strItems + "004/001";     // 第一关第一段 100 米处的 Boss (Stage_1_01)
 
     // 玩家碰到 Boss 的出场触发器
@@ -27,7 +27,7 @@ public class BossTests : TestScene
         Assert.Equal(1f, ui.spriteBossBlood.fillAmount);
 
         // 玩家点技能按钮 (开跑时怒气是满的): 技能物体向前飞, 撞上 Boss 的受击盒子; 第一关的 Boss 挨一记技能就倒下
-        Cmd("click GodBLL/God/GameMainRoot/ClickSkill");
+        Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
         Frames(60);
         Assert.True(Object.FindObjectOfType<HeroSkill>().transform.position.z > boss.transform.position.z);
         Assert.Equal(0f, boss.fBossLife);

@@ -33,6 +33,22 @@ public class PrefabLineTests : TestScene
         Assert.NotNull(Object.FindObjectOfType<HuaZhuangJianRoot>());
     }
 
+    // 无尽模式里暂停, 点回主页: 这一跑 (GameMainRoot) 拆掉, 主菜单回来, 照样打开界面
+    [Fact]
+    public void EndlessPauseHomeReturnsToAWorkingMenu()
+    {
+        StartEndless();
+        Cmd("click GodBLL/God/GameMainRoot/GameMain/objPauseRoot/Pause");
+        Frames(2);
+        Cmd("click GodBLL/UI/GamePauseUiRoot_Endless/ClickBack");
+        Frames(60);
+        Assert.Null(GameObject.Find("GodBLL/God/GameMainRoot"));
+        Assert.NotNull(GameObject.Find(strMenu));
+        Cmd("click " + strMenu + "ClickJueSe");
+        Frames(2);
+        Assert.NotNull(Object.FindObjectOfType<HuaZhuangJianRoot>());
+    }
+
     // 第一关撞三下障碍, 心没了: 复活的指针游戏; 开始后指针扫过中间 (±8 度) 时停下就复活, 心满了接着跑; 扫过头再停, 复活失败
     [Theory]
     [InlineData(9, true)]

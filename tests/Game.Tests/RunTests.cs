@@ -106,7 +106,7 @@ public class RunTests : TestScene
     public void PauseAndResume()
     {
         PlayerManager pm = StartRun();
-        Cmd("click GodBLL/God/GameMainRoot/objPauseRoot/Pause");
+        Cmd("click GodBLL/God/GameMainRoot/GameMain/objPauseRoot/Pause");
         Frames(5);
         Vector3 pos = pm.transform.position;
         Frames(30);

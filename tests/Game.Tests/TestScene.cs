@@ -24,7 +24,7 @@ public abstract class TestScene : IDisposable
     protected void Frames(int n) { Engine.RunFrames(n); }
 
     protected const string strMenu = "GodBLL/God/MainMenuRoot_33/MainMenu/";
-    protected const string strPlayer = "GodBLL/God/GameMainRoot/Role_Yusheng";
+    protected const string strPlayer = "GodBLL/God/GameMainRoot/GameMain/Role_Yusheng";
 
     protected void ToMainMenu() { Start(); Frames(60); }
 
