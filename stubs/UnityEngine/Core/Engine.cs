@@ -35,6 +35,7 @@ namespace UnityEngine
             GUI.Reset();
             Resources.Reset();
             Physics.Reset();
+            Random.Reset();
             fFixedTime = 0f;
         }
 
