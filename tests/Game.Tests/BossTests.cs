@@ -68,4 +68,18 @@ public class BossTests : TestScene
         int iCoins = System.Array.FindAll(Object.FindObjectsOfType<Money_EnemyBurst>(), m => m.name.StartsWith("Item_Money_EnemyBurst")).Length;
         Assert.InRange(iCoins, 1, 5); // iMinMoneyBurst .. iMaxMoneyBurst
     }
+
+    // 一刀还没收又碰上要打的 (连击): 接着出下一刀, 打完收刀, 接着跑
+    [Fact]
+    public void ASecondAttackDuringTheFirstChainsAndEnds()
+    {
+        PlayerManager pm = StartRun();
+        Frames(60);
+        string strAttack = strItems + "003/001/Triggers/Attack";
+        Cmd("touch " + strPlayer + " " + strAttack);
+        Frames(5);
+        Cmd("touch " + strPlayer + " " + strAttack);
+        Frames(100);
+        Assert.Equal((int)Enum_PlayerAnimatorState.moubing, pm.playerAnimator.GetComponent<Animator>().GetInteger("iAnimatorState"));
+    }
 }

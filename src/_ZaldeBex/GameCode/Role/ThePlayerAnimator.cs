@@ -8,7 +8,7 @@ using System.Collections;
 public class ThePlayerAnimator : MonoBehaviour
 {
     public float fJumpTime = 0.6f;      //jump 片段长度，结束时 JumpEnd
-    public float fAttackTime = 0.4f;    //attackBegin 片段长度，中点 HurtPoint，结束 AttackEnd
+    public float fAttackTime = 0.4f;    //attackBegin 一刀的片段长度，中点 HurtPoint，结束 AttackEnd
     public float fSheathTime = 0.3f;    //attackEnd 片段长度，结束 SheathEnd
     public float fShowTime = 1.5f;      //胜利、出场等展示片段长度
 
@@ -35,8 +35,7 @@ public class ThePlayerAnimator : MonoBehaviour
                 StartCoroutine(FireEvent("JumpEnd", fJumpTime));
                 break;
             case Enum_PlayerAnimatorState.attackBegin:
-                StartCoroutine(FireEvent("HurtPoint", fAttackTime / 2f));
-                StartCoroutine(FireEvent("AttackEnd", fAttackTime));
+                StartCoroutine(Attack(iStateIndex));
                 break;
             case Enum_PlayerAnimatorState.attackEnd:
                 StartCoroutine(FireEvent("SheathEnd", fSheathTime));
@@ -78,6 +77,20 @@ public class ThePlayerAnimator : MonoBehaviour
     public void SetSpeed(float fSpeed)
     {
         animator.speed = fSpeed;
+    }
+
+    //出刀片段：中点 HurtPoint，结束 AttackEnd；状态没变（连击 ContinueAttack）就接着出下一刀
+    IEnumerator Attack(int iIndex)
+    {
+        while (iIndex == iStateIndex)
+        {
+            yield return new WaitForSeconds(fAttackTime / 2f);
+            if (iIndex != iStateIndex) yield break;
+            manager.SendMessage("HurtPoint");
+            yield return new WaitForSeconds(fAttackTime / 2f);
+            if (iIndex != iStateIndex) yield break;
+            manager.SendMessage("AttackEnd");
+        }
     }
 
     IEnumerator FireEvent(string strEvent, float fTime)
