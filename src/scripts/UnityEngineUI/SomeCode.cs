@@ -35,9 +35,8 @@ public class SomeCode
     /// </summary>
     public static Enum_PayCodeType StringCN_To_Enum(string strName)
     {
-        Enum_PayCodeType eCode = Enum_PayCodeType.None;
-        Enum.TryParse(strName, out eCode);
-        return eCode;
+        Enum_PayCodeType eCode;
+        return Enum.TryParse(strName, out eCode) ? eCode : Enum_PayCodeType.None;
     }
 
     /// <summary>
