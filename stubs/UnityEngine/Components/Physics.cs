@@ -1,7 +1,8 @@
 // Stand-in for Unity's engine types Physics, Rigidbody and RigidbodyConstraints, and its physics step: a Rigidbody moves by its
-// velocity, with Physics.gravity when useGravity; coming down onto the top of a solid collider it stops there (OnCollisionEnter to
-// both) within the contact offset, leaving every top it stood on it gets OnCollisionExit; its colliders overlapping a trigger's box get OnTriggerEnter (once
-// per entry) and OnTriggerExit. Only colliders whose shape was given take part (Collider.engShaped); no rotation, no other contacts.
+// velocity, with Physics.gravity when useGravity; coming down onto the top of a solid collider it stops there within the contact
+// offset (OnCollisionEnter to both), leaving every top it stood on it gets OnCollisionExit; its colliders overlapping a trigger's
+// box get OnTriggerEnter (once per entry) and OnTriggerExit. Only colliders whose shape was given take part (Collider.engShaped);
+// no rotation, no other contacts.
 using System;
 using System.Collections.Generic;
 
@@ -77,11 +78,11 @@ namespace UnityEngine
             if ((fc & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
             rb.velocity = v;
             List<Collider> lstMine = Own(rb, lstAll).FindAll(c => !c.isTrigger);
-            float fBottom = Bottom(lstMine);
+            float fBottom = Lowest(lstMine, b => b.min.y);
             rb.transform.position += v * dt;
             if (lstMine.Count == 0) return;
             Collider ground = null;
-            float fTop = float.MinValue, fNow = Bottom(lstMine), fMid = Middle(lstMine);
+            float fTop = float.MinValue, fNow = Lowest(lstMine, b => b.min.y), fMid = Lowest(lstMine, b => b.center.y);
             // 顶面在这一步扫过的范围里, 或者陷在身体下半截里 (碰撞体变长了): 推上去
             if (v.y <= 0f)
                 foreach (Collider other in lstAll)
@@ -106,17 +107,11 @@ namespace UnityEngine
             }
         }
 
-        static float Middle(List<Collider> lst)
+        // 身体各碰撞盒的这个高度里最低的 (底面, 中心)
+        static float Lowest(List<Collider> lst, Func<Bounds, float> height)
         {
             float f = float.MaxValue;
-            foreach (Collider c in lst) f = Mathf.Min(f, c.bounds.center.y);
-            return f;
-        }
-
-        static float Bottom(List<Collider> lst)
-        {
-            float f = float.MaxValue;
-            foreach (Collider c in lst) f = Mathf.Min(f, c.bounds.min.y);
+            foreach (Collider c in lst) f = Mathf.Min(f, height(c.bounds));
             return f;
         }
 
