@@ -66,6 +66,7 @@ public class MenuRewardTests : TestScene
         Cmd("click " + strView + "ClickCancel");
         Frames(1);
         Assert.True(GameObject.Find(strView + "obj_Libaos/30002").activeSelf);
+        Assert.Equal("8元购买", GameObject.Find(strView + "spriteToLabel").GetComponent<UILabel>().text);    // 推的每个礼包都有自己的价钱
     }
 
     // 礼包商城里的冲关大礼包: 商店付了钱, 给礼包里的东西 (记录仪2, 开局冲刺2, 金币2000)

@@ -26,6 +26,7 @@ public class PrefabLineTests : TestScene
         Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/ClickBack");
         Frames(2);
         Assert.Null(Object.FindObjectOfType<HuaZhuangJianRoot>());
+        Assert.DoesNotContain(Engine.lstRoot, go => go.name.StartsWith("Role_"));     // 界面的 3D 模型在它自己里面, 随它去掉
         Assert.False(GodBLL.ins.objUi == null);     // 界面的池还在
         Assert.False(MainMenuBLL.ins.objUI == null);
         Cmd("click " + strMenu + "ClickJueSe");
@@ -152,6 +153,8 @@ public class PrefabLineTests : TestScene
             Until(() => Object.FindObjectOfType<PaiHangRoot>() != null && Cmd("screen").Contains("[00ff00]Hero[-]"));
             Assert.Equal("Hero", PlayerPrefs.GetString(Enum_PlayerPrefsKey.KeyPlayerName.ToString()));
             Until(() => PlayerPrefs.HasKey(Enum_PlayerPrefsKey.KeyUserID.ToString()));     // 1000 到了服务器, 给了玩家 ID
+            Cmd("click GodBLL/UI/PaiHangUiRoot/ClickX");      // 关掉排行榜: 结算的路程还是原样 (排行榜的名次写在它自己的数字上)
+            Assert.Equal(string.Concat(result.iLuCheng.ToString().Reverse()), string.Concat(result.numToSprite_CS[0].GetComponentsInChildren<UISprite>(true).Select(s => s.spriteName[0])));
         }
         finally { GameServer.Stop(); }
     }
@@ -169,17 +172,20 @@ public class PrefabLineTests : TestScene
         Assert.True(TeachBLL.ins.transHand.gameObject.activeSelf);
     }
 
-    // 测试场景 TestParticleSystem: 点 New 出一个 bianshen 特效, 粒子放完 (时长加寿命 10 秒) 它回到池里
+    // 测试场景 TestParticleSystem: 点 New 出一个 bianshen 特效, 粒子放完 (时长加寿命 10 秒) 它回到池里; 池再给出来的同样放完才回去
     [Fact]
     public void TestSceneEffectDespawnsWhenItsParticlesStop()
     {
         Start("TestParticleSystem");
         Frames(1);
-        Cmd("click New");
-        Frames(2);
-        Assert.Contains("bianshen", Cmd("screen"));
-        Frames(550);
-        Assert.DoesNotContain("bianshen", Cmd("screen"));
+        for (int i = 0; i < 2; i++)
+        {
+            Cmd("click New");
+            Frames(5);
+            Assert.Contains("bianshen", Cmd("screen"));
+            Frames(550);
+            Assert.DoesNotContain("bianshen", Cmd("screen"));
+        }
     }
 
     // 第五关已过 (存档里, 选关的教学也做过): 选关界面点无尽模式, 读完进无尽; 第一次无尽的说明点继续

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine type ParticleSystem: playing/stopped state over time (duration plus particle lifetime, unless looping); no particles. A clone starts afresh (play on awake).
+// Stand-in for Unity's engine type ParticleSystem: playing/stopped state over time (duration plus particle lifetime, unless looping); no particles. It starts afresh each time its object is activated (play on awake), so a pooled effect plays again.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -17,6 +17,8 @@ namespace UnityEngine
         {
             if (!bStarted) Play();
         }
+
+        internal void engRestart() { bStarted = false; bPaused = false; }
 
         float Elapsed() { return bPaused ? fPausedAt : Time.time - fStartTime; }
 

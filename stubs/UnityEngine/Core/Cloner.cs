@@ -25,6 +25,7 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> kv in map)
                 if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
             goNew.name = goSrc.name + "(Clone)";
+            goNew.engPrefabRoot = true;
             Transform t = goNew.transform;
             t.localPosition = goSrc.transform.position;
             t.localRotation = goSrc.transform.rotation;

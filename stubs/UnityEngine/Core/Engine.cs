@@ -131,6 +131,7 @@ namespace UnityEngine
             if (!go.activeInHierarchy) return;
             foreach (Component c in go.engComponents.ToArray())
                 if (c is MonoBehaviour && !c.engDestroyed && go.activeInHierarchy) Wake((MonoBehaviour)c);
+                else if (c is ParticleSystem) ((ParticleSystem)c).engRestart(); // play on awake: 每次激活重新播放
             foreach (Transform ch in go.transform.engChildren.ToArray()) Activate(ch.gameObject);
         }
 
@@ -353,7 +354,7 @@ namespace UnityEngine
             return lst;
         }
 
-        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体 (一个组件的两个字段不连同一个), 没有就挂一个空的占位子物体 (场景里的物体的: 空容器, 找不到的子物体不补);
+        // 占位物体上的组件: 场景会连上的引用字段, 连到场景里这类型的活物体 (prefab 里的: 这个 prefab 自己里面的; 一个组件的两个字段不连同一个), 没有就挂一个空的占位子物体 (场景里的物体的: 空容器, 找不到的子物体不补);
         // 场景连上的引用数组 (长度场景才知道): iWireArray 个占位子物体;
         // 第 3 层不再挂新的游戏组件 (挂上的连不到, 字段全空; 占位挂占位不会没完)
         const int iWireArray = 8;
@@ -378,11 +379,13 @@ namespace UnityEngine
                 Object live = null;
                 if (t != typeof(GameObject) && t != typeof(Transform) && t.Assembly != typeof(Engine).Assembly)
                 {
-                    // 指向自己或上层 (同一个 prefab 里常见), 再找场景里的
-                    for (Transform p = c.transform; p != null && live == null; p = p.parent)
+                    // 指向自己或上层 (同一个 prefab 里常见), 再找场景里的; prefab 里的只连到这个 prefab 自己 (它的根以下), 不连别的界面的
+                    Transform root = c.gameObject.engPrefab ? PrefabRoot(c.transform) : null;
+                    for (Transform p = c.transform; p != null && live == null; p = p == root ? null : p.parent)
                         foreach (Component each in p.gameObject.engComponents)
                             if (t.IsInstanceOfType(each)) { live = each; break; }
-                    if (live == null) live = Object.FindObjectOfType(t);
+                    Component[] arrIn = live == null && root != null ? root.GetComponentsInChildren(t, true) : null;
+                    if (live == null) live = arrIn == null ? Object.FindObjectOfType(t) : arrIn.Length > 0 ? arrIn[0] : null;
                 }
                 if (lstUsed.Contains(live)) live = null;
                 if (live == null && bStop) continue;
@@ -402,6 +405,13 @@ namespace UnityEngine
                     if (c.GetType().Assembly != typeof(Engine).Assembly) Wire(c);
             }
             iWireDepth--;
+        }
+
+        // prefab 的一份 (资源, 或 Instantiate 出的克隆) 的根
+        static Transform PrefabRoot(Transform t)
+        {
+            while (!t.gameObject.engPrefabRoot && t.parent != null && t.parent.gameObject.engPrefab) t = t.parent;
+            return t;
         }
 
         static bool IsRef(Type t) { return (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) && !t.IsAbstract; }
