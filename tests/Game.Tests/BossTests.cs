@@ -19,9 +19,10 @@ public class BossTests : TestScene
     public void BossActivatesAtItsTriggerLosesLifeToTheSkillAndDies()
     {
         StartRun();
+        GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
+        Assert.False(ui.objBossBlood.activeInHierarchy);       // Boss 出场前没有血条
         ZhutianTongzi boss = MeetBoss();
         Frames(20);
-        GameUIRootBLL ui = GameMainBLL.ins.uiRootBLL;
         Assert.True(boss.IsActive());
         Assert.True(ui.objBossBlood.activeSelf);
         Assert.Equal(1f, ui.spriteBossBlood.fillAmount);

@@ -99,6 +99,9 @@ public class RunTests : TestScene
         Frames(2);
         Assert.Null(Object.FindObjectOfType<new_LiBaoView_CS>());    // 买到了才推复活礼包, 关掉它就复活
         Assert.Equal("2元复活", GameObject.Find("GodBLL/UI/GameFailUiRoot_33/scriptChange").GetComponent<UILabel>().text);
+        Cmd("click GodBLL/UI/GameFailUiRoot_33/ClickGiveUp");    // 放弃: 失败的结算, 没有星
+        Frames(200);
+        Assert.All(Object.FindObjectOfType<GameAccountUiRoot_33>().objStars, star => Assert.False(star.activeInHierarchy));
     }
 
     // 点暂停: 停在原地, 出暂停界面; 点"继续": 倒数后接着跑

@@ -166,12 +166,16 @@ public class ScreenTestsA : TestScene
         Cmd("click " + strMenu + "ClickDaoJu");
         Frames(2);
         DaoJuNode_LevelUp node = Object.FindObjectsOfType<DaoJuNode_LevelUp>()[0];
-        node.Click_Up();
+        string strUp = "click GodBLL/UI/DaoJuUiRoot_33_LieBiao/objParent2/" + node.name + "/Click_Up";
+        Cmd(strUp);
         Assert.Contains("金币不足", Message());
         Assert.Equal(1, node.node.levelCurr);
         GodBLL.publicData.JinBi_Add(node.node.money);
-        node.Click_Up();
+        string strLine = node.label_shuoming3.text;
+        float fTime = node.node.timeDelay;
+        Cmd(strUp);
         Assert.Equal(2, node.node.levelCurr);
         Assert.Equal(0, GodBLL.publicData.attrJinBi);
+        Assert.Contains("升1级增加[-][00ff00]" + (node.node.timeDelay - fTime) + "[-]", strLine);    // 说的是升级真加的秒数
     }
 }

@@ -379,13 +379,16 @@ namespace UnityEngine
                 Object live = null;
                 if (t != typeof(GameObject) && t != typeof(Transform) && t.Assembly != typeof(Engine).Assembly)
                 {
-                    // 指向自己或上层 (同一个 prefab 里常见), 再找场景里的; prefab 里的只连到这个 prefab 自己 (它的根以下), 不连别的界面的
+                    // 指向自己或上层 (同一个 prefab 里常见; 上层的界面也常由代码交给它), prefab 的: 到它的根再找根以下的; 场景里的物体再找整个场景的 (prefab 的不连别的界面的)
                     Transform root = c.gameObject.engPrefab ? PrefabRoot(c.transform) : null;
-                    for (Transform p = c.transform; p != null && live == null; p = p == root ? null : p.parent)
+                    for (Transform p = c.transform; p != null && live == null; p = p.parent)
+                    {
                         foreach (Component each in p.gameObject.engComponents)
                             if (t.IsInstanceOfType(each)) { live = each; break; }
-                    Component[] arrIn = live == null && root != null ? root.GetComponentsInChildren(t, true) : null;
-                    if (live == null) live = arrIn == null ? Object.FindObjectOfType(t) : arrIn.Length > 0 ? arrIn[0] : null;
+                        Component[] arrIn = live == null && p == root ? root.GetComponentsInChildren(t, true) : new Component[0];
+                        if (arrIn.Length > 0) live = arrIn[0];
+                    }
+                    if (live == null && root == null) live = Object.FindObjectOfType(t);
                 }
                 if (lstUsed.Contains(live)) live = null;
                 if (live == null && bStop) continue;
