@@ -85,7 +85,7 @@ public class BossSkillTests : TestScene
         Assert.True(Vector3.Dot(item.transform.position - pm.transform.position, pm.transform.forward) < 5f);      // 它到了跟前 (大巴长 8 米)
     }
 
-    // 英雄的技能撞上左道 45 米处的箱子: 箱子被撞飞, 爆出金币 (一颗心的伤害 1~5 个, 同刀兵)
+    // 英雄的技能撞上左道 45 米处的箱子: 箱子被撞飞, 爆出金币 (一颗心的伤害 1~5 个, 同刀兵), 金币飞到英雄身上, 算进金币
     [Fact]
     public void HeroSkillHittingABoxBurstsCoins()
     {
@@ -103,7 +103,10 @@ public class BossSkillTests : TestScene
         Cmd("touch GodBLL/God/GameMainRoot/GameMain/" + skill.name + " " + strBox + "/Triggers/Hurt");     // 箱子的触发器没有给盒子, 接触由 touch 送
         Frames(2);
         Assert.False(GameObject.Find(strBox).transform.Find("Triggers").gameObject.activeSelf);
-        Assert.InRange(Object.FindObjectsOfType<Money_EnemyBurst>().Count(m => m.name.StartsWith("Item_Money_EnemyBurst")), 1, 5);
+        int iCoins = Object.FindObjectsOfType<Money_EnemyBurst>().Count(m => m.name.StartsWith("Item_Money_EnemyBurst"));
+        Assert.InRange(iCoins, 1, 5);
+        Frames(200);                                                 // 金币追上英雄, 被吃掉
+        Assert.Equal(iCoins, GameMainBLL.ins.iStageEarnMoney);
     }
 
     // 技能物体向前飞, 离英雄 120 米 (fDistanceFromPlayer) 才回到对象池; 池子再发出去的那个 (暂停界面点"重新开始", 再放一次) 也飞到头

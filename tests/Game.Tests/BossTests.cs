@@ -51,7 +51,7 @@ public class BossTests : TestScene
         Assert.True(PlayerManager.ins.iHeart < iHeart);
     }
 
-    // 路上 40 米处的刀兵进了攻击范围: 玩家出刀, 刀兵被打飞, 炸出金币
+    // 路上 40 米处的刀兵进了攻击范围: 玩家出刀, 刀兵被打飞, 炸出金币, 金币飞到英雄身上, 算进金币
     [Fact]
     public void EnemyHitByTheAttackFliesOutAndDropsCoins()
     {
@@ -67,6 +67,8 @@ public class BossTests : TestScene
         Assert.True((enemy.position - pos).magnitude > 1f);
         int iCoins = System.Array.FindAll(Object.FindObjectsOfType<Money_EnemyBurst>(), m => m.name.StartsWith("Item_Money_EnemyBurst")).Length;
         Assert.InRange(iCoins, 1, 5); // iMinMoneyBurst .. iMaxMoneyBurst
+        Frames(200);                                                 // 金币追上英雄, 被吃掉
+        Assert.Equal(iCoins, GameMainBLL.ins.iStageEarnMoney);
     }
 
     // 一刀还没收又碰上要打的 (连击): 接着出下一刀, 打完收刀, 接着跑

@@ -106,7 +106,7 @@ public class PrefabLineTests : TestScene
         Assert.True(coin.transform.position.z < pos.z);
     }
 
-    // 无尽 (第五关已过, 存档里): 从 60 秒倒数, 到 0 这一跑结束; 不复活, 放弃: 无尽的结算, 要起名字; 空的和敏感词不行, 好的名字交上去, 排行榜里有它
+    // 无尽 (第五关已过, 存档里): 从 60 秒倒数, 过了弯道, 到 0 这一跑在路上结束; 不复活, 放弃: 无尽的结算, 要起名字; 空的和敏感词不行, 好的名字交上去, 排行榜里有它
     [Fact]
     public void EndlessRunEndsOnItsResultAndRanksTheNamedPlayer()
     {
@@ -128,6 +128,8 @@ public class PrefabLineTests : TestScene
             finally { Console.SetOut(console); }
             Assert.DoesNotContain("Exception:", log.ToString());      // 随机段落 (ItemGroupNode) 进入时不出错
             Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
+            Assert.Contains(Mathf.RoundToInt(PlayerManager.ins.transform.eulerAngles.y), new[] { 90, 270 });   // 587 米处的弯道 (CityLeft 或 CityRight) 转过去了
+            Assert.Equal(0f, PlayerManager.ins.transform.position.y, 1);                      // 还在路上跑, 没掉下去
             Cmd("click " + strRevive + "ClickGiveUp");
             Frames(2);
             Cmd("click GodBLL/UI/GameFailUiRoot_Endless_33/ClickGiveUp");
