@@ -247,6 +247,98 @@ public class EditorTests : TestScene
         Assert.True((second.position - first.position - straight.forward * 112).magnitude < 0.01f);
     }
 
+    // 场景编辑器 (README 的步骤, host 的命令): 直路组 000、001 各一个物件组, 左弯连起来, 名字框里输入名字, 存
+    void BuildAndSaveStage(string name)
+    {
+        SaveStageOneItemGroups();
+        SE_StraightManager.iStraightIndex = 0;
+        Start("SE_Manager", "GodBLL");
+        string add = "SE_Manager/scriptAddDiWuManager/", list = "SE_Manager/objDiWuList/";
+        string[] lines = {
+            "set " + add + "scriptDiWuList SE_DiWuListManager scriptStraightManager SE_Manager/objStraightParent", "frames 1",
+            "set SE_Manager/objStraightParent/scriptCurrentRoadGroup GameObject active false",
+            "set " + add + "popupListName UIPopupList eventReceiver SE_Manager/scriptAddDiWuManager",
+            "set " + add + "popupListName UIPopupList functionName SetCurrentSelected", "frames 1",
+            "set " + add + "popupListName UIPopupList value Stage_1_01", "click " + add + "AddCurrentSelected", "frames 1",
+            "set " + list + "000/000-Stage_1_01 SE_DiWuGroupInfo isAddGrounds true",
+            "set SE_Manager/objStraightParent SE_StraightManager add true", "frames 2",
+            "set SE_Manager/objStraightParent/001 SE_StraightGroup isSelected true", "frames 1",
+            "set " + add + "popupListName UIPopupList value Stage_1_02", "click " + add + "AddCurrentSelected", "frames 1",
+            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
+            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo listName Road_City_Left",
+            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
+            "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iStartIndex 0",
+            "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iEndIndex 1",
+            "click SE_Manager/UpdateRoadConnect" };
+        foreach (string line in lines) Assert.Equal("", Cmd(line));
+        NameStage(name);
+        Cmd("click SE_Manager/Save");
+        Cmd("click SE_Manager/messageBox/ClickConfirm");     // 覆盖 (或关掉"保存成功")
+    }
+
+    // 文件工具的名字框 (场景里连好的), 输入名字, 回车
+    void NameStage(string name)
+    {
+        foreach (string line in new string[] { "click SE_Manager/OpenFile", "set SE_Manager/objFileTools UIInput eventReceiver SE_Manager",
+            "set SE_Manager/objFileTools UIInput functionName SetFileName", "click SE_Manager/objFileTools",
+            "set SE_Manager/objFileTools UIInput value " + name, "key Return", "frames 1" })
+            Assert.Equal("", Cmd(line));
+    }
+
+    // 试玩: 编辑器的内容放在 SE_ShortcutKey 的地面下 (场景里这样摆), 点测试, 覆盖存档, 读取条走完
+    void TestPlay()
+    {
+        Assert.Equal("", Cmd("set SE_Manager/objStraightParent Transform parent SE_Manager/scriptShortcutKey/objStraightGround"));
+        Assert.Equal("", Cmd("set SE_Manager/objCornerParent Transform parent SE_Manager/scriptShortcutKey/objCornerGround"));
+        Assert.Equal("", Cmd("set SE_Manager/objDiWuList Transform parent SE_Manager/scriptShortcutKey/objDiWuList"));
+        Cmd("click SE_Manager/TestStage");
+        Cmd("click SE_Manager/messageBox/ClickConfirm");
+        Frames(150);
+    }
+
+    // 场景编辑器里试玩: 编辑器的直路、弯路和物件组的盒子藏起来, 英雄在游戏的路面上跑; 退出试玩 (暂停, 退出), 编辑器的又显示出来
+    [Fact]
+    public void TestPlayHidesTheEditorAndRunsOnTheRoad()
+    {
+        BuildAndSaveStage("ShownStage");
+        GameObject[] content = { GameObject.Find("SE_Manager/objStraightParent/001"), GameObject.Find("SE_Manager/objCornerParent/0 connect 1"), GameObject.Find("SE_Manager/objDiWuList/000/000-Stage_1_01") };
+        TestPlay();
+        Assert.Equal("ShownStage", GameMainBLL.ins.strStageName);
+        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
+        Assert.InRange(PlayerManager.ins.transform.position.y, 0f, 0.01f);
+        Assert.All(content, go => Assert.False(go.activeInHierarchy));
+        Cmd("click GodBLL/God/GameMainRoot001/GameMain/objPauseRoot/Pause");
+        Frames(2);
+        Cmd("click GodBLL/UI/GamePauseUiRoot/ClickButton3");
+        Frames(2);
+        Assert.All(content, go => Assert.True(go.activeInHierarchy));
+    }
+
+    // 一次启动里存的关卡, 下次启动的编辑器读进来 (名字, 读取, 确认): 直路组、弯路、物件组都回来, 再试玩就跑这一关
+    [Fact]
+    public void StageSavedInOneStartLoadsInTheNextAndTestPlays()
+    {
+        BuildAndSaveStage("LoadedStage");
+        SE_StraightManager.iStraightIndex = 0;     // 新的进程
+        Start("SE_Manager", "GodBLL");
+        Assert.Equal("", Cmd("set SE_Manager/scriptAddDiWuManager/scriptDiWuList SE_DiWuListManager scriptStraightManager SE_Manager/objStraightParent"));
+        Frames(1);
+        Assert.Equal("", Cmd("set SE_Manager/objStraightParent/scriptCurrentRoadGroup GameObject active false"));
+        NameStage("LoadedStage");
+        Assert.Equal("", Cmd("click SE_Manager/Load"));
+        Assert.Equal("", Cmd("click SE_Manager/messageBox/ClickConfirm"));
+        Frames(2);
+        SE_Manager se = Object.FindObjectOfType<SE_Manager>();
+        Assert.Equal(new string[] { "000", "001" }, se.scriptStraightManager.GetStraightList().Select(n => n.name));
+        Assert.Single(se.scriptCornerManager.GetCornerList());
+        Assert.NotNull(GameObject.Find("SE_Manager/objDiWuList/001/000-Stage_1_02"));
+        TestPlay();
+        Assert.Equal("LoadedStage", GameMainBLL.ins.strStageName);
+        Assert.Equal(224, GameMainBLL.ins.stageDistance);
+        Assert.Equal(Enum_GameState.Game_Running, GodBLL.gameState);
+        Assert.InRange(PlayerManager.ins.transform.position.y, 0f, 0.01f);
+    }
+
     // 存一个物件组再读回来: 同样的物件、跑道、事件
     [Fact]
     public void ItemGroupIsSavedAndLoadedBack()

@@ -408,11 +408,12 @@ namespace UnityEngine
 
         static Object WireChild(Component c, string name, Type t)
         {
-            GameObject child = new GameObject(name);
+            bool bAsset = name.EndsWith("Prefab");     // 名字说是 prefab 的字段: 连的是资源, 不在场景里 (同 Resources 给的占位)
+            GameObject child = new GameObject(name, !bAsset);
             child.isPlaceholder = true;
-            child.engPrefab = c.gameObject.engPrefab;
+            child.engPrefab |= c.gameObject.engPrefab;
             child.engContainer = !child.engPrefab;      // 场景连上的: 空容器
-            child.transform.SetParent(c.transform, false);
+            if (!bAsset) child.transform.SetParent(c.transform, false);
             return t == typeof(GameObject) ? (Object)child : child.GetComponent(t);
         }
     }

@@ -10,7 +10,7 @@ namespace UnityEngine
         internal bool engActiveSelf = true;
         // 场景数据不写: 占位物体 (Resources 找不到的 prefab, 它的克隆, host 的根物体) 的 GetComponent 会补上组件
         public bool isPlaceholder;
-        // prefab (Resources 给的资源, 它的克隆, 在它里面补上的子物体) 的一部分; 不是的: 场景里的物体
+        // prefab (Resources 给的资源, 名字是 …Prefab 的引用字段补上的, 它的克隆, 在它里面补上的子物体) 的一部分; 不是的: 场景里的物体
         internal bool engPrefab;
         // 场景连上的引用字段补上的空容器: 里面找不到的子物体就是没有 (同 Unity), 不补
         internal bool engContainer;
