@@ -59,21 +59,50 @@ public class StageTests : TestScene
     static readonly string[,] arrTeachSwipe = { { "Teach_MoveLeft", "left" }, { "Teach_MoveRight", "right" }, { "Teach_Jump", "up" }, { "Teach_Slide", "down" } };
     void PlayToTheEnd()
     {
-        RunUntil(() =>
-        {
-            SkillAtTheBoss();
-            if (PlayerManager.ins != null && PlayerManager.ins.waitForInput)
-            {
-                string screen = Cmd("screen");
-                for (int i = 0; i < arrTeachSwipe.GetLength(0); i++)
-                    if (screen.Contains(arrTeachSwipe[i, 0])) Cmd("swipe " + arrTeachSwipe[i, 1]);
-                Frames(10);
-            }
-            TeachDialog dialog = Object.FindObjectOfType<TeachDialog>();
-            if (dialog != null && dialog.gameObject.activeInHierarchy) Cmd("click " + PathOf(dialog.transform) + "/ContinueRun");
-            return GodBLL.gameState == Enum_GameState.Account;
-        });
+        RunUntil(() => PlayUntil(() => GodBLL.gameState == Enum_GameState.Account));
         Frames(300);   // 结算界面: 时间、星、金币一项项出来
+    }
+
+    bool PlayUntil(System.Func<bool> done)
+    {
+        SkillAtTheBoss();
+        if (PlayerManager.ins != null && PlayerManager.ins.waitForInput)
+        {
+            string screen = Cmd("screen");
+            for (int i = 0; i < arrTeachSwipe.GetLength(0); i++)
+                if (screen.Contains(arrTeachSwipe[i, 0])) Cmd("swipe " + arrTeachSwipe[i, 1]);
+            Frames(10);
+        }
+        TeachDialog dialog = Object.FindObjectOfType<TeachDialog>();
+        if (dialog != null && dialog.gameObject.activeInHierarchy) Cmd("click " + PathOf(dialog.transform) + "/ContinueRun");
+        return done();
+    }
+
+    // 新玩家第一次过第一关, 两个特殊任务 (放技能, 吃磁铁) 都做到: 首次通关奖励有第一个冲客要的 10 个粉丝碎片;
+    // 结算的教学带去冲客界面, 解锁它 (150 金币和碎片), 选上它
+    [Fact]
+    public void StageOneFirstPassRewardUnlocksTheFirstCharacter()
+    {
+        ToStageSelect();
+        PlayStage(1);
+        Transform pm = PlayerManager.ins.transform;
+        ItemNode magnet = Object.FindObjectsOfType<ItemNode>().First(n => n.itemID == Enum_ItemID.CiTie);
+        RunUntil(() => PlayUntil(() => Vector3.Dot(magnet.transform.position - pm.position, pm.forward) < 2f));
+        Cmd("touch " + strPlayer + " " + Trigger(n => n == magnet, "Eat"));
+        Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
+        PlayToTheEnd();
+        Assert.Equal(10, GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian));
+        int coins = GodBLL.publicData.attrJinBi;
+        Cmd("click " + strAccount + "ClickHuaZuangJian");
+        Frames(60);
+        string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/";
+        Cmd("click " + strRoot + "objFirstStep_TeachUnlock/UnLockFirstChongke");
+        Frames(60);
+        Cmd("click " + strRoot + "Click_XZ");
+        Assert.Null(Message());
+        Assert.Equal((RoleData.NSNS_FormType)0, GodBLL.formType_NSNS);
+        Assert.Equal(0, GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian));
+        Assert.Equal(coins - 150, GodBLL.publicData.attrJinBi);
     }
 
     // 三星过关: 结算界面上时间从 111 数到用时, 进度条走满, 三颗星都亮

@@ -16,6 +16,9 @@ public abstract class TestScene : IDisposable
     {
         PlayerPrefs.strFilePath = strPrefsFile;
         dradevan.Tools.ConstValue.isGeted = false; // 新的进程: 还没看过今天的签到 (主菜单据此弹签到或推礼包)
+        LiBaoPushBLL.bPushForbidden = false;        // 新的进程: 冲客界面的解锁教学还没禁过推礼包
+        GodBLL.isGameStartView = false;             // 新的进程: 没有开着的关卡开始界面 (开着时暂停键不管用)
+        dradevan.Tools.ConstValue.isEndless = false;  // 新的进程: 还没进过无尽
     }
 
     // 和 host 一样: 没有类名就是第一个场景
