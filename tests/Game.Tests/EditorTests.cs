@@ -217,27 +217,15 @@ public class EditorTests : TestScene
     [Fact]
     public void ItemGroupsOnAStraightFollowOneAnotherAndMoveWithIt()
     {
-        SaveStageOneItemGroups();
-        SE_StraightManager.iStraightIndex = 0;
-        Start("SE_Manager", "GodBLL");
-        string add = "SE_Manager/scriptAddDiWuManager/", list = "SE_Manager/objDiWuList/";
+        StartStageEditorWithTwoGroups();
         string[] lines = {
-            "set " + add + "scriptDiWuList SE_DiWuListManager scriptStraightManager SE_Manager/objStraightParent", "frames 1",   // 场景里连上的
-            "set SE_Manager/objStraightParent/scriptCurrentRoadGroup GameObject active false",
-            "set " + add + "popupListName UIPopupList eventReceiver SE_Manager/scriptAddDiWuManager",
-            "set " + add + "popupListName UIPopupList functionName SetCurrentSelected", "frames 1",
-            "set " + add + "popupListName UIPopupList value Stage_1_01", "click " + add + "AddCurrentSelected", "frames 1",
-            "set " + list + "000/000-Stage_1_01 SE_DiWuGroupInfo isAddGrounds true",
-            "set SE_Manager/objStraightParent SE_StraightManager add true", "frames 2",
-            "set SE_Manager/objStraightParent/001 SE_StraightGroup isSelected true", "frames 1",
-            "set " + add + "popupListName UIPopupList value Stage_1_02", "click " + add + "AddCurrentSelected", "frames 1",
-            "set " + add + "popupListName UIPopupList value Stage_1_01", "click " + add + "AddCurrentSelected", "frames 1",
-            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo listName Road_City_Left",
-            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
+            "set " + strAdd + "popupListName UIPopupList value Stage_1_01", "click " + strAdd + "AddCurrentSelected", "frames 1",
+            "set " + strList + "001/000-Stage_1_02 SE_DiWuGroupInfo listName Road_City_Left",
+            "set " + strList + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
             "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iStartIndex 0",
             "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iEndIndex 1" };
         foreach (string line in lines) Assert.Equal("", Cmd(line));
-        Transform first = GameObject.Find(list + "001/000-Stage_1_02").transform, second = GameObject.Find(list + "001/001-Stage_1_01").transform;
+        Transform first = GameObject.Find(strList + "001/000-Stage_1_02").transform, second = GameObject.Find(strList + "001/001-Stage_1_01").transform;
         Assert.True((second.position - first.position - Vector3.forward * 112).magnitude < 0.01f);
         Cmd("click SE_Manager/UpdateRoadConnect");
         Frames(1);
@@ -247,26 +235,35 @@ public class EditorTests : TestScene
         Assert.True((second.position - first.position - straight.forward * 112).magnitude < 0.01f);
     }
 
-    // 场景编辑器 (README 的步骤, host 的命令): 直路组 000、001 各一个物件组, 左弯连起来, 名字框里输入名字, 存
-    void BuildAndSaveStage(string name)
+    const string strAdd = "SE_Manager/scriptAddDiWuManager/", strList = "SE_Manager/objDiWuList/";
+
+    // 场景编辑器 (README 的步骤, host 的命令): 开编辑器, 场景的连线, 直路组 000 放 Stage_1_01 铺上路, 加直路组 001, 选中, 放 Stage_1_02
+    void StartStageEditorWithTwoGroups()
     {
         SaveStageOneItemGroups();
         SE_StraightManager.iStraightIndex = 0;
         Start("SE_Manager", "GodBLL");
-        string add = "SE_Manager/scriptAddDiWuManager/", list = "SE_Manager/objDiWuList/";
         string[] lines = {
-            "set " + add + "scriptDiWuList SE_DiWuListManager scriptStraightManager SE_Manager/objStraightParent", "frames 1",
+            "set " + strAdd + "scriptDiWuList SE_DiWuListManager scriptStraightManager SE_Manager/objStraightParent", "frames 1",   // 场景里连上的
             "set SE_Manager/objStraightParent/scriptCurrentRoadGroup GameObject active false",
-            "set " + add + "popupListName UIPopupList eventReceiver SE_Manager/scriptAddDiWuManager",
-            "set " + add + "popupListName UIPopupList functionName SetCurrentSelected", "frames 1",
-            "set " + add + "popupListName UIPopupList value Stage_1_01", "click " + add + "AddCurrentSelected", "frames 1",
-            "set " + list + "000/000-Stage_1_01 SE_DiWuGroupInfo isAddGrounds true",
+            "set " + strAdd + "popupListName UIPopupList eventReceiver SE_Manager/scriptAddDiWuManager",
+            "set " + strAdd + "popupListName UIPopupList functionName SetCurrentSelected", "frames 1",
+            "set " + strAdd + "popupListName UIPopupList value Stage_1_01", "click " + strAdd + "AddCurrentSelected", "frames 1",
+            "set " + strList + "000/000-Stage_1_01 SE_DiWuGroupInfo isAddGrounds true",
             "set SE_Manager/objStraightParent SE_StraightManager add true", "frames 2",
             "set SE_Manager/objStraightParent/001 SE_StraightGroup isSelected true", "frames 1",
-            "set " + add + "popupListName UIPopupList value Stage_1_02", "click " + add + "AddCurrentSelected", "frames 1",
-            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
-            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo listName Road_City_Left",
-            "set " + list + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
+            "set " + strAdd + "popupListName UIPopupList value Stage_1_02", "click " + strAdd + "AddCurrentSelected", "frames 1" };
+        foreach (string line in lines) Assert.Equal("", Cmd(line));
+    }
+
+    // 直路组 000、001 各一个物件组, 左弯连起来, 名字框里输入名字, 存
+    void BuildAndSaveStage(string name)
+    {
+        StartStageEditorWithTwoGroups();
+        string[] lines = {
+            "set " + strList + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
+            "set " + strList + "001/000-Stage_1_02 SE_DiWuGroupInfo listName Road_City_Left",
+            "set " + strList + "001/000-Stage_1_02 SE_DiWuGroupInfo isAddGrounds true", "frames 1",
             "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iStartIndex 0",
             "set SE_Manager/objCornerParent/NoConnect SE_CornerNode iEndIndex 1",
             "click SE_Manager/UpdateRoadConnect" };
