@@ -385,7 +385,8 @@ namespace UnityEngine
                     {
                         foreach (Component each in p.gameObject.engComponents)
                             if (t.IsInstanceOfType(each)) { live = each; break; }
-                        Component[] arrIn = live == null && p == root ? root.GetComponentsInChildren(t, true) : new Component[0];
+                        if (live != null || p != root) continue;
+                        Component[] arrIn = root.GetComponentsInChildren(t, true);
                         if (arrIn.Length > 0) live = arrIn[0];
                     }
                     if (live == null && root == null) live = Object.FindObjectOfType(t);

@@ -12,7 +12,7 @@ namespace UnityEngine
         public bool isPlaceholder;
         // prefab (Resources 给的资源, 名字是 …Prefab 的引用字段补上的, 它的克隆, 在它里面补上的子物体) 的一部分; 不是的: 场景里的物体
         internal bool engPrefab;
-        // Instantiate 出的克隆的根: prefab 里的引用连不出它
+        // Instantiate 出的克隆的根: prefab 里的引用到这里先找它以下的, 不找整个场景
         internal bool engPrefabRoot;
         // 场景连上的引用字段补上的空容器: 里面找不到的子物体就是没有 (同 Unity), 不补
         internal bool engContainer;
