@@ -3,7 +3,7 @@ using Xunit;
 using dradevan.Tools;
 using dradevan.Item;
 
-// 菜单和奖励: 签到给的转盘次数, 活动剩余时间, 礼包推送和付费礼包, 装备升级, 一局的任务进度, 主菜单的金币
+// 菜单和奖励: 签到给的转盘次数, 活动剩余时间, 礼包推送和付费礼包, 装备升级, 一局的任务和成就进度, 主菜单和选关的金币
 public class MenuRewardTests : TestScene
 {
     void Open(string handler) { Cmd("click " + strMenu + handler); Frames(3); }
@@ -38,7 +38,8 @@ public class MenuRewardTests : TestScene
         Assert.Equal(iWon, Owned());
     }
 
-    // 活动界面: 活动表的期限 (7天) 是剩余时间, 不是"活动已经结束"
+    // 活动界面: 活动表的期限 (7天) 从开放那天 (存档里) 倒数: 刚开放还有6天23小时, 不是"活动已经结束";
+    // 存档里开放的日子早两天: 还有4天; 早八天: 过了期限, 活动已经结束
     [Fact]
     public void ActivitiesScreenShowsItsTimeLeft()
     {
@@ -47,8 +48,21 @@ public class MenuRewardTests : TestScene
         Open("ClickActive");
         Active_CS active = Object.FindObjectOfType<Active_CS>();
         Assert.True(active.objDayHour.activeSelf);
-        Assert.Equal("7", active.spriteDH_day.spriteName);
+        Assert.Equal("6", active.spriteDH_day.spriteName);
         Assert.Null(Message());
+
+        Restart();
+        PlayerPrefs.SetString("KeyActive104", System.DateTime.Now.AddDays(-2).ToString());
+        ToMainMenu();
+        Open("ClickActive");
+        Assert.Equal("4", Object.FindObjectOfType<Active_CS>().spriteDH_day.spriteName);
+
+        Restart();
+        PlayerPrefs.SetString("KeyActive104", System.DateTime.Now.AddDays(-8).ToString());
+        ToMainMenu();
+        Assert.False(Object.FindObjectOfType<MainMenuBLL>().act_choujiang.activeSelf);
+        Open("ClickActive");
+        Assert.Equal("活动已经结束!!", Message());
     }
 
     // 主菜单的礼包按钮: 推送大礼包; 买: 商店不付钱, 什么也不给; 取消: 推下一个
@@ -108,7 +122,7 @@ public class MenuRewardTests : TestScene
         Assert.Equal("当前属性:" + ConstValue.strColor_green + "技能伤害20[-]", root.v2Curr.text);
     }
 
-    // 跑第一关: 跳一次, 跑到关底碰胜利触发器, 结算; 重新启动后日常任务"跳跃"还记着这一跳
+    // 跑第一关: 跳一次, 跑到关底碰胜利触发器, 结算; 重新启动后日常任务"跳跃"和成就"跳跃新手"还记着这一跳
     [Fact]
     public void MissionProgressFromARunIsKeptAfterARestart()
     {
@@ -123,12 +137,15 @@ public class MenuRewardTests : TestScene
 
         Restart();
         ToMainMenu();
+        Open("ClickChengJiu");
+        Assert.Equal("(1/100)", GameObject.Find("GodBLL/UI/ChengJiuUiRoot_33/objGrid/0001").GetComponent<AchieveLine>().label_text2.text);
+        Cmd("click GodBLL/UI/ChengJiuUiRoot_33/ClickX");
         Open("ClickMissionView");
         MissionNode_New node = GameObject.Find("GodBLL/UI/MissionView_33/objParent/Mission_UI_Node_33_0").GetComponent<MissionNode_New>();
         Assert.Equal("跳跃10次  (1/10)", node.label_miaoshu.text);
     }
 
-    // 主菜单右上角: 存档里的金币和钻石
+    // 主菜单和选关界面的右上角: 存档里的金币和钻石
     [Fact]
     public void MainMenuShowsThePlayersCoins()
     {
@@ -139,5 +156,12 @@ public class MenuRewardTests : TestScene
         ToMainMenu();
         Assert.Equal("1234", GameObject.Find(strMenu + "objParent_RT/AnchorRT2/label_jinbi").GetComponent<UILabel>().text);
         Assert.Equal("56", GameObject.Find(strMenu + "objParent_RT/AnchorRT2/label_zunashi").GetComponent<UILabel>().text);
+
+        Cmd("click " + strMenu + "ClickStage_EnterGame");    // 选关界面右上角也是
+        Cmd("click GodBLL/UI/StoryRoot/Quit");
+        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
+        Frames(2);
+        Assert.Equal("1234", GameObject.Find("GodBLL/UI/NSNSSelectStageRoot_33/rootStatic/anchorRT2/label_jinbi").GetComponent<UILabel>().text);
+        Assert.Equal("56", GameObject.Find("GodBLL/UI/NSNSSelectStageRoot_33/rootStatic/anchorRT2/label_zunashi").GetComponent<UILabel>().text);
     }
 }

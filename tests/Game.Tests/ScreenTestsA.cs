@@ -152,9 +152,14 @@ public class ScreenTestsA : TestScene
         Cmd("click " + strMenu + "ClickLiBaoShangCheng");
         Frames(2);
         int iCoin = GodBLL.publicData.attrJinBi, iRevive = GodBLL.publicData.GetItemNum(Enum_ItemID.Revive);
-        DaoJuLine[] rows = Object.FindObjectsOfType<DaoJuLine>();
-        Assert.NotEmpty(rows);
-        foreach (DaoJuLine row in rows) row.ClickBuyOnce();
+        string[] arrPrice = { "3", "6", "5", "18", "4", "4", "4", "4" };    // 4 个礼包 (冲关, 挑战, 碎片, 理工男) 各有价钱, 4 个出售的道具
+        Assert.Equal(arrPrice.Length, Object.FindObjectsOfType<DaoJuLine>().Length);
+        for (int i = 0; i < arrPrice.Length; i++)
+        {
+            string strLine = "GodBLL/UI/DaoJuUiRoot_33/objParent2/daoju_" + i + "/";
+            Assert.Equal(arrPrice[i] + "元购买", GameObject.Find(strLine + "spriteToLabel").GetComponent<UILabel>().text);
+            Cmd("click " + strLine + "ClickBuyOnce");
+        }
         Assert.Equal(iCoin, GodBLL.publicData.attrJinBi);
         Assert.Equal(iRevive, GodBLL.publicData.GetItemNum(Enum_ItemID.Revive));
     }

@@ -211,12 +211,15 @@ public class GodBLL : MonoBehaviour
     }
 
     /// <summary>
-    /// 活动表(Active.btb)的一行: 开放这个活动, 剩余时间是它的活动期限(如"7天")
+    /// 活动表(Active.btb)的一行: 开放这个活动, 剩余时间是它的活动期限(如"7天")减去从第一次开放(存档里)到现在的时间
     /// </summary>
     public void OpenActive(Active_Data_Node node)
     {
-        List_Active_ser.Add(int.Parse(node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动ID]));
-        TimeSpan span = TimeSpan.FromDays(int.Parse(node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动期限].TrimEnd('天')));
+        string strID = node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动ID];
+        List_Active_ser.Add(int.Parse(strID));
+        string strKey = Active_Data_Static.ins.KeyActive + strID;
+        if (!PlayerPrefs.HasKey(strKey)) PlayerPrefs.SetString(strKey, DateTime.Now.ToString());
+        TimeSpan span = DateTime.Parse(PlayerPrefs.GetString(strKey)).AddDays(int.Parse(node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动期限].TrimEnd('天'))) - DateTime.Now;
         Active_Data_Static.ins.seconds = span.TotalSeconds;
         Active_Data_Static.ins.list_DateTimeCurr = new List<int> { span.Days, span.Hours, span.Minutes, span.Seconds };
     }

@@ -17,13 +17,15 @@ public class SomeCode
         终极冲客 = 6,
         冠军冲客 = 7,
         体验礼包 = 8,
+        理工男礼包 = 9,
         挑战大礼包 = 10,
+        碎片礼包 = 11,
     }
 
     /// <summary>
     /// 每个计费点的价格(元)，下标是 Enum_PayCodeType 的值(同 dradevan.productions.Enum_PayID)
     /// </summary>
-    public static int[] arrRMB = new int[] { 6, 10, 2, 8, 3, 4, 10, 15, 1, 0, 6 };
+    public static int[] arrRMB = new int[] { 6, 10, 2, 8, 3, 4, 10, 15, 1, 18, 6, 5 };
 
     public static int GetPrice(Enum_PayCodeType eCode)
     {

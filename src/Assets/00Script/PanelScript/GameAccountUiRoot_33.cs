@@ -367,8 +367,9 @@ public class GameAccountUiRoot_33 : MonoBehaviour
 
         Active_Data_Static.ins.Judge_Words();
 
-        //这一局的日常任务进度
+        //这一局的日常任务和成就进度
         GodBLL.missionData.SaveMissionData(true);
+        GodBLL.missionData.CheckAllChengJiu(true);
     }
 
     void JiangLi_JinBi()

@@ -68,6 +68,8 @@ public class NSNSSelectStageRoot_Static : MonoBehaviour
             SoundManager.PlaySoundBack(Enum_SoundBack.Back_Menu);
         }
         labStarNum.text = ConstValue.starGetAll.ToString();
+        anchorRT2.DrawJinBi();
+        anchorRT2.DrawGouYu();
 
         //回到主菜单，检测任务/成就是否需要感叹号
         SetRenWu_ChengJiu();
