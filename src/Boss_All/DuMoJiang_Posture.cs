@@ -48,6 +48,11 @@ public class Common_Posture : BossPosture
 
     void Start()
     {
+    }
+
+    // 关卡中的Boss从对象池取出时读取招式（剧情里展示的Boss不读）
+    void OnSpawned()
+    {
         LoadPostures(subName);
     }
 

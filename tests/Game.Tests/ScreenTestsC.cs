@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using dradevan.Tools;
@@ -70,11 +72,38 @@ public class ScreenTestsC : TestScene
         Cmd("click GodBLL/UI/StoryRoot/Quit");
         Frames(2);
         Assert.Null(Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>());
-        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickBox1");
-        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
+        string strRoot = "GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/";
+        Transform the3D = Object.FindObjectOfType<FirstSelectRole>().the3D_Root.transform;
+        Cmd("click " + strRoot + "ClickBox1");
+        Frames(1);
+        Assert.Equal(new[] { "Role_Wanglele" }, the3D.Cast<Transform>().Select(t => t.name));   // 还没有冲客: 展示选的主角
+        Cmd("click " + strRoot + "ClickBox2");
+        Frames(1);
+        Assert.Equal(new[] { "Role_Yusheng" }, the3D.Cast<Transform>().Select(t => t.name));
+        Cmd("click " + strRoot + "ClickBox1");
+        Cmd("click " + strRoot + "ClickNext");
         Frames(2);
         Assert.Equal((int)RoleData.NSNS_RoleType.Wanglele, PlayerPrefs.GetInt(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString(), -1));
         Assert.NotNull(Object.FindObjectOfType<NSNSSelectStageRoot_Dynamic>());
         Assert.Null(Object.FindObjectOfType<FirstSelectRole>());
+    }
+
+    // 第二关前的剧情 (存档: 第一关三星已过): 展示独魔将, 只是展示, 不出错 (招式在关卡里的 Boss 取出时才读)
+    [Fact]
+    public void StoryBeforeStageTwoShowsItsBossWithoutAnError()
+    {
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.keyStageMax.ToString(), 2);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStageStarSave.ToString() + 1, 3);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyFinishTeach.ToString(), 1);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString(), 1);
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStoryIndex.ToString(), 1);
+        ToMainMenu();
+        StringWriter log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try { Cmd("click " + strMenu + "ClickStage_EnterGame"); Frames(5); }
+        finally { System.Console.SetOut(console); }
+        Assert.NotNull(GameObject.Find("GodBLL/UI/StoryRoot/obj3D_parent/Boss_DuMoJiang/naza"));
+        Assert.DoesNotContain("Exception:", log.ToString());
     }
 }

@@ -22,7 +22,9 @@ public class Role3D : MonoBehaviour
         {
             Destroy(transRole.gameObject);
         }
-        transRole = ConstTools.LoadNewPrefab("Role_" + ((RoleData.NSNS_FormType)iForm).ToString(), Enum_PrefabType.Hero, transform);
+        // 没有冲客时是主角本身 (同 GameMainBLL.LoadHero)
+        string strName = iForm == (int)RoleData.NSNS_FormType.EnumLength ? GodBLL.roleType_NSNS.ToString() : ((RoleData.NSNS_FormType)iForm).ToString();
+        transRole = ConstTools.LoadNewPrefab("Role_" + strName, Enum_PrefabType.Hero, transform);
         ChangeRoleAction();
     }
 
