@@ -138,8 +138,8 @@ public class StageTests : TestScene
         Assert.Equal("Stage_Endless", GameMainBLL.ins.strStageName);
     }
 
-    // 第三关 (答题模式) 第一次玩是最强大脑教学: 跑到 QTE 出箭头题 (答案向上); 教学要左划, 左道的上箭头吃到, 答对;
-    // 教学要右划回中间, 第二道题两边的箭头都没吃到就过去了, 答错
+    // 第三关 (答题模式) 第一次玩是最强大脑教学: 跑到 QTE 出箭头题 (答案向上, 屏幕上只有左边的上箭头); 教学要左划, 左道的上箭头吃到, 答对;
+    // 教学要右划回中间, 第二道题两边的箭头都没吃到就过去了, 答错. 再玩一次, 题是随机的: 划到屏幕上箭头那一边, 答对; 下一题划到另一边, 答错
     [Fact]
     public void QteInARunIsAnsweredRightThenWrong()
     {
@@ -150,8 +150,8 @@ public class StageTests : TestScene
         QTEViewBLL view = Object.FindObjectOfType<QTEViewBLL>();
 
         RunUntil(() => view.objRoot.activeSelf);
-        Assert.Equal("QTE_Up", view.spriteArrowLeft.spriteName);
-        Assert.Equal("QTE_Down", view.spriteArrowRight.spriteName);
+        Assert.Contains("spriteArrowLeft [QTE_Up]", Cmd("screen"));
+        Assert.DoesNotContain("spriteArrowRight", Cmd("screen"));
         RunUntil(() => pm.waitForInput);
         Assert.Contains("Teach_MoveLeft", Cmd("screen"));
         Cmd("swipe left");
@@ -166,6 +166,23 @@ public class StageTests : TestScene
         RunUntil(() => !view.objRoot.activeSelf);
         Assert.False(ui.QTE_GetPrevResult());
         Assert.Equal(Enum_PlayerCurrentRoad.Middle, pm.playerCurrentRoad);
+
+        PlayToTheEnd();
+        Cmd("click " + strAccount + "ClickSelectStage");
+        Frames(5);
+        PlayStage(3);
+        pm = PlayerManager.ins;
+        ui = GameMainBLL.ins.uiRootBLL;
+        view = Object.FindObjectOfType<QTEViewBLL>();
+        foreach (bool bRight in new[] { true, false })
+        {
+            RunUntil(() => view.objRoot.activeSelf);
+            bool bLeft = Cmd("screen").Contains("spriteArrowLeft [QTE_");
+            Enum_PlayerCurrentRoad road = bLeft == bRight ? Enum_PlayerCurrentRoad.Left : Enum_PlayerCurrentRoad.Right;
+            while (pm.playerCurrentRoad != road) { Cmd(road < pm.playerCurrentRoad ? "swipe left" : "swipe right"); Frames(10); }
+            RunUntil(() => !view.objRoot.activeSelf);
+            Assert.Equal(bRight, ui.QTE_GetPrevResult());
+        }
     }
 
     // 第二关: 刀兵到跟前 (4 米内) 英雄出刀 (刀兵的攻击触发器没有盒子, touch 就是碰到), 打死的刀兵掉出粉丝碎片, 碎片飞到英雄身上, 存下;

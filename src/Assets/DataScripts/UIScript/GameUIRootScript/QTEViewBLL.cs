@@ -35,10 +35,8 @@ public class QTEViewBLL : MonoBehaviour
             {
                 QTENode node = new QTENode();
                 node.answer = (Enum_Direction)Random.Range(0, (int)Enum_Direction.Length);
-                Enum_Direction other = (Enum_Direction)(((int)node.answer + 1) % (int)Enum_Direction.Length);
-                bool bLeft = Random.Range(0, 2) == 0;
-                node.arrowLeft = bLeft ? node.answer : other;
-                node.arrowRight = bLeft ? other : node.answer;
+                node.arrowLeft = Enum_Direction.Up;     // 箭头在路上的位置 (Stage_3_QTE, 同教学): 左道向上, 右道向下
+                node.arrowRight = Enum_Direction.Down;
                 listNode.Add(node);
             }
         }
@@ -54,6 +52,9 @@ public class QTEViewBLL : MonoBehaviour
     {
         spriteArrowLeft.spriteName = "QTE_" + listNode[iCurNode].arrowLeft;
         spriteArrowRight.spriteName = "QTE_" + listNode[iCurNode].arrowRight;
+        // 只显示答案那一边的箭头
+        spriteArrowLeft.gameObject.SetActive(listNode[iCurNode].arrowLeft == listNode[iCurNode].answer);
+        spriteArrowRight.gameObject.SetActive(listNode[iCurNode].arrowRight == listNode[iCurNode].answer);
     }
 
     // 吃到箭头（Length为没吃到箭头就过去了）
