@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using dradevan.Tools;
 
-// QTE界面：显示左右两个箭头，玩家滑向答案那一边、吃到箭头作答；答对进入下一题，全对胜利，答错失败
+// QTE界面：在答案那一边显示它的箭头，玩家滑向那一边、吃到箭头作答；答对进入下一题，全对胜利，答错失败
 public class QTEViewBLL : MonoBehaviour
 {
     public class QTENode
