@@ -112,11 +112,17 @@ public class EditorTests : TestScene
         });
     }
 
-    // 无尽模式的物件组: 随机拼接的起点空路 empty-50, 两个随机物件组 (信息里勾随机, 等级 1、2, 城市) 存成 Random_<名字>
+    // 无尽模式的物件组: 随机拼接的起点空路 empty-50, 两个随机物件组 (信息里勾随机, 等级 1、2, 城市, 城市路组的四段路) 存成 Random_<名字>;
+    // 同工程里的 Random_Endless_01/02: 中间道金币、敌人、障碍, 左道障碍和道具, 右道能量豆 (一排五个, 数字是个数) 和能量弧线 (E)
     void SaveEndlessItemGroups()
     {
-        Enum_RoadPrefabName[] roads = { Enum_RoadPrefabName.Road_City_Straight01 };
-        SaveItemGroup("empty-50", roads, me => { });
+        SaveItemGroup("empty-50", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01 }, me => { });
+        Enum_RoadPrefabName[] roads = { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight02, Enum_RoadPrefabName.Road_City_Straight03, Enum_RoadPrefabName.Road_City_Straight01 };
+        string[][] blocks = {
+            new[] { "Item_Money Middle 20 5", "Item_Energy Right 30 5", "ZhangAi_Box Left 45", "Enemy1 Middle 70", "Item_Group Right 90 E", "Item_CiTie Left 100",
+                    "Item_Money Middle 120 5", "Item_Energy Right 150 5", "ZA_MoGu Left 160", "ZhangAi_Box Middle 180", "Item_Energy Right 200 5" },
+            new[] { "Item_Energy Right 20 5", "Item_Group Middle 30", "ZhangAi_Box Left 40", "Item_Energy Right 60 5", "Enemy1 Middle 80 2", "Item_WuDi Left 100",
+                    "Item_Group Right 110 E", "ZhangAi_Box Left 130", "Item_Money Middle 150 5", "Item_Energy Right 170 5", "Item_JinBiShuangBei Left 180", "ZhangAi_Box Middle 200" } };
         for (int level = 1; level <= 2; level++)
         {
             int lv = level;
@@ -124,7 +130,12 @@ public class EditorTests : TestScene
             {
                 me.scriptInfo.isRandom = true;
                 me.scriptInfo.level = lv;
-                Place(me, "Item_Money", ME_ItemNodeUsed.Enum_Road.Middle, 20).GetComponent<ME_ItemCopyTools>().num = 5;
+                foreach (string[] a in blocks[lv - 1].Select(line => line.Split(' ')))
+                {
+                    ME_ItemNodeUsed used = Place(me, a[0], (ME_ItemNodeUsed.Enum_Road)System.Enum.Parse(typeof(ME_ItemNodeUsed.Enum_Road), a[1]), int.Parse(a[2]));
+                    if (a.Length > 3 && a[3] == "E") used.GetComponent<ME_MoneyList>().type = ME_MoneyList.Type.Energy;
+                    else if (a.Length > 3) used.GetComponent<ME_ItemCopyTools>().num = int.Parse(a[3]);
+                }
             });
         }
     }

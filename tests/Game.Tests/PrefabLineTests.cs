@@ -78,7 +78,7 @@ public class PrefabLineTests : TestScene
     public void SecondDeathShowsTheCoinSwipeThenTheFailScreen()
     {
         StartEndless();
-        RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 4000);
+        RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 5000);
         Cmd("click " + strRevive + "ClickStartPoint");
         Frames(9);
         Cmd("click " + strRevive + "ClickStop");
@@ -107,7 +107,7 @@ public class PrefabLineTests : TestScene
         Assert.True(coin.transform.position.z < pos.z);
     }
 
-    // 无尽 (第五关已过, 存档里): 从 60 秒倒数, 过了弯道, 到 0 这一跑在路上结束; 不复活, 放弃: 无尽的结算, 要起名字; 空的和敏感词不行, 好的名字交上去, 排行榜里有它
+    // 无尽 (第五关已过, 存档里): 从 90 秒倒数, 过了弯道, 到 0 这一跑在路上结束; 不复活, 放弃: 无尽的结算, 要起名字; 空的和敏感词不行, 好的名字交上去, 排行榜里有它
     [Fact]
     public void EndlessRunEndsOnItsResultAndRanksTheNamedPlayer()
     {
@@ -123,13 +123,13 @@ public class PrefabLineTests : TestScene
             try
             {
                 StartEndless();
-                Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 55f, 60f);
-                RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 4000);
+                Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 85f, 90f);
+                RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 5000);
             }
             finally { Console.SetOut(console); }
             Assert.DoesNotContain("Exception:", log.ToString());      // 随机段落 (ItemGroupNode) 进入时不出错
             Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
-            Assert.Contains(Mathf.RoundToInt(PlayerManager.ins.transform.eulerAngles.y), new[] { 90, 270 });   // 587 米处的弯道 (CityLeft 或 CityRight) 转过去了
+            Assert.True(Mathf.Abs(PlayerManager.ins.transform.position.x) > 100);             // 弯道 (CityLeft 或 CityRight) 转过去了: 离开了起点的直路
             Assert.Equal(0f, PlayerManager.ins.transform.position.y, 1);                      // 还在路上跑, 没掉下去
             Cmd("click " + strRevive + "ClickGiveUp");
             Frames(2);
@@ -159,6 +159,38 @@ public class PrefabLineTests : TestScene
             Assert.Equal(string.Concat(result.iLuCheng.ToString().Reverse()), string.Concat(result.numToSprite_CS[0].GetComponentsInChildren<UISprite>(true).Select(s => s.spriteName[0])));
         }
         finally { GameServer.Stop(); }
+    }
+
+    // 无尽, 冲客解锁了也选好了 (存档里, 同冲客界面存的): 能量耗完卸下重甲, 右划到能量豆那条道上吃满能量: 接力 (接力弹幕, 接力者跑到前面, 交换, 重甲回来),
+    // 第一次接力后的教学对话点继续, 接力者退场, 接着跑, 还有时间
+    [Fact]
+    public void EndlessRelayAfterTheArmourDropsAndTheEnergyRefills()
+    {
+        PlayerPrefs.SetString("Unlock_" + RoleData.NSNS_FormType.Nvchongke, "Unlock_");
+        PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyUseForm.ToString(), (int)RoleData.NSNS_FormType.Nvchongke);
+        StartEndless();
+        PlayerManager pm = PlayerManager.ins;
+        RunUntil(() => !pm.armor, 3000);
+        Cmd("swipe right");
+        RunUntil(() => pm.bJieliProcessing, 1500);
+        Assert.Contains("Eff_DanMu_Center_FansJieli", Cmd("screen"));
+        Func<PlayerManager> jieli = () => Object.FindObjectsOfType<PlayerManager>().SingleOrDefault(p => p != pm);
+        RunUntil(() => jieli() != null, 200);
+        Assert.Equal("接力者", jieli().name);
+        Assert.True(Vector3.Dot(jieli().transform.position - pm.transform.position, pm.transform.forward) > 0);    // 接力者在前面
+        RunUntil(() => pm.armor, 1000);
+        Assert.True(Vector3.Dot(jieli().transform.position - pm.transform.position, pm.transform.forward) < 0);    // 换过位置
+        RunUntil(() => !pm.bJieliProcessing, 200);
+        Cmd("click GodBLL/TeachPool/Teach_Dialog001/ContinueRun");
+        Frames(60);
+        Assert.Null(jieli());
+        Assert.Same(pm, PlayerManager.ins);
+        Assert.True(pm.armor);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(GameMainBLL.ins.uiRootBLL.fTimeGame_endless > 10f);
+        Vector3 pos = pm.transform.position;
+        Frames(20);
+        Assert.NotEqual(pos, pm.transform.position);
     }
 
     // 过了第一关 (存档里) 回主菜单: 解锁冲客的教学一秒后亮出"冲客"按钮
