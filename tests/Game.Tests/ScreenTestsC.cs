@@ -78,8 +78,9 @@ public class ScreenTestsC : TestScene
         Frames(1);
         Assert.Equal(new[] { "Role_Wanglele" }, the3D.Cast<Transform>().Select(t => t.name));   // 还没有冲客: 展示选的主角
         Cmd("click " + strRoot + "ClickBox2");
-        Frames(1);
+        Frames(100);
         Assert.Equal(new[] { "Role_Yusheng" }, the3D.Cast<Transform>().Select(t => t.name));
+        Assert.Equal(Vector3.zero, the3D.GetChild(0).localPosition);    // 只是展示: 站在原地, 不跑也不掉下去
         Cmd("click " + strRoot + "ClickBox1");
         Cmd("click " + strRoot + "ClickNext");
         Frames(2);

@@ -22,9 +22,19 @@ public class Role3D : MonoBehaviour
         {
             Destroy(transRole.gameObject);
         }
-        // 没有冲客时是主角本身 (同 GameMainBLL.LoadHero)
-        string strName = iForm == (int)RoleData.NSNS_FormType.EnumLength ? GodBLL.roleType_NSNS.ToString() : ((RoleData.NSNS_FormType)iForm).ToString();
-        transRole = ConstTools.LoadNewPrefab("Role_" + strName, Enum_PrefabType.Hero, transform);
+        if (iForm == (int)RoleData.NSNS_FormType.EnumLength)
+        {
+            // 没有冲客时是主角本身 (同 GameMainBLL.LoadHero), 只做展示 (同 GameMainBLL.CreateOneViewer)
+            transRole = ConstTools.LoadNewPrefab("Role_" + GodBLL.roleType_NSNS, Enum_PrefabType.Hero, transform);
+            transRole.GetComponent<Rigidbody>().useGravity = false;
+            PlayerManager player = transRole.GetComponent<PlayerManager>();
+            player.isLoadInGame = false;
+            player.fRunSpeed_Cur = 0;
+        }
+        else
+        {
+            transRole = ConstTools.LoadNewPrefab("Role_" + ((RoleData.NSNS_FormType)iForm).ToString(), Enum_PrefabType.Hero, transform);
+        }
         ChangeRoleAction();
     }
 
