@@ -117,17 +117,12 @@ public class PrefabLineTests : TestScene
         try
         {
             for (int i = 1; i <= 20; i++) OtherPlayer(url, "P" + i, 100 * i);   // 排行榜上别的玩家 (他们玩过, 在服务器上)
-            StringWriter log = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(log);
-            try
+            WithoutExceptions(() =>     // 随机段落 (ItemGroupNode) 进入时不出错
             {
                 StartEndless();
                 Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 85f, 90f);
                 RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 5000);
-            }
-            finally { Console.SetOut(console); }
-            Assert.DoesNotContain("Exception:", log.ToString());      // 随机段落 (ItemGroupNode) 进入时不出错
+            });
             Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
             Assert.True(Mathf.Abs(PlayerManager.ins.transform.position.x) > 100);             // 弯道 (CityLeft 或 CityRight) 转过去了: 离开了起点的直路
             Assert.Equal(0f, PlayerManager.ins.transform.position.y, 1);                      // 还在路上跑, 没掉下去

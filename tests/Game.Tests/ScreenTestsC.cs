@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -99,12 +98,7 @@ public class ScreenTestsC : TestScene
         PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeySelectRoleFirst.ToString(), 1);
         PlayerPrefs.SetInt(Enum_PlayerPrefsKey.KeyStoryIndex.ToString(), 1);
         ToMainMenu();
-        StringWriter log = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        try { Cmd("click " + strMenu + "ClickStage_EnterGame"); Frames(5); }
-        finally { System.Console.SetOut(console); }
+        WithoutExceptions(() => { Cmd("click " + strMenu + "ClickStage_EnterGame"); Frames(5); });
         Assert.NotNull(GameObject.Find("GodBLL/UI/StoryRoot/obj3D_parent/Boss_DuMoJiang/naza"));
-        Assert.DoesNotContain("Exception:", log.ToString());
     }
 }

@@ -53,11 +53,6 @@ public class StartTests : TestScene
     // 启动一次, 跑到主菜单; 控制台上不能有异常
     void StartToMenu()
     {
-        TextWriter old = Console.Out;
-        StringWriter sw = new StringWriter();
-        Console.SetOut(sw);
-        try { Start(); Frames(60); }
-        finally { Console.SetOut(old); }
-        Assert.DoesNotContain("Exception:", sw.ToString());
+        WithoutExceptions(() => { Start(); Frames(60); });
     }
 }

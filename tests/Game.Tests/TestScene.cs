@@ -89,6 +89,17 @@ public abstract class TestScene : IDisposable
         return res;
     }
 
+    // 做这些时控制台上不能有异常 (引擎把 Start/Update 里的异常打在控制台上)
+    protected static void WithoutExceptions(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        Assert.DoesNotContain("Exception:", log.ToString());
+    }
+
     // 同一个存档文件再开一次游戏
     protected void Restart() { PlayerPrefs.Save(); PlayerPrefs.strFilePath = strPrefsFile; }
 
