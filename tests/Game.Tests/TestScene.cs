@@ -19,6 +19,7 @@ public abstract class TestScene : IDisposable
         LiBaoPushBLL.bPushForbidden = false;        // 新的进程: 冲客界面的解锁教学还没禁过推礼包
         GodBLL.isGameStartView = false;             // 新的进程: 没有开着的关卡开始界面 (开着时暂停键不管用)
         dradevan.Tools.ConstValue.isEndless = false;  // 新的进程: 还没进过无尽
+        dradevan.Tools.ConstValue.enumLoadStageMode = Enum_StageMode.普通关卡;   // 新的进程: 读取时按它定是否无尽 (BossSkillLoadBLL)
     }
 
     // 和 host 一样: 没有类名就是第一个场景
