@@ -157,10 +157,7 @@ public class MenuRewardTests : TestScene
         Assert.Equal("1234", GameObject.Find(strMenu + "objParent_RT/AnchorRT2/label_jinbi").GetComponent<UILabel>().text);
         Assert.Equal("56", GameObject.Find(strMenu + "objParent_RT/AnchorRT2/label_zunashi").GetComponent<UILabel>().text);
 
-        Cmd("click " + strMenu + "ClickStage_EnterGame");    // 选关界面右上角也是
-        Cmd("click GodBLL/UI/StoryRoot/Quit");
-        Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
-        Frames(2);
+        MenuToStageSelect();    // 选关界面右上角也是
         Assert.Equal("1234", GameObject.Find("GodBLL/UI/NSNSSelectStageRoot_33/rootStatic/anchorRT2/label_jinbi").GetComponent<UILabel>().text);
         Assert.Equal("56", GameObject.Find("GodBLL/UI/NSNSSelectStageRoot_33/rootStatic/anchorRT2/label_zunashi").GetComponent<UILabel>().text);
     }

@@ -36,6 +36,12 @@ public abstract class TestScene : IDisposable
     protected void ToStageSelect()
     {
         ToMainMenu();
+        MenuToStageSelect();
+    }
+
+    // 开着的主菜单第一次进选关
+    protected void MenuToStageSelect()
+    {
         Cmd("click " + strMenu + "ClickStage_EnterGame");
         Cmd("click GodBLL/UI/StoryRoot/Quit");
         Cmd("click GodBLL/UI/SelectRoleRoot_33/FirstSelectRole/ClickNext");
