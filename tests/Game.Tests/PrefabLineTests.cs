@@ -122,15 +122,16 @@ public class PrefabLineTests : TestScene
                 StartEndless();
                 Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 85f, 90f);
                 RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 5000);
+                Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
+                Assert.True(Mathf.Abs(PlayerManager.ins.transform.position.x) > 100);             // 弯道 (CityLeft 或 CityRight) 转过去了: 离开了起点的直路
+                Assert.Equal(0f, PlayerManager.ins.transform.position.y, 1);                      // 还在路上跑, 没掉下去
+                Cmd("click " + strRevive + "ClickGiveUp");
+                Frames(2);
+                Cmd("click GodBLL/UI/GameFailUiRoot_Endless_33/ClickGiveUp");
+                Until(() => Object.FindObjectOfType<InputNameBLL>() != null);     // 结算先取排行 (回包)
+                Frames(2);
             });
-            Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
-            Assert.True(Mathf.Abs(PlayerManager.ins.transform.position.x) > 100);             // 弯道 (CityLeft 或 CityRight) 转过去了: 离开了起点的直路
-            Assert.Equal(0f, PlayerManager.ins.transform.position.y, 1);                      // 还在路上跑, 没掉下去
-            Cmd("click " + strRevive + "ClickGiveUp");
-            Frames(2);
-            Cmd("click GodBLL/UI/GameFailUiRoot_Endless_33/ClickGiveUp");
-            Until(() => Object.FindObjectOfType<InputNameBLL>() != null);     // 结算先取排行 (回包)
-            AccountRoot_Endless result = Object.FindObjectOfType<AccountRoot_Endless>();
+            AccountRoot_Endless result = Object.FindObjectsOfType<AccountRoot_Endless>().Single();     // 起名字的框里没有第二个结算
             Assert.True(result.iLuCheng > 0);
             Assert.Equal(result.iLuCheng, GodBLL.HighMeter);
 
