@@ -89,6 +89,8 @@ public class PrefabLineTests : TestScene
         Assert.Null(Object.FindObjectOfType<GameFailBLL_Endless>());
         RunUntil(() => Object.FindObjectOfType<GameFailBLL_Endless>() != null, 400);
         Assert.Null(Object.FindObjectOfType<HuaDongJinBi_CS>());
+        Frames(2);
+        Assert.Same(GameMainBLL.ins.uiRootBLL, Object.FindObjectsOfType<GameUIRootBLL>().Single());
     }
 
     // 吃到磁铁: 英雄身上出磁铁特效, 它碰到的金币飞向英雄

@@ -97,6 +97,7 @@ public class RunTests : TestScene
         Frames(2);
         Cmd("click GodBLL/UI/GameFailUiRoot_33/ClickSave");    // 没有复活道具: 买能量瓶复活, 商店不给
         Frames(2);
+        Assert.Same(GameMainBLL.ins.uiRootBLL, Object.FindObjectsOfType<GameUIRootBLL>().Single());    // 失败界面用的是这一跑的 HUD, 没有第二个
         Assert.Null(Object.FindObjectOfType<new_LiBaoView_CS>());    // 买到了才推复活礼包, 关掉它就复活
         Assert.Equal("2元复活", GameObject.Find("GodBLL/UI/GameFailUiRoot_33/scriptChange").GetComponent<UILabel>().text);
         Cmd("click GodBLL/UI/GameFailUiRoot_33/ClickGiveUp");    // 放弃: 失败的结算, 没有星
