@@ -23,6 +23,7 @@ public class PrefabLineTests : TestScene
         ToMainMenu();
         Cmd("click " + strMenu + "ClickJueSe");
         Frames(2);
+        Assert.DoesNotMatch("objFirstStep_TeachUnlock|objXZ_atTeach", Cmd("screen"));     // 解锁教学的标记只在教学里出
         Cmd("click GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/ClickBack");
         Frames(2);
         Assert.Null(Object.FindObjectOfType<HuaZhuangJianRoot>());

@@ -96,8 +96,9 @@ public class StageTests : TestScene
         Cmd("click " + strAccount + "ClickHuaZuangJian");
         Frames(60);
         string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/";
-        Cmd("click " + strRoot + "objFirstStep_TeachUnlock/UnLockFirstChongke");
+        Assert.Equal("", Cmd("click " + strRoot + "objFirstStep_TeachUnlock/UnLockFirstChongke"));    // 教学里标记出来了
         Frames(60);
+        Assert.True(GameObject.Find(strRoot + "objXZ_atTeach").activeInHierarchy);
         Cmd("click " + strRoot + "Click_XZ");
         Assert.Null(Message());
         Assert.Equal((RoleData.NSNS_FormType)0, GodBLL.formType_NSNS);
