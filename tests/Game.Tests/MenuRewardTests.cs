@@ -39,11 +39,12 @@ public class MenuRewardTests : TestScene
     }
 
     // 活动界面: 活动表的期限 (7天) 从开放那天 (存档里) 倒数: 刚开放还有6天23小时, 不是"活动已经结束";
-    // 存档里开放的日子早两天: 还有4天; 早八天: 过了期限, 活动已经结束
+    // 存档里开放的日子早两天: 还有4天; 早八天: 过了期限, 活动已经结束, 没开: 主菜单和公告里没有它, 签到不给抽奖
     [Fact]
     public void ActivitiesScreenShowsItsTimeLeft()
     {
-        ToMainMenu();
+        Start();
+        Frames(100);    // 第一次登录不签到
         Assert.True(GameObject.Find(strMenu + "act_huodong").activeSelf);
         Open("ClickActive");
         Active_CS active = Object.FindObjectOfType<Active_CS>();
@@ -59,8 +60,13 @@ public class MenuRewardTests : TestScene
 
         Restart();
         PlayerPrefs.SetString("KeyActive104", System.DateTime.Now.AddDays(-8).ToString());
-        ToMainMenu();
-        Assert.False(Object.FindObjectOfType<MainMenuBLL>().act_choujiang.activeSelf);
+        Start();
+        Frames(100);    // 签到界面
+        MainMenuBLL menu = Object.FindObjectOfType<MainMenuBLL>();
+        Assert.False(menu.act_choujiang.activeSelf || menu.act_huodong.activeSelf || menu.objGongGao_huodong.activeSelf);
+        Assert.Equal("", Cmd("click GodBLL/UI/OneDayUiRoot_33/Get"));
+        Cmd("click GodBLL/God/MessageBox001/ClickButtonYes");
+        Assert.Equal(0, PlayerPrefs.GetInt(ZhuanPanUiRoor_CS.Key_ChouJiang));
         Open("ClickActive");
         Assert.Equal("活动已经结束!!", Message());
     }

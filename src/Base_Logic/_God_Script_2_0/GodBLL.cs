@@ -216,12 +216,12 @@ public class GodBLL : MonoBehaviour
     public void OpenActive(Active_Data_Node node)
     {
         string strID = node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动ID];
-        List_Active_ser.Add(int.Parse(strID));
         string strKey = Active_Data_Static.ins.KeyActive + strID;
         if (!PlayerPrefs.HasKey(strKey)) PlayerPrefs.SetString(strKey, DateTime.Now.ToString());
         TimeSpan span = DateTime.Parse(PlayerPrefs.GetString(strKey)).AddDays(int.Parse(node.strStageStarData[(int)Active_Data_Node.Enum_Active_Data_Index.活动期限].TrimEnd('天'))) - DateTime.Now;
         Active_Data_Static.ins.seconds = span.TotalSeconds;
         Active_Data_Static.ins.list_DateTimeCurr = new List<int> { span.Days, span.Hours, span.Minutes, span.Seconds };
+        if (span.TotalSeconds > 0) List_Active_ser.Add(int.Parse(strID));     // 过了期限的活动不开
     }
     #endregion
 
