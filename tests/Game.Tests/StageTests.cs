@@ -98,7 +98,7 @@ public class StageTests : TestScene
         string strRoot = "GodBLL/UI/HuaZhuangJianRoot_33/HuaZhuangJianRoot/";
         Cmd("click " + strRoot + "objFirstStep_TeachUnlock/UnLockFirstChongke");
         Frames(60);
-        Cmd("click " + strRoot + "Click_XZ");
+        Assert.Equal("", Cmd("click GodBLL/UI/TeachRoot/transNewParent/Click_XZ"));     // 教学把它移到高亮处, 就在那里点
         Assert.Null(Message());
         Assert.Equal((RoleData.NSNS_FormType)0, GodBLL.formType_NSNS);
         Assert.Equal(0, GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian));

@@ -57,6 +57,7 @@ namespace UnityEngine
             {
                 GameObject goCh = CloneTree(ch.gameObject, map);
                 goCh.transform.engParent = tn;
+                goCh.buttonTarget = go;
                 tn.engChildren.Add(goCh.transform);
             }
             return go;

@@ -10,6 +10,8 @@ namespace UnityEngine
         internal bool engActiveSelf = true;
         // 场景数据不写: 占位物体 (Resources 找不到的 prefab, 它的克隆, host 的根物体) 的 GetComponent 会补上组件
         public bool isPlaceholder;
+        // NGUI 的 UIButtonMessage 的目标: 按钮做出来时的父物体 (prefab 里连上的界面), 按钮被移走 (教学的高亮) 也不变
+        public GameObject buttonTarget;
         // prefab (Resources 给的资源, 名字是 …Prefab 的引用字段补上的, 它的克隆, 在它里面补上的子物体) 的一部分; 不是的: 场景里的物体
         internal bool engPrefab;
         // Instantiate 出的克隆的根: prefab 里的引用到这里先找它以下的, 不找整个场景

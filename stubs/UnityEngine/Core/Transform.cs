@@ -29,6 +29,7 @@ namespace UnityEngine
             bool bWas = gameObject.activeInHierarchy;
             if (engParent != null) engParent.engChildren.Remove(this); else Engine.lstRoot.Remove(gameObject);
             engParent = p;
+            if (gameObject.buttonTarget == null && p != null) gameObject.buttonTarget = p.gameObject;
             if (p != null) p.engChildren.Add(this); else Engine.lstRoot.Add(gameObject);
             if (worldPositionStays)
             {
