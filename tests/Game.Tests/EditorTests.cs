@@ -332,6 +332,8 @@ public class EditorTests : TestScene
         Assert.Equal("", Cmd("set SE_Manager/scriptAddDiWuManager/scriptDiWuList SE_DiWuListManager scriptStraightManager SE_Manager/objStraightParent"));
         Frames(1);
         Assert.Equal("", Cmd("set SE_Manager/objStraightParent/scriptCurrentRoadGroup GameObject active false"));
+        Assert.Equal("", Cmd("set SE_Manager/objStraightParent/labelCurrentStraightDistance Transform parent SE_Manager"));  // 场景里距离在编辑器的界面上
+        Assert.Equal("", Cmd("set SE_Manager/objStraightParent/labelStageDistance Transform parent SE_Manager"));
         NameStage("LoadedStage");
         Assert.Equal("", Cmd("click SE_Manager/Load"));
         Assert.Equal("", Cmd("click SE_Manager/messageBox/ClickConfirm"));
@@ -340,6 +342,9 @@ public class EditorTests : TestScene
         Assert.Equal(new string[] { "000", "001" }, se.scriptStraightManager.GetStraightList().Select(n => n.name));
         Assert.Single(se.scriptCornerManager.GetCornerList());
         Assert.NotNull(GameObject.Find("SE_Manager/objDiWuList/001/000-Stage_1_02"));
+        string screen = Cmd("screen");      // 读进来的直路组的距离, 关卡的距离
+        Assert.Contains("labelCurrentStraightDistance \"112米\"", screen);
+        Assert.Contains("labelStageDistance \"224米\"", screen);
         TestPlay();
         Assert.Equal("LoadedStage", GameMainBLL.ins.strStageName);
         Assert.Equal(224, GameMainBLL.ins.stageDistance);
