@@ -99,7 +99,7 @@ public class StageTests : TestScene
         Assert.Equal("", Cmd("click " + strRoot + "objFirstStep_TeachUnlock/UnLockFirstChongke"));    // 教学里标记出来了
         Frames(60);
         Assert.True(GameObject.Find(strRoot + "objXZ_atTeach").activeInHierarchy);
-        Cmd("click " + strRoot + "Click_XZ");
+        Assert.Equal("", Cmd("click GodBLL/UI/TeachRoot/transNewParent/Click_XZ"));     // 教学把它移到高亮处, 就在那里点
         Assert.Null(Message());
         Assert.Equal((RoleData.NSNS_FormType)0, GodBLL.formType_NSNS);
         Assert.Equal(0, GodBLL.publicData.GetItemNum(Enum_ItemID.FenSiSuiPian));
