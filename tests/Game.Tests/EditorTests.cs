@@ -113,15 +113,18 @@ public class EditorTests : TestScene
     }
 
     // 无尽模式的物件组: 随机拼接的起点空路 empty-50, 两个随机物件组 (信息里勾随机, 等级 1、2, 城市, 城市路组的四段路) 存成 Random_<名字>;
-    // 同工程里的 Random_Endless_01/02: 中间道金币、敌人、障碍, 左道障碍和道具, 右道能量豆 (一排五个, 数字是个数) 和能量弧线 (E)
+    // 同工程里的 Random_Endless_01/02: 中间道金币、敌人、障碍, 左道障碍和道具, 右道能量豆 (一排五个, 数字是个数) 和能量弧线 (E);
+    // 水路的 Random_Endless_Water_01/02 一样摆在水路组的四段路上; Boss 路段 Random_Endless_Boss (同 Boss_DuMoJiang 摆, 下一个 Boss 路段还是它, 隔四段);
+    // 过渡路段 Random_Endless_City2Water、Random_Endless_Water2City (空的, 过渡路组的四段路)
     void SaveEndlessItemGroups()
     {
         SaveItemGroup("empty-50", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01 }, me => { });
         Enum_RoadPrefabName[] roads = { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight02, Enum_RoadPrefabName.Road_City_Straight03, Enum_RoadPrefabName.Road_City_Straight01 };
+        Enum_RoadPrefabName[] water = { Enum_RoadPrefabName.Road_Water_Straight01, Enum_RoadPrefabName.Road_Water_Straight02, Enum_RoadPrefabName.Road_Water_Straight03, Enum_RoadPrefabName.Road_Water_Straight04 };
         string[][] blocks = {
             new[] { "Item_Money Middle 20 5", "Item_Energy Right 30 5", "ZhangAi_Box Left 45", "Enemy1 Middle 70", "Item_Group Right 90 E", "Item_CiTie Left 100",
                     "Item_Money Middle 120 5", "Item_Energy Right 150 5", "ZA_MoGu Left 160", "ZhangAi_Box Middle 180", "Item_Energy Right 200 5" },
-            new[] { "Item_Energy Right 20 5", "Item_Group Middle 30", "ZhangAi_Box Left 40", "Item_Energy Right 60 5", "Enemy1 Middle 80 2", "Item_WuDi Left 100",
+            new[] { "Item_Energy Right 20 5", "Item_Group Middle 30", "ZhangAi_Box Left 40", "Item_Energy Right 60 5", "Enemy1 Middle 80 4", "Item_WuDi Left 100",
                     "Item_Group Right 110 E", "ZhangAi_Box Left 130", "Item_Money Middle 150 5", "Item_Energy Right 170 5", "Item_JinBiShuangBei Left 180", "ZhangAi_Box Middle 200" } };
         for (int level = 1; level <= 2; level++)
         {
@@ -130,17 +133,46 @@ public class EditorTests : TestScene
             {
                 me.scriptInfo.isRandom = true;
                 me.scriptInfo.level = lv;
-                foreach (string[] a in blocks[lv - 1].Select(line => line.Split(' ')))
-                {
-                    ME_ItemNodeUsed used = Place(me, a[0], (ME_ItemNodeUsed.Enum_Road)System.Enum.Parse(typeof(ME_ItemNodeUsed.Enum_Road), a[1]), int.Parse(a[2]));
-                    if (a.Length > 3 && a[3] == "E") used.GetComponent<ME_MoneyList>().type = ME_MoneyList.Type.Energy;
-                    else if (a.Length > 3) used.GetComponent<ME_ItemCopyTools>().num = int.Parse(a[3]);
-                }
+                PlaceLines(me, blocks[lv - 1]);
             });
+            SaveItemGroup("Endless_Water_0" + lv, water, me =>
+            {
+                me.scriptInfo.isRandom = true;
+                me.scriptInfo.level = lv;
+                me.scriptInfo.roadEnvironment = Enum_RoadEnvironment.Water;
+                me.scriptInfo.roadGroupName = Enum_RoadGroupName.Water01;
+                PlaceLines(me, blocks[lv - 1]);
+            });
+        }
+        SaveItemGroup("Endless_Boss", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01 }, me =>
+        {
+            me.scriptInfo.isRandom = true;
+            me.scriptInfo.roadType = Enum_RoadTypeOfRandom.Boss;
+            me.scriptBossInfo.iNextRoadLength = 4;
+            me.scriptBossInfo.strNextBossRoadName = "Random_Endless_Boss";
+            PlaceLines(me, new[] { "Item_Money Middle -20 3", "Boss_DuMoJiang Middle 5" });
+        });
+        foreach (Enum_RoadGroupName guodu in new[] { Enum_RoadGroupName.GuoDu_City2Water, Enum_RoadGroupName.GuoDu_Water2City })
+            SaveItemGroup("Endless_" + guodu.ToString().Substring(6), Enumerable.Range(0, 4).Select(i => dradevan.Tools.ConstValue.arrRoadGroup[(int)guodu, i]).ToArray(), me =>
+            {
+                me.scriptInfo.isRandom = true;
+                me.scriptInfo.roadType = (Enum_RoadTypeOfRandom)System.Enum.Parse(typeof(Enum_RoadTypeOfRandom), guodu.ToString());
+                me.scriptInfo.roadGroupName = guodu;
+            });
+    }
+
+    // 一行一件: 预设, 跑道, 距离, 一排的个数或能量弧线 (E)
+    static void PlaceLines(MapEditorManager me, string[] lines)
+    {
+        foreach (string[] a in lines.Select(line => line.Split(' ')))
+        {
+            ME_ItemNodeUsed used = Place(me, a[0], (ME_ItemNodeUsed.Enum_Road)System.Enum.Parse(typeof(ME_ItemNodeUsed.Enum_Road), a[1]), int.Parse(a[2]));
+            if (a.Length > 3 && a[3] == "E") used.GetComponent<ME_MoneyList>().type = ME_MoneyList.Type.Energy;
+            else if (a.Length > 3) used.GetComponent<ME_ItemCopyTools>().num = int.Parse(a[3]);
         }
     }
 
-    // 场景编辑器存无尽关: 随机拼接, 用全部 Random_ 物件组
+    // 场景编辑器存无尽关: 随机拼接, 用全部 Random_ 物件组, 第一个 Boss 路段
     void SaveEndlessStage()
     {
         Start("SE_Manager");
@@ -149,6 +181,8 @@ public class EditorTests : TestScene
         Frames(2);
         se.scriptStageData.stageJointModel = Enum_StageJointModel.Random;
         se.scriptStageData.isRandomAllData = true;
+        se.scriptBossInfo.iNextRoadLength = 3;      // 三段之后 Boss 路段
+        se.scriptBossInfo.strNextBossRoadName = "Random_Endless_Boss";
         se.SetFileName("Stage_Endless");
         se.Save();
         if (se.messageBox.objButtonYesNo.activeSelf) se.messageBox.ClickConfirm();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -73,11 +74,25 @@ public class PrefabLineTests : TestScene
         if (!revived) Assert.True(game.obj_no.activeSelf);
     }
 
-    // 无尽 (第五关已过, 存档里): 时间到是第一次死, 指针游戏复活后至少还有 10 秒; 再到时第二次死: 划金币界面倒数完, 出无尽的失败界面
+    // 无尽 (第五关已过, 存档里): 刀兵到跟前 (6 米内) 就打, 一个接一个, 各在上一个的 10 秒内: 打倒第四个起出连击 (第一段的一个, 第二段的一排四个);
+    // 时间到是第一次死, 指针游戏复活后至少还有 10 秒; 再到时第二次死: 划金币界面倒数完, 出无尽的失败界面
     [Fact]
     public void SecondDeathShowsTheCoinSwipeThenTheFailScreen()
     {
         StartEndless();
+        Transform pm = PlayerManager.ins.transform;
+        HashSet<ItemNode> hit = new HashSet<ItemNode>();
+        Func<ItemNode> ahead = () => Object.FindObjectsOfType<ItemNode>().FirstOrDefault(n => n.type == Enum_ItemType.Enemy && !hit.Contains(n) && Vector3.Dot(n.transform.position - pm.position, pm.forward) is > 0f and < 6f);
+        for (int i = 1; i <= 5; i++)
+        {
+            RunUntil(() => ahead() != null, 1500);
+            ItemNode enemy = ahead();
+            hit.Add(enemy);
+            Cmd("touch " + strPlayer + " " + Trigger(n => n == enemy, "Attack"));
+            Frames(30);
+            Assert.Equal(i == 5, Cmd("screen").Contains("objLianJi"));
+        }
+        Assert.Contains("[shuzi_4]", Cmd("screen"));
         RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 5000);
         Cmd("click " + strRevive + "ClickStartPoint");
         Frames(9);
@@ -117,12 +132,22 @@ public class PrefabLineTests : TestScene
         try
         {
             for (int i = 1; i <= 20; i++) OtherPlayer(url, "P" + i, 100 * i);   // 排行榜上别的玩家 (他们玩过, 在服务器上)
+            List<string> met = new List<string>();    // 英雄跑上的路段 (物件组和它的第一块路), Boss 出场; 各记第一次
             WithoutExceptions(() =>     // 随机段落 (ItemGroupNode) 进入时不出错
             {
                 StartEndless();
                 Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 85f, 90f);
-                RunUntil(() => Object.FindObjectOfType<FirstRevive_CS>() != null, 5000);
+                RunUntil(() =>
+                {
+                    dradevan.Road.RoadNode road = PlayerManager.ins.currentRoadNode;
+                    string now = BasicBoss.AliveAndActive() ? "Boss" : road.boundItemGroup == null ? null : road.boundItemGroup.strFileName + " " + road.strPrefabPath;
+                    if (now != null && !met.Contains(now)) met.Add(now);
+                    return Object.FindObjectOfType<FirstRevive_CS>() != null;
+                }, 5000);
             });
+            // 三段城市 (01, 02, 02) 之后 Boss 路段, Boss 出场 (倒在技能下), 过渡路段 City2Water, 然后水路的物件组
+            Assert.Equal(new[] { "Random_Endless_01.btb Road_City_Straight01", "Random_Endless_02.btb Road_City_Straight01", "Random_Endless_Boss.btb Road_City_Straight01", "Boss",
+                "Random_Endless_City2Water.btb Road_GuoDu_city2Water", "Random_Endless_Water_01.btb Road_Water_Straight01", "Random_Endless_Water_02.btb Road_Water_Straight01" }, met);
             Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
             Assert.True(Mathf.Abs(PlayerManager.ins.transform.position.x) > 100);             // 弯道 (CityLeft 或 CityRight) 转过去了: 离开了起点的直路
             Assert.Equal(0f, PlayerManager.ins.transform.position.y, 1);                      // 还在路上跑, 没掉下去
@@ -229,9 +254,14 @@ public class PrefabLineTests : TestScene
         Frames(50);
     }
 
+    // 跑到条件成立为止; Boss 出场了, 怒气满就放技能 (同 StageTests: 不打它会被打死)
     void RunUntil(Func<bool> cond, int max)
     {
-        for (int i = 0; i < max && !cond(); i++) Frames(1);
+        for (int i = 0; i < max && !cond(); i++)
+        {
+            if (BasicBoss.AliveAndActive() && PlayerManager.ins.IsAngerFull()) Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
+            Frames(1);
+        }
         Assert.True(cond());
     }
 
