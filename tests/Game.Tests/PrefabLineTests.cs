@@ -258,12 +258,12 @@ public class PrefabLineTests : TestScene
         Frames(50);
     }
 
-    // 跑到条件成立为止; Boss 出场了, 怒气满就放技能 (同 StageTests: 不打它会被打死)
+    // 跑到条件成立为止; Boss 出场了, 怒气满就放技能
     void RunUntil(Func<bool> cond, int max)
     {
         for (int i = 0; i < max && !cond(); i++)
         {
-            if (BasicBoss.AliveAndActive() && PlayerManager.ins.IsAngerFull()) Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
+            SkillAtTheBoss();
             Frames(1);
         }
         Assert.True(cond());

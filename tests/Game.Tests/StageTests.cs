@@ -49,12 +49,6 @@ public class StageTests : TestScene
         Assert.True(done());
     }
 
-    // Boss 出场了, 怒气满就放技能 (Boss 会把车扔到英雄道上, 不打它会被打死)
-    void SkillAtTheBoss()
-    {
-        if (BasicBoss.AliveAndActive() && PlayerManager.ins.IsAngerFull()) Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
-    }
-
     // 像玩家一样跑完这一关: 教学停下来要划就照屏幕上的提示 (Teach_…) 划, 对话框点屏幕继续; 过关触发器和终点柱子是跑过去碰到的; 到结算
     static readonly string[,] arrTeachSwipe = { { "Teach_MoveLeft", "left" }, { "Teach_MoveRight", "right" }, { "Teach_Jump", "up" }, { "Teach_Slide", "down" } };
     void PlayToTheEnd()

@@ -96,6 +96,12 @@ public abstract class TestScene : IDisposable
         return res;
     }
 
+    // Boss 出场了, 怒气满就放技能 (Boss 会把车扔到英雄道上, 不打它会被打死)
+    protected void SkillAtTheBoss()
+    {
+        if (BasicBoss.AliveAndActive() && PlayerManager.ins.IsAngerFull()) Cmd("click GodBLL/God/GameMainRoot/GameMain/ClickSkill");
+    }
+
     // 做这些时控制台上不能有异常 (引擎把 Start/Update 里的异常打在控制台上)
     protected static void WithoutExceptions(Action action)
     {
