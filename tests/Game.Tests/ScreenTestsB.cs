@@ -83,6 +83,23 @@ public class ScreenTestsB : TestScene
         Cmd("click " + strRoot + "Click_XZ");
         Assert.Contains("没有解锁", Message());
         Assert.Equal(RoleData.NSNS_FormType.EnumLength, GodBLL.formType_NSNS);
+
+        // 同一个角色 (一组存档键) 一个等级: 装备界面上也是 2 级, 在那里升到 3 级; 重新启动后两个界面都是 3 级
+        Cmd("click GodBLL/God/MessageBox001/ClickButtonClose");     // 关掉 "金钱不足" 和 "没有解锁"
+        Cmd("click GodBLL/God/MessageBox002/ClickButtonClose");
+        HuaZhuangJianRoot.ClickBack_Teach = null;     // 进程里的静态 (别的测试第一次过第一关时设下)
+        Cmd("click " + strRoot + "ClickBack");
+        Open("ClickZhuangBei");
+        Assert.StartsWith("Lv.2", Object.FindObjectOfType<WeaponRoot>().strLabel1.text);
+        Cmd("click " + strMenu + "objOtherParent/WeaponRoot_New_2/ClickLevelUp");
+        Cmd("click GodBLL/God/MessageBox001/ClickButtonNo"); // 升级
+        Restart();
+        ToMainMenu();
+        Open("ClickJueSe");
+        Assert.Contains("uSprite0 [3_e]", Cmd("screen"));
+        Cmd("click " + strRoot + "ClickBack");
+        Open("ClickZhuangBei");
+        Assert.StartsWith("Lv.3", Object.FindObjectOfType<WeaponRoot>().strLabel1.text);
     }
 
     // 购买走商店: 商店不付钱, 什么也不给

@@ -145,7 +145,8 @@ public class GodBLL : MonoBehaviour
         NSNS_formData = new RoleData[(int)RoleData.NSNS_FormType.EnumLength];
         for (int i = 0; i < NSNS_formData.Length; i++)
         {
-            NSNS_formData[i] = new RoleData((RoleData.NSNS_FormType)i);
+            NSNS_formData[i] = roleData[i]; // 造型 i 存在角色 i 的键下 (RoleData(NSNS_FormType)): 一组键一个对象, 两个界面同一个等级
+            NSNS_formData[i].formType = (RoleData.NSNS_FormType)i;
         }
         missionData = new MissionData();
         Active_Data_Static.ins = new Active_Data_Static();
