@@ -149,7 +149,7 @@ namespace dradevan.Tools
         {
             { Enum_RoadEnvironment.City, Enum_RoadEnvironment.Water },
         };
-        // 每个路段组(Enum_RoadGroupName)依次用到的路
+        // 每个路段组(Enum_RoadGroupName)依次用到的路; 过渡组先是过渡路, 再是要去的环境的路
         public static Enum_RoadPrefabName[,] arrRoadGroup = BuildRoadGroup();
 
         private static Enum_RoadPrefabName[,] BuildRoadGroup()
@@ -162,7 +162,7 @@ namespace dradevan.Tools
             {
                 for (int j = 0; j < city.Length; j++)
                 {
-                    arr[i, j] = names[i].StartsWith("Water") ? water[j] : city[j];
+                    arr[i, j] = names[i].StartsWith("Water") || names[i].EndsWith("2Water") ? water[j] : city[j];
                 }
             }
             arr[(int)Enum_RoadGroupName.GuoDu_City2Water, 0] = Enum_RoadPrefabName.Road_GuoDu_city2Water;
