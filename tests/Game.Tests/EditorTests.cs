@@ -119,8 +119,8 @@ public class EditorTests : TestScene
     void SaveEndlessItemGroups()
     {
         SaveItemGroup("empty-50", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01 }, me => { });
-        Enum_RoadPrefabName[] roads = { Enum_RoadPrefabName.Road_City_Straight01, Enum_RoadPrefabName.Road_City_Straight02, Enum_RoadPrefabName.Road_City_Straight03, Enum_RoadPrefabName.Road_City_Straight01 };
-        Enum_RoadPrefabName[] water = { Enum_RoadPrefabName.Road_Water_Straight01, Enum_RoadPrefabName.Road_Water_Straight02, Enum_RoadPrefabName.Road_Water_Straight03, Enum_RoadPrefabName.Road_Water_Straight04 };
+        // 路组的四段路 (编辑器的信息里按路组铺的, ConstValue.arrRoadGroup)
+        System.Func<Enum_RoadGroupName, Enum_RoadPrefabName[]> group = g => Enumerable.Range(0, 4).Select(i => dradevan.Tools.ConstValue.arrRoadGroup[(int)g, i]).ToArray();
         string[][] blocks = {
             new[] { "Item_Money Middle 20 5", "Item_Energy Right 30 5", "ZhangAi_Box Left 45", "Enemy1 Middle 70", "Item_Group Right 90 E", "Item_CiTie Left 100",
                     "Item_Money Middle 120 5", "Item_Energy Right 150 5", "ZA_MoGu Left 160", "ZhangAi_Box Middle 180", "Item_Energy Right 200 5" },
@@ -129,13 +129,13 @@ public class EditorTests : TestScene
         for (int level = 1; level <= 2; level++)
         {
             int lv = level;
-            SaveItemGroup("Endless_0" + lv, roads, me =>
+            SaveItemGroup("Endless_0" + lv, group(Enum_RoadGroupName.City01), me =>
             {
                 me.scriptInfo.isRandom = true;
                 me.scriptInfo.level = lv;
                 PlaceLines(me, blocks[lv - 1]);
             });
-            SaveItemGroup("Endless_Water_0" + lv, water, me =>
+            SaveItemGroup("Endless_Water_0" + lv, group(Enum_RoadGroupName.Water01), me =>
             {
                 me.scriptInfo.isRandom = true;
                 me.scriptInfo.level = lv;
@@ -153,7 +153,7 @@ public class EditorTests : TestScene
             PlaceLines(me, new[] { "Item_Money Middle -20 3", "Boss_DuMoJiang Middle 5" });
         });
         foreach (Enum_RoadGroupName guodu in new[] { Enum_RoadGroupName.GuoDu_City2Water, Enum_RoadGroupName.GuoDu_Water2City })
-            SaveItemGroup("Endless_" + guodu.ToString().Substring(6), Enumerable.Range(0, 4).Select(i => dradevan.Tools.ConstValue.arrRoadGroup[(int)guodu, i]).ToArray(), me =>
+            SaveItemGroup("Endless_" + guodu.ToString().Substring(6), group(guodu), me =>
             {
                 me.scriptInfo.isRandom = true;
                 me.scriptInfo.roadType = (Enum_RoadTypeOfRandom)System.Enum.Parse(typeof(Enum_RoadTypeOfRandom), guodu.ToString());
