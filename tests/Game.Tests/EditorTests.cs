@@ -114,7 +114,7 @@ public class EditorTests : TestScene
 
     // 无尽模式的物件组: 随机拼接的起点空路 empty-50, 两个随机物件组 (信息里勾随机, 等级 1、2, 城市, 城市路组的四段路) 存成 Random_<名字>;
     // 同工程里的 Random_Endless_01/02: 中间道金币、敌人、障碍, 左道障碍和道具, 右道能量豆 (一排五个, 数字是个数) 和能量弧线 (E);
-    // 水路的 Random_Endless_Water_01/02 一样摆在水路组的四段路上; Boss 路段 Random_Endless_Boss (同 Boss_DuMoJiang 摆, 下一个 Boss 路段还是它, 隔四段);
+    // 水路的 Random_Endless_Water_01/02 一样摆在水路组的四段路上; Boss 路段 Random_Endless_Boss (同 Boss_DuMoJiang 摆, 一段路) 和水路上一样的 Random_Endless_Water_Boss, 互为下一个 Boss 路段 (隔四段);
     // 过渡路段 Random_Endless_City2Water、Random_Endless_Water2City (空的, 过渡路组的四段路)
     void SaveEndlessItemGroups()
     {
@@ -144,14 +144,20 @@ public class EditorTests : TestScene
                 PlaceLines(me, blocks[lv - 1]);
             });
         }
-        SaveItemGroup("Endless_Boss", new Enum_RoadPrefabName[] { Enum_RoadPrefabName.Road_City_Straight01 }, me =>
+        foreach (Enum_RoadGroupName g in new[] { Enum_RoadGroupName.City01, Enum_RoadGroupName.Water01 })
         {
-            me.scriptInfo.isRandom = true;
-            me.scriptInfo.roadType = Enum_RoadTypeOfRandom.Boss;
-            me.scriptBossInfo.iNextRoadLength = 4;
-            me.scriptBossInfo.strNextBossRoadName = "Random_Endless_Boss";
-            PlaceLines(me, new[] { "Item_Money Middle -20 3", "Boss_DuMoJiang Middle 5" });
-        });
+            bool water = g == Enum_RoadGroupName.Water01;
+            SaveItemGroup(water ? "Endless_Water_Boss" : "Endless_Boss", group(g).Take(1).ToArray(), me =>
+            {
+                me.scriptInfo.isRandom = true;
+                me.scriptInfo.roadType = Enum_RoadTypeOfRandom.Boss;
+                me.scriptInfo.roadEnvironment = water ? Enum_RoadEnvironment.Water : Enum_RoadEnvironment.City;
+                me.scriptInfo.roadGroupName = g;
+                me.scriptBossInfo.iNextRoadLength = 4;
+                me.scriptBossInfo.strNextBossRoadName = water ? "Random_Endless_Boss" : "Random_Endless_Water_Boss";
+                PlaceLines(me, new[] { "Item_Money Middle -20 3", "Boss_DuMoJiang Middle 5" });
+            });
+        }
         foreach (Enum_RoadGroupName guodu in new[] { Enum_RoadGroupName.GuoDu_City2Water, Enum_RoadGroupName.GuoDu_Water2City })
             SaveItemGroup("Endless_" + guodu.ToString().Substring(6), group(guodu), me =>
             {

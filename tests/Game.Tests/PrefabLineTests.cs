@@ -136,30 +136,36 @@ public class PrefabLineTests : TestScene
         {
             for (int i = 1; i <= 20; i++) OtherPlayer(url, "P" + i, 100 * i);   // 排行榜上别的玩家 (他们玩过, 在服务器上)
             List<string> met = new List<string>();    // 英雄跑上的路段 (物件组和它的第一块路), Boss 出场; 各记第一次
-            List<string> roads = new List<string>();  // 英雄跑上的每一块路
-            dradevan.Road.RoadNode last = null;
+            SortedDictionary<int, string> laid = new SortedDictionary<int, string>();    // 铺下的每一块路 (按编号) 和它上面的物件组
+            Func<Func<bool>, Func<bool>> record = until => () =>
+            {
+                dradevan.Road.RoadNode road = PlayerManager.ins.currentRoadNode;
+                string now = BasicBoss.AliveAndActive() ? "Boss" : road.boundItemGroup == null ? null : road.boundItemGroup.strFileName + " " + road.strPrefabPath;
+                if (now != null && !met.Contains(now)) met.Add(now);
+                foreach (dradevan.Road.RoadNode n in dradevan.Road.RoadManager.ins.GetComponentsInChildren<dradevan.Road.RoadNode>())
+                    laid.TryAdd(int.Parse(n.name), n.strPrefabPath + (n.boundItemGroup == null ? "" : " " + n.boundItemGroup.strFileName));
+                return until();
+            };
             WithoutExceptions(() =>     // 随机段落 (ItemGroupNode) 进入时不出错
             {
                 StartEndless();
                 Assert.InRange(GameMainBLL.ins.uiRootBLL.fTimeGame_endless, 85f, 90f);
-                RunUntil(() =>
-                {
-                    dradevan.Road.RoadNode road = PlayerManager.ins.currentRoadNode;
-                    string now = BasicBoss.AliveAndActive() ? "Boss" : road.boundItemGroup == null ? null : road.boundItemGroup.strFileName + " " + road.strPrefabPath;
-                    if (now != null && !met.Contains(now)) met.Add(now);
-                    if (road != last) roads.Add(road.strPrefabPath);
-                    last = road;
-                    return Object.FindObjectOfType<FirstRevive_CS>() != null;
-                }, 5000);
+                RunUntil(record(() => Object.FindObjectOfType<FirstRevive_CS>() != null), 5000);
                 // 三段城市 (01, 02, 02) 之后 Boss 路段, Boss 出场 (倒在技能下), 过渡路段 City2Water, 然后水路的物件组
                 Assert.Equal(new[] { "Random_Endless_01.btb Road_City_Straight01", "Random_Endless_02.btb Road_City_Straight01", "Random_Endless_Boss.btb Road_City_Straight01", "Boss",
                     "Random_Endless_City2Water.btb Road_GuoDu_city2Water", "Random_Endless_Water_01.btb Road_Water_Straight01", "Random_Endless_Water_02.btb Road_Water_Straight01" }, met);
-                Assert.All(roads.SkipWhile(r => r != "Road_GuoDu_city2Water").Skip(1), r => Assert.StartsWith("Road_Water_", r));    // 过渡路之后是水路
                 Assert.Equal(0f, GameMainBLL.ins.uiRootBLL.fTimeGame_endless);
                 Assert.True(Mathf.Abs(PlayerManager.ins.transform.position.x) > 100);             // 弯道 (CityLeft 或 CityRight) 转过去了: 离开了起点的直路
                 Assert.Equal(0f, PlayerManager.ins.transform.position.y, 1);                      // 还在路上跑, 没掉下去
-                Cmd("click " + strRevive + "ClickGiveUp");
-                Frames(2);
+                // 复活了再跑到第二次死: 过渡路 city2Water 之后直到 water2City 铺的都是水路, 最后一块上是水路的 Boss 路段
+                Cmd("click " + strRevive + "ClickStartPoint");
+                Frames(9);
+                Cmd("click " + strRevive + "ClickStop");
+                RunUntil(record(() => Object.FindObjectOfType<GameFailBLL_Endless>() != null), 1500);
+                string[] water = laid.Values.SkipWhile(r => r != "Road_GuoDu_city2Water Random_Endless_City2Water.btb").Skip(1).TakeWhile(r => !r.StartsWith("Road_GuoDu_water2City")).ToArray();
+                Assert.Contains(laid.Values, r => r.StartsWith("Road_GuoDu_water2City"));
+                Assert.All(water, r => Assert.StartsWith("Road_Water_", r));
+                Assert.Equal("Road_Water_Straight01 Random_Endless_Water_Boss.btb", water.Last());
                 Cmd("click GodBLL/UI/GameFailUiRoot_Endless_33/ClickGiveUp");
                 Until(() => Object.FindObjectOfType<InputNameBLL>() != null);     // 结算先取排行 (回包)
                 Frames(2);
