@@ -125,7 +125,7 @@ public class PrefabLineTests : TestScene
         Assert.True(coin.transform.position.z < pos.z);
     }
 
-    // 无尽 (第五关已过, 存档里): 从 90 秒倒数, 过了弯道, 到 0 这一跑在路上结束; 不复活, 放弃: 无尽的结算, 要起名字; 空的和敏感词不行, 好的名字交上去, 排行榜里有它
+    // 无尽 (第五关已过, 存档里): 从 90 秒倒数, 过了弯道, 到 0 这一跑在路上结束; 复活再跑到 0, 放弃: 无尽的结算, 要起名字; 空的和敏感词不行, 好的名字交上去, 排行榜里有它
     [Fact]
     public void EndlessRunEndsOnItsResultAndRanksTheNamedPlayer()
     {
