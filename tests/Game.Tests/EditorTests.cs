@@ -126,33 +126,31 @@ public class EditorTests : TestScene
                     "Item_Money Middle 120 5", "Item_Energy Right 150 5", "ZA_MoGu Left 160", "ZhangAi_Box Middle 180", "Item_Energy Right 200 5" },
             new[] { "Item_Energy Right 20 5", "Item_Group Middle 30", "ZhangAi_Box Left 40", "Item_Energy Right 60 5", "Enemy1 Middle 80 4", "Item_WuDi Left 100",
                     "Item_Group Right 110 E", "ZhangAi_Box Left 130", "Item_Money Middle 150 5", "Item_Energy Right 170 5", "Item_JinBiShuangBei Left 180", "ZhangAi_Box Middle 200" } };
-        for (int level = 1; level <= 2; level++)
-        {
-            int lv = level;
-            SaveItemGroup("Endless_0" + lv, group(Enum_RoadGroupName.City01), me =>
-            {
-                me.scriptInfo.isRandom = true;
-                me.scriptInfo.level = lv;
-                PlaceLines(me, blocks[lv - 1]);
-            });
-            SaveItemGroup("Endless_Water_0" + lv, group(Enum_RoadGroupName.Water01), me =>
-            {
-                me.scriptInfo.isRandom = true;
-                me.scriptInfo.level = lv;
-                me.scriptInfo.roadEnvironment = Enum_RoadEnvironment.Water;
-                me.scriptInfo.roadGroupName = Enum_RoadGroupName.Water01;
-                PlaceLines(me, blocks[lv - 1]);
-            });
-        }
+        // 城市和水路各: 两个随机物件组 (路组的四段路), 一个 Boss 路段 (一段路, 下一个是另一个环境的)
         foreach (Enum_RoadGroupName g in new[] { Enum_RoadGroupName.City01, Enum_RoadGroupName.Water01 })
         {
             bool water = g == Enum_RoadGroupName.Water01;
-            SaveItemGroup(water ? "Endless_Water_Boss" : "Endless_Boss", group(g).Take(1).ToArray(), me =>
+            string name = water ? "Endless_Water_" : "Endless_";
+            System.Action<MapEditorManager> random = me =>
             {
                 me.scriptInfo.isRandom = true;
-                me.scriptInfo.roadType = Enum_RoadTypeOfRandom.Boss;
                 me.scriptInfo.roadEnvironment = water ? Enum_RoadEnvironment.Water : Enum_RoadEnvironment.City;
                 me.scriptInfo.roadGroupName = g;
+            };
+            for (int level = 1; level <= 2; level++)
+            {
+                int lv = level;
+                SaveItemGroup(name + "0" + lv, group(g), me =>
+                {
+                    random(me);
+                    me.scriptInfo.level = lv;
+                    PlaceLines(me, blocks[lv - 1]);
+                });
+            }
+            SaveItemGroup(name + "Boss", group(g).Take(1).ToArray(), me =>
+            {
+                random(me);
+                me.scriptInfo.roadType = Enum_RoadTypeOfRandom.Boss;
                 me.scriptBossInfo.iNextRoadLength = 4;
                 me.scriptBossInfo.strNextBossRoadName = water ? "Random_Endless_Boss" : "Random_Endless_Water_Boss";
                 PlaceLines(me, new[] { "Item_Money Middle -20 3", "Boss_DuMoJiang Middle 5" });
