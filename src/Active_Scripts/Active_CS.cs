@@ -82,7 +82,7 @@ public class Active_CS : MonoBehaviour
         int c = list[2];
         int d = list[3];
 
-        if (a > 1)
+        if (a >= 1)
         {
             objDayHour.SetActive(true);
             objHour.SetActive(false);
@@ -102,7 +102,7 @@ public class Active_CS : MonoBehaviour
         }
         else
         {
-            if (b > 1)
+            if (b >= 1)
             {
                 objDayHour.SetActive(false);
                 objHour.SetActive(true);
