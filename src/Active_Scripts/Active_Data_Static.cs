@@ -33,6 +33,7 @@ public class Active_Data_Static
     //自动结算次数
     [HideInInspector]
     public int AutoCompelteTimes;
+    private int newCompleteTimes;
     //开启游戏获得金币活动要求次数
     public int enterGameTimes_Need;
     //开启游戏获得金币活动要求星数
@@ -187,6 +188,7 @@ public class Active_Data_Static
             if (num == d.Length)
             {
                 AutoCompelteTimes++;
+                newCompleteTimes++;
                 dradevan.Tools.Debug.LogError("自动奖励结算的次数: " + AutoCompelteTimes);
                 for (int i = 0; i < d.Length; i++)
                 {
@@ -212,10 +214,12 @@ public class Active_Data_Static
                             string[] spp = spl[s].Split('*');
                             id_jiangli[k, s] = int.Parse(spp[0]);
                             num_jiangli[k, s] = int.Parse(spp[1]);
-                            GodBLL.publicData.ChangeItemNum_No_PiaoZi((dradevan.Item.Enum_ItemID)GodBLL.publicData.DaoJu_EnumIndex_To_Int(id_jiangli[k, s]), num_jiangli[k, s]);
+                            if (k >= AutoCompelteTimes - newCompleteTimes)
+                                GodBLL.publicData.ChangeItemNum_No_PiaoZi((dradevan.Item.Enum_ItemID)GodBLL.publicData.DaoJu_EnumIndex_To_Int(id_jiangli[k, s]), num_jiangli[k, s]);
                         }
                     }
                 }
+                newCompleteTimes = 0;
                 dradevan.Tools.Debug.LogError("-------跳出---------活动奖励次数: " + AutoCompelteTimes);
             }
         }
