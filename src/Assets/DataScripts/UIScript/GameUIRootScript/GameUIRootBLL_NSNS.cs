@@ -507,7 +507,7 @@ public class GameUIRootBLL : MonoBehaviour
                 }
                 else
                 {
-                    if (fTimeGame_endless < 10)
+                    if (fTimeGame_endless < 10 && !PlayerManager.ins.bJieliProcessing)
                     {
                         #region
                         //  出现倒数计时
