@@ -696,6 +696,10 @@ public class SE_Manager : MonoBehaviour
         {
             messageBox.Show(ME_MessageBox.ButtonType.YesNo, "读取数据将覆盖现有的数据，是否继续？", LoadConfirm);
         }
+        else
+        {
+            LoadConfirm();
+        }
     }
 
     /// <summary>
