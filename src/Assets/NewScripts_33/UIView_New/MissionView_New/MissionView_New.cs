@@ -74,7 +74,7 @@ public class MissionView_New : MonoBehaviour
 
 		for (int i=0; i<lentemp; i++) {
 			this.con[i] = GodBLL.missionData.arrCurrentMissionData[i];
-			Transform obj = dradevan.Tools.ConstTools.LoadNewPrefab(name_node, Enum_PrefabType.UI, objParent.transform);
+			Transform obj = this.con[i] != null ? dradevan.Tools.ConstTools.LoadNewPrefab(name_node, Enum_PrefabType.UI, objParent.transform) : null;
 			if (this.con[i] != null && obj) {
 				obj.name = name_node + "_" + i;
 				obj.localPosition = new Vector3(pos[0], pos[1] - i * pos[2], 0);
