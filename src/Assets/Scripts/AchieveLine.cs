@@ -44,7 +44,7 @@ public class AchieveLine : MonoBehaviour
 			int enumIndex = 0;
 			int daojuNum = 0;
 			int.TryParse(spl[0],out enumIndex);
-			int.TryParse(spl[1],out daojuNum);
+			if(spl.Length > 1) int.TryParse(spl[1],out daojuNum);
 			
 			DaoJu_Node_33 i1 = GodBLL.publicData.Get_DaoJu_Node(enumIndex);
 			if(i1 != null)

@@ -227,7 +227,7 @@ public class MissionData
         if (!string.IsNullOrEmpty(con.strAwardItem) && con.strAwardItem != "0")
         {
             string[] spl = con.strAwardItem.Split('*');
-            GodBLL.publicData.ChangeItemNum(int.Parse(spl[0]), int.Parse(spl[1]));
+            GodBLL.publicData.ChangeItemNum(int.Parse(spl[0]), spl.Length > 1 ? int.Parse(spl[1]) : 0);
         }
         SaveChengJiuData();
         return true;

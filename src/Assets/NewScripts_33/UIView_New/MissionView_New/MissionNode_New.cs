@@ -63,7 +63,7 @@ public class MissionNode_New : MonoBehaviour
 		{
 			string[] strArr = iteminfo.Split('*');
 			int.TryParse(strArr[0], out itemID);
-			int.TryParse(strArr[1], out itemNum);
+			if (strArr.Length > 1) int.TryParse(strArr[1], out itemNum);
 
 			string chinese = GodBLL.publicData.Get_JiangLi_DaoJu_Name_CHN(itemID);
 			icon.spriteName = GodBLL.publicData.Get_JiangLi_DaoJu_IconName(itemID);
