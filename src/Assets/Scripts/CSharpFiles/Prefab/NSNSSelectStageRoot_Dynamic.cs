@@ -118,7 +118,7 @@ public class NSNSSelectStageRoot_Dynamic : MonoBehaviour
         {
             Debug.LogError("最大可用关卡溢出");
         }
-        for (int iL2 = 0; iL2 < ConstValue.iStageIndexMax; iL2++)
+        for (int iL2 = 0; iL2 < Mathf.Min(ConstValue.iStageIndexMax, arrStageRoad.Length); iL2++)
         {
             arrStageRoad[iL2].SetActive(false);
         }
