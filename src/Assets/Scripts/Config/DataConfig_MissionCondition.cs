@@ -421,6 +421,10 @@ public class MissionCondition
             case missionType.ShiFangJiNeng_2:
                 currentNum = data.GetOtherCount(
                     CollectData.Enum_CountType.PlayerUseSkill);
+                if (!ConstValue.isWinOrFail)
+                {
+                    return false;
+                }
                 if (currentNum < iConditionNum)   //限制技能使用次数
                 {
                     return true;
