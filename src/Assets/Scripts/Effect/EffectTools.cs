@@ -21,7 +21,7 @@ public class EffectTools : MonoBehaviour
     {
 		fHideTime = hideTime ;
 		fCurrentTime = 0 ;
-		InvokeRepeating("CheckTime" , 0 , 1.0f);
+		InvokeRepeating("CheckTime" , 1.0f , 1.0f);
     }
 	void CheckTime()
 	{
