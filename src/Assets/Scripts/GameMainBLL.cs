@@ -109,6 +109,7 @@ public class GameMainBLL : ParentBLL
 		
 		int idx = theRecognizer.Templates.IndexOf(gesture.RecognizedTemplate);
         Enum_GestureType enumType = (Enum_GestureType) idx;
+		if(!lstGestureInRunning.ContainsKey(enumType)) return;
 		
 		List<GesturePanel> result = new List<GesturePanel>();
 		for (int i = 0; i < lstGestureInRunning[enumType].Count; ++i)
