@@ -63,9 +63,9 @@ public class CameraPathBLL : MonoBehaviour
         }
     }
 
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-        isPause = !isPause;
+        isPause = pauseStatus;
         dradevan.Tools.Debug.LogError("isPause " + isPause);
         if (source != null)
         {
