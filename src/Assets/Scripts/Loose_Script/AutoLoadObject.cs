@@ -84,12 +84,16 @@ public class AutoLoadObject : MonoBehaviour
             }
 
             transLoadObject = null;
-            isLoad = false;
         }
+        isLoad = false;
     }
 
     void TimeOut(List<object> list)
     {
+        if (isLoad == false)
+        {
+            return;
+        }
         this.Load();
     }
 
