@@ -566,9 +566,9 @@ public class PublicData : EncryptionData
             int strArrLength = strArr.Length;
             arrItemNum = new int[itemListLength];
             strArrLength = UnityEngine.Mathf.Min(strArrLength, itemListLength);
-            for (int i = 0; i < strArrLength; i++)
+            for (int i = 0; i < itemListLength; i++)
             {
-                arrItemNum[i] = int.Parse(strArr[i]);
+                arrItemNum[i] = i < strArrLength ? int.Parse(strArr[i]) : Encode(0);
             }
         }
         else
@@ -1565,7 +1565,7 @@ public class PublicData : EncryptionData
             int _itemID_5 = list_DaoJu_ShengJi[i].itemId;
             int curLvl = 1;
             string _iKeyLv = ConstValue.keyLV + _itemID_5;
-            if (PlayerPrefs.HasKey(ConstValue.strKey))
+            if (PlayerPrefs.HasKey(_iKeyLv))
             {
                 curLvl = int.Parse(PlayerPrefs.GetString(_iKeyLv));
             }
