@@ -98,6 +98,7 @@ public class ShowViewBLL : MonoBehaviour
 		if (isTurn)
 		{
 			typeTurn = 6;
+			paramStr = para;
 		}
 		button1.SetActive(false);
 		button2.SetActive(false);
