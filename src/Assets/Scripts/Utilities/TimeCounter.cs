@@ -160,6 +160,7 @@ public class TimeCounter : MonoBehaviour
         TimeData td = listData.FirstOrDefault(n => n.iIndex == key);
         if (td != null)
         {
+            listDeleBuffer.RemoveAll(n => n == td);
             td.SetTime(needTime, delegateEvent, listParam);
             return key;
         }
@@ -284,6 +285,7 @@ public class TimeCounter : MonoBehaviour
             td = listData[listLen];
             if (td.IsTimeOut())
             {
+                AddNodeToDeleList(td);
                 try
                 {
                     td.TimeOutMethod();
@@ -292,7 +294,6 @@ public class TimeCounter : MonoBehaviour
                 {
                     dradevan.Tools.Debug.LogError(ex.ToString());
                 }
-                AddNodeToDeleList(td);
             }
         }
     }
