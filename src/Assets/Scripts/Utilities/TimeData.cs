@@ -175,7 +175,7 @@ public class TimeData
 
     private float GetTime()
     {
-        return this.ignoreTimeScale ? Time.time : Time.realtimeSinceStartup;
+        return this.ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
     }
 
     public void TimeOutMethod()
