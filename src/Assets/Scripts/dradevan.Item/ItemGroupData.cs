@@ -205,7 +205,7 @@ namespace dradevan.Item
     public void ParseStreamDelegate(BinaryReader reader, List<object> listParam)
     {
       string strTemp = reader.ReadString ();
-      float version = float.Parse (strTemp);
+      float version = float.Parse (strTemp, System.Globalization.CultureInfo.InvariantCulture);
 
       this.iMapLength = reader.ReadInt16 ();
       string strEnvironment = null;
