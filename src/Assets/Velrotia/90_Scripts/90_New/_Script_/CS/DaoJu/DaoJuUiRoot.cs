@@ -433,7 +433,7 @@ public class DaoJuUiRoot : MonoBehaviour
             string key1 = dradevan.Tools.ConstValue.keyID + temp_Id;
             string key2 = dradevan.Tools.ConstValue.keyLV + temp_Id;
 
-            if (isKey)
+            if (isKey && PlayerPrefs.HasKey(key2))
             {
                 dataSave[i, 0] = PlayerPrefs.GetString(key1);
                 dataSave[i, 1] = PlayerPrefs.GetString(key2);
