@@ -7,6 +7,7 @@ using dradevan.Tools;
 using System.Collections;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 using Debug = dradevan.Tools.Debug;
 
 public class PostureItem
@@ -387,25 +388,25 @@ public class Common_Posture : BossPosture
                 PostureItem itemTmp = new PostureItem();
                 itemTmp.strItemName = e.GetAttribute("ItemName");
                 strTmp = e.GetAttribute("Distance");
-                itemTmp.fDistance = float.Parse(strTmp);
+                itemTmp.fDistance = float.Parse(strTmp, CultureInfo.InvariantCulture);
                 strTmp = e.GetAttribute("HorizonMove");
                 itemTmp.eHorizonState = (Enum_BossHorizonState)int.Parse(strTmp);
                 strTmp = e.GetAttribute("Height");
-                itemTmp.fHeight = float.Parse(strTmp);
+                itemTmp.fHeight = float.Parse(strTmp, CultureInfo.InvariantCulture);
                 strTmp = e.GetAttribute("ItemSpeed");
-                itemTmp.fSpeed = float.Parse(strTmp);
+                itemTmp.fSpeed = float.Parse(strTmp, CultureInfo.InvariantCulture);
                 strTmp = e.GetAttribute("TimeDelay");
-                itemTmp.fDelay = float.Parse(strTmp);
+                itemTmp.fDelay = float.Parse(strTmp, CultureInfo.InvariantCulture);
 
                 if (e.HasAttribute("Accelerate"))
                 {
                     strTmp = e.GetAttribute("Accelerate");
-                    itemTmp.fAccelerate = float.Parse(strTmp);
+                    itemTmp.fAccelerate = float.Parse(strTmp, CultureInfo.InvariantCulture);
                 }
                 if (e.HasAttribute("TimeDelayMove"))
                 {
                     strTmp = e.GetAttribute("TimeDelayMove");
-                    itemTmp.fDelayMove = float.Parse(strTmp);
+                    itemTmp.fDelayMove = float.Parse(strTmp, CultureInfo.InvariantCulture);
                 }
 
                 postureItems.Add(itemTmp);
