@@ -61,7 +61,6 @@ public class BS_WaitStep : BossSkillStep
     public void Resume()
     {
         TimeCounter.ResumeTimeData(nTimeCounterIndex);
-        nTimeCounterIndex = -1;
     }
 
     public void TimeEnd(List<object> list)
