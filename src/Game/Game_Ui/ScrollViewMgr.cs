@@ -58,7 +58,8 @@ public class ScrollViewMgr : MonoBehaviour {
 		}
 		
 		foreach (Transform child in lists) {
-			pool.Despawn(child);
+			if (pool.IsSpawned(child)) pool.Despawn(child);
+			else Destroy(child.gameObject);
 		}
 		
 	}
