@@ -87,6 +87,7 @@ namespace dradevan.Item {
             }
             isRandomGroup = false;
             isDestroy = false;
+            isLoadData = false;
         }
 
         void OnDespawned() {
