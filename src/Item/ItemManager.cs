@@ -111,6 +111,17 @@ namespace dradevan.Item {
             if (node.type == Enum_ItemType.Enemy && (!forceDelete)) {
                 switch (node.enemyType) {
                     case Enum_EnemyType.Boss_ZhutianTongzi:
+                    case Enum_EnemyType.Boss_DuMoJiang:
+                    case Enum_EnemyType.Boss_ZhutianTongzi2:
+                    case Enum_EnemyType.Boss_ZhutianTongzi3:
+                    case Enum_EnemyType.Boss_DuMoJiang2:
+                    case Enum_EnemyType.Boss_DuMoJiang3:
+                    case Enum_EnemyType.Endless_Boss_ZhutianTongzi:
+                    case Enum_EnemyType.Endless_Boss_ZhutianTongzi2:
+                    case Enum_EnemyType.Endless_Boss_ZhutianTongzi3:
+                    case Enum_EnemyType.Endless_Boss_DuMoJiang:
+                    case Enum_EnemyType.Endless_Boss_DuMoJiang2:
+                    case Enum_EnemyType.Endless_Boss_DuMoJiang3:
                         if (!node.isBossDead) {
                             return;
                         }
