@@ -310,7 +310,7 @@ public class SE_StageData : MonoBehaviour
             this.iQTETime = int.Parse(strValue);
 
             strValue = root.GetAttribute("QTEDistance");
-            string[] tempSplit = strValue.Split('|');
+            string[] tempSplit = strValue.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             this.listQTEDistance.Clear();
             for (int i = 0; i < tempSplit.Length; i++)
             {
