@@ -125,7 +125,7 @@ public class SE_StraightGroup : MonoBehaviour {
         addRoad.transform.localScale = Vector3.one;
         addRoad.transform.localPosition = Vector3.zero;
         addRoad.transform.localRotation = Quaternion.identity;
-        addRoad.name = (iDistance / iStraightRoadDistance).ToString("000");
+        addRoad.name = (this.transform.childCount - 1).ToString("000");
 
 
         SE_StraightNode scriptNode = addRoad.AddComponent<SE_StraightNode>();
@@ -238,7 +238,7 @@ public class SE_StraightGroup : MonoBehaviour {
 
         w.Write(isStageStart);
         w.Write(isLoop);
-        w.Write((short)this.transform.childCount);
+        w.Write((short)Enumerable.Range(0, this.transform.childCount).Count(i => listRoadPrefab.Any(n => n.strPrefabPath.Equals(this.transform.Find(i.ToString("000")).GetComponent<RoadNode>().strPrefabPath))));
         for (int i = 0; i < this.transform.childCount; i++)
         {
             Transform child = this.transform.Find(i.ToString("000"));
