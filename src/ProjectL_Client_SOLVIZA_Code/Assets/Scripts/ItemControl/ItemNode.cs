@@ -47,6 +47,7 @@ namespace dradevan.Item
 
         //---移动需要
         public bool isStartMove = false;
+        private bool isStartMoveDefault = false;
         public float fMoveSpeed = 0;
         public GameObject objShadow;
 
@@ -185,7 +186,7 @@ namespace dradevan.Item
             {
                 //---bool变量
                 isBossDead = false;
-                isStartMove = false;
+                isStartMove = isStartMoveDefault;
             }
 
             {
@@ -243,6 +244,7 @@ namespace dradevan.Item
 
         private void Awake()
         {
+            isStartMoveDefault = isStartMove;
             if (isNeedScaleTrigger && triggerNeedScaleAfterSpeedUp != null)
             {
                 BoxCollider box = triggerNeedScaleAfterSpeedUp.collider as BoxCollider;
