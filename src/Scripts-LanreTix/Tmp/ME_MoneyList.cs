@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 public class ME_MoneyList : MonoBehaviour {
     List<dradevan.Item.ItemNode> listMoney = new List<dradevan.Item.ItemNode>();
@@ -282,11 +283,11 @@ public class ME_MoneyList : MonoBehaviour {
 
 
         attr = doc.CreateAttribute("fBaseLength");
-        attr.Value = fBaseLength.ToString();
+        attr.Value = fBaseLength.ToString(CultureInfo.InvariantCulture);
         ele.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("fHeight");
-        attr.Value = fHeight.ToString();
+        attr.Value = fHeight.ToString(CultureInfo.InvariantCulture);
         ele.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("Enum_ListType");
@@ -294,19 +295,19 @@ public class ME_MoneyList : MonoBehaviour {
         ele.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("fScaleOfLength");
-        attr.Value = fScaleOfLength.ToString();
+        attr.Value = fScaleOfLength.ToString(CultureInfo.InvariantCulture);
         ele.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("fPtControl2");
-        attr.Value = fPtControl2.ToString();
+        attr.Value = fPtControl2.ToString(CultureInfo.InvariantCulture);
         ele.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("fPtControl3");
-        attr.Value = fPtControl3.ToString();
+        attr.Value = fPtControl3.ToString(CultureInfo.InvariantCulture);
         ele.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("fHorizonMove");
-        attr.Value = fHorizonMove.ToString();
+        attr.Value = fHorizonMove.ToString(CultureInfo.InvariantCulture);
         ele.Attributes.Append(attr);
 
     }
@@ -318,30 +319,30 @@ public class ME_MoneyList : MonoBehaviour {
         iNum = int.Parse(str);
 
         str = root.GetAttribute("fBaseLength");
-        fBaseLength = float.Parse(str);
+        fBaseLength = float.Parse(str, CultureInfo.InvariantCulture);
 
         str = root.GetAttribute("fHeight");
-        fHeight = float.Parse(str);
+        fHeight = float.Parse(str, CultureInfo.InvariantCulture);
 
         str = root.GetAttribute("Enum_ListType");
         eListType = (ME_MoneyList.Enum_ListType)System.Enum.Parse(typeof(ME_MoneyList.Enum_ListType), str);
 
         str = root.GetAttribute("fScaleOfLength");
-        fScaleOfLength = float.Parse(str);
+        fScaleOfLength = float.Parse(str, CultureInfo.InvariantCulture);
         if (fScaleOfLength < 0) {
             fScaleOfLength = 1;
             eListType = Enum_ListType.InversehalfBridge;
         }
         str = root.GetAttribute("fPtControl2");
-        fPtControl2 = float.Parse(str);
+        fPtControl2 = float.Parse(str, CultureInfo.InvariantCulture);
 
         str = root.GetAttribute("fPtControl3");
-        fPtControl3 = float.Parse(str);
+        fPtControl3 = float.Parse(str, CultureInfo.InvariantCulture);
 
         //横移动属性
         if (root.HasAttribute("fHorizonMove")) {
             str = root.GetAttribute("fHorizonMove");
-            fHorizonMove = float.Parse(str);
+            fHorizonMove = float.Parse(str, CultureInfo.InvariantCulture);
         }
         ChangeList();
         ShowHideListObject(iNum);
