@@ -64,6 +64,9 @@ public class TestStream : MonoBehaviour {
 	}
 	
 	IEnumerator LoadBytes(string path) {
+		if (!path.Contains("://")) {
+			path = "file://" + path;
+		}
 		WWW www = new WWW(path);
 		
 		yield return www;
