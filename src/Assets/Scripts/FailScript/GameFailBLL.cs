@@ -81,7 +81,7 @@ public class GameFailBLL : MonoBehaviour
 		string strTime = iDay+"天"+iHour+"小时"+iMinute+"分钟";
 		
 		int[] nums = new int[4];
-		if (iDay > 1) 
+		if (iDay >= 1) 
 		{
 			nums[0] = iDay/10;
 			nums[1] = iDay%10;

@@ -70,7 +70,7 @@ public class GameFailBLL_Endless : MonoBehaviour {
         string str = iDay + "天" + iHour + "小时" + iMinute + "分钟";
 
         int[] iarr = new int[4];
-        if (iDay > 1) {
+        if (iDay >= 1) {
             iarr[0] = iDay / 10;
             iarr[1] = iDay % 10;
             iarr[2] = iHour / 10;
