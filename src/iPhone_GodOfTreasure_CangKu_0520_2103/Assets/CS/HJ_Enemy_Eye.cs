@@ -23,6 +23,11 @@ public class HJ_Enemy_Eye : EnemyAction
 
     void OnDespawned()
     {
+        if (bActive)
+        {
+            arrRoadOccupied[(int)eRoad] = false;
+            bActive = false;
+        }
         
     }
 
