@@ -35,6 +35,7 @@ namespace dradevan.Event
 
         public void DoAction(ref int num, GameObject obj)
         {
+            InitParam();
             switch (actionData.actionType)
             {
                 case Enum_ActionType.SubItemNum:
@@ -116,6 +117,7 @@ namespace dradevan.Event
 
         public bool IsMeetCondition()
         {
+            InitParam();
             if(!PlayerManager.ins)
             {
                 return false;
