@@ -57,8 +57,8 @@ public class ME_RoadManager : MonoBehaviour
                     {
                         listRoads[i] = node;
                     }
+                    GameObject.DestroyImmediate(tOld.gameObject);
                 }
-                GameObject.DestroyImmediate(tOld.gameObject);
             }
         }
 	}
@@ -106,7 +106,10 @@ public class ME_RoadManager : MonoBehaviour
         for (int i = 0; i < listName.Count; i++)
         {
             strName = "RoadName" + i;
-            listName[i] = GetRoadNameEnum(root.GetAttribute(strName));
+            if (root.HasAttribute(strName))
+            {
+                listName[i] = GetRoadNameEnum(root.GetAttribute(strName));
+            }
         }
     }
 }
