@@ -46,7 +46,7 @@ public class RoadDropInfo  {
             return; 
         }
 
-        if (playerMeter < iStartMeter || playerMeter > iEndMeter) {
+        if (playerMeter > iEndMeter) {
 
             isDele = true;
             return;
