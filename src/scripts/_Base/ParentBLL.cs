@@ -118,7 +118,7 @@ public class ParentBLL : MonoBehaviour
     void LoadStageFromStream(BinaryReader r, List<System.Object> listParam)
     {
         Enum_ViewModel model = (Enum_ViewModel)listParam[0];
-        float fVersion = float.Parse(r.ReadString());
+        float fVersion = float.Parse(r.ReadString(), System.Globalization.CultureInfo.InvariantCulture);
 
         if (fVersion >= 1.04f)
         {
