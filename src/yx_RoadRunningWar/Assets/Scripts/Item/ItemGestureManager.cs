@@ -26,6 +26,7 @@ namespace dradevan.Item
                 lstGestureRankAll[n].RemoveGesture();
             }
 
+            lstMyActiveGesture.Clear();
             iTurnOnCollider = 0;
             InitItemGesture_ThisTurn(iTurnOnCollider);
             iTurnOnCollider++;
