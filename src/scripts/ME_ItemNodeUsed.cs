@@ -149,23 +149,23 @@ public class ME_ItemNodeUsed : MonoBehaviour
     {
         BoxCollider collider = (BoxCollider)obj.collider;
         XmlAttribute attr = doc.CreateAttribute("ColliderX");
-        attr.Value = collider.center.x.ToString();
+        attr.Value = collider.center.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attr);
         attr = doc.CreateAttribute("ColliderY");
-        attr.Value = collider.center.y.ToString();
+        attr.Value = collider.center.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attr);
         attr = doc.CreateAttribute("ColliderZ");
-        attr.Value = collider.center.z.ToString();
+        attr.Value = collider.center.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("ColliderSizeX");
-        attr.Value = collider.size.x.ToString();
+        attr.Value = collider.size.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attr);
         attr = doc.CreateAttribute("ColliderSizeY");
-        attr.Value = collider.size.y.ToString();
+        attr.Value = collider.size.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attr);
         attr = doc.CreateAttribute("ColliderSizeZ");
-        attr.Value = collider.size.z.ToString();
+        attr.Value = collider.size.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attr);
     }
 
@@ -192,13 +192,13 @@ public class ME_ItemNodeUsed : MonoBehaviour
             XmlElement newroot = nodeList[0] as XmlElement;
             Vector3 center = new Vector3();
             Vector3 size = new Vector3();
-            center.x = float.Parse(newroot.GetAttribute("ColliderX"));
-            center.y = float.Parse(newroot.GetAttribute("ColliderY"));
-            center.z = float.Parse(newroot.GetAttribute("ColliderZ"));
+            center.x = float.Parse(newroot.GetAttribute("ColliderX"), System.Globalization.CultureInfo.InvariantCulture);
+            center.y = float.Parse(newroot.GetAttribute("ColliderY"), System.Globalization.CultureInfo.InvariantCulture);
+            center.z = float.Parse(newroot.GetAttribute("ColliderZ"), System.Globalization.CultureInfo.InvariantCulture);
 
-            size.x = float.Parse(newroot.GetAttribute("ColliderSizeX"));
-            size.y = float.Parse(newroot.GetAttribute("ColliderSizeY"));
-            size.z = float.Parse(newroot.GetAttribute("ColliderSizeZ"));
+            size.x = float.Parse(newroot.GetAttribute("ColliderSizeX"), System.Globalization.CultureInfo.InvariantCulture);
+            size.y = float.Parse(newroot.GetAttribute("ColliderSizeY"), System.Globalization.CultureInfo.InvariantCulture);
+            size.z = float.Parse(newroot.GetAttribute("ColliderSizeZ"), System.Globalization.CultureInfo.InvariantCulture);
 
             BoxCollider collider = (BoxCollider)objCollider.collider;
             if (collider != null)
@@ -315,7 +315,7 @@ public class ME_ItemNodeUsed : MonoBehaviour
         root.Attributes.Append(attr);
 
         attr = doc.CreateAttribute("MoveSpeed");                // 移动速度
-        attr.Value = fMoveSpeed.ToString();
+        attr.Value = fMoveSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attr);
 
         ME_ItemCopyTools.SavePosition(doc, root, transform.position);
@@ -497,7 +497,7 @@ public class ME_ItemNodeUsed : MonoBehaviour
         if (root.HasAttribute("AbleMove"))
         {
             itemNode.isAbleMove = bool.Parse(root.GetAttribute("AbleMove"));
-            itemNode.fMoveSpeed = float.Parse(root.GetAttribute("MoveSpeed"));
+            itemNode.fMoveSpeed = float.Parse(root.GetAttribute("MoveSpeed"), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         if (root.HasAttribute("id"))
@@ -506,9 +506,9 @@ public class ME_ItemNodeUsed : MonoBehaviour
         }
 
         Vector3 position = new Vector3();
-        position.x = float.Parse(root.GetAttribute("X"));
-        position.y = float.Parse(root.GetAttribute("Y"));
-        position.z = float.Parse(root.GetAttribute("Z"));
+        position.x = float.Parse(root.GetAttribute("X"), System.Globalization.CultureInfo.InvariantCulture);
+        position.y = float.Parse(root.GetAttribute("Y"), System.Globalization.CultureInfo.InvariantCulture);
+        position.z = float.Parse(root.GetAttribute("Z"), System.Globalization.CultureInfo.InvariantCulture);
         // 读取物体的位置信息
         obj.transform.position = position;
 
@@ -516,10 +516,10 @@ public class ME_ItemNodeUsed : MonoBehaviour
         if (root.HasAttribute("RotateX"))
         {
             Quaternion rotation = new Quaternion();
-            rotation.x = float.Parse(root.GetAttribute("RotateX"));
-            rotation.y = float.Parse(root.GetAttribute("RotateY"));
-            rotation.z = float.Parse(root.GetAttribute("RotateZ"));
-            rotation.w = float.Parse(root.GetAttribute("RotateW"));
+            rotation.x = float.Parse(root.GetAttribute("RotateX"), System.Globalization.CultureInfo.InvariantCulture);
+            rotation.y = float.Parse(root.GetAttribute("RotateY"), System.Globalization.CultureInfo.InvariantCulture);
+            rotation.z = float.Parse(root.GetAttribute("RotateZ"), System.Globalization.CultureInfo.InvariantCulture);
+            rotation.w = float.Parse(root.GetAttribute("RotateW"), System.Globalization.CultureInfo.InvariantCulture);
             obj.transform.localRotation = rotation;
         }
 

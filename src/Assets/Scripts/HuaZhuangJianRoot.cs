@@ -586,7 +586,7 @@ public class HuaZhuangJianRoot : MonoBehaviour
 			objIcon_jinbi.SetActive(true);
 
 			string str = string.Empty;
-			if (iNow_jinbi < float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.Price_LevelUp, iLv - 1)))
+			if (iNow_jinbi < float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.Price_LevelUp, iLv - 1), System.Globalization.CultureInfo.InvariantCulture))
 			{
 				str = Red(iNow_jinbi.ToString());
 			}
@@ -1056,15 +1056,15 @@ public class HuaZhuangJianRoot : MonoBehaviour
 
 	void SetData_OnTheBar(RoleData.NSNS_FormType eForm, int iLevel, bool bShowYellow)
 	{
-		float fSpeedUp = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel - 1));
+		float fSpeedUp = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel - 1), System.Globalization.CultureInfo.InvariantCulture);
 		float fSpeedUp_2 = GodBLL.publicData.GetRate_OnSpecial(PublicData.Enum_PlayerSpecial.Common_SpeedUp_Time, fSpeedUp);
 		int iSpeedUp = (int)(fSpeedUp_2 * (sprite_W - spWAddi) + spWAddi);
 
-		float fJinBi = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.GoldBonus, iLevel - 1));
+		float fJinBi = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.GoldBonus, iLevel - 1), System.Globalization.CultureInfo.InvariantCulture);
 		float fJinBi_2 = GodBLL.publicData.GetRate_OnSpecial(PublicData.Enum_PlayerSpecial.Common_GoldBonus, fJinBi);
 		int iJinBi = (int)(fJinBi_2 * (sprite_W - spWAddi) + spWAddi);
 
-		float fSpecial = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel - 1));
+		float fSpecial = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel - 1), System.Globalization.CultureInfo.InvariantCulture);
 		PublicData.Enum_PlayerSpecial eType = GodBLL.publicData.GetRoleSpecialType(eForm);
 		float fSpecial_2 = GodBLL.publicData.GetRate_OnSpecial(eType, fSpecial);
 		int iSpecial = (int)(fSpecial_2 * (sprite_W - spWAddi) + spWAddi);
@@ -1074,15 +1074,15 @@ public class HuaZhuangJianRoot : MonoBehaviour
 		int iSpecial_2 = 0;
 		if (bShowYellow)
 		{
-			fSpeedUp = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel));
+			fSpeedUp = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel), System.Globalization.CultureInfo.InvariantCulture);
 			fSpeedUp_2 = GodBLL.publicData.GetRate_OnSpecial(PublicData.Enum_PlayerSpecial.Common_SpeedUp_Time, fSpeedUp);
 			iSpeedUp_2 = (int)(fSpeedUp_2 * (sprite_W - spWAddi) + spWAddi);
 
-			fJinBi = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.GoldBonus, iLevel));
+			fJinBi = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.GoldBonus, iLevel), System.Globalization.CultureInfo.InvariantCulture);
 			fJinBi_2 = GodBLL.publicData.GetRate_OnSpecial(PublicData.Enum_PlayerSpecial.Common_GoldBonus, fJinBi);
 			iJinBi_3 = (int)(fJinBi_2 * (sprite_W - spWAddi) + spWAddi);
 
-			fSpecial = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel));
+			fSpecial = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel), System.Globalization.CultureInfo.InvariantCulture);
 			fSpecial_2 = GodBLL.publicData.GetRate_OnSpecial(eType, fSpecial);
 			iSpecial_2 = (int)(fSpecial_2 * (sprite_W - spWAddi) + spWAddi);
 		}

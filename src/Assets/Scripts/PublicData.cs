@@ -1272,7 +1272,7 @@ public class PublicData : EncryptionData
         if (eSpecial == GetRoleSpecialType(eForm))
         {
             string strData = GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel - 1);
-            return float.Parse(strData);
+            return float.Parse(strData, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         return 0;
@@ -1287,7 +1287,7 @@ public class PublicData : EncryptionData
         {
             int iLevel = GodBLL.NSNS_formData[(int)eForm].level;
             string strData = GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel - 1);
-            return float.Parse(strData);
+            return float.Parse(strData, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         return 0;

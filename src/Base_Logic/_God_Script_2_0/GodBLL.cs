@@ -442,7 +442,7 @@ public class GodBLL : MonoBehaviour
             return 0;
         }
         string str = publicData.GetRoleAttr(formType_NSNS, PublicData.Enum_RoleAttrIndex.GoldBonus, GetChongkeLevel() - 1);
-        return float.Parse(str) / 100f;
+        return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture) / 100f;
     }
 
     /// <summary>

@@ -306,7 +306,7 @@ public class SE_AddDiWuManager : MonoBehaviour
     obj.transform.localRotation = Quaternion.identity;
 
     XmlElement root = doc.SelectSingleNode("Root") as XmlElement;
-    float version = float.Parse(root.GetAttribute("Version"));
+    float version = float.Parse(root.GetAttribute("Version"), System.Globalization.CultureInfo.InvariantCulture);
     SE_DiWuGroupInfo script = obj.GetComponent<SE_DiWuGroupInfo>();
     string fileName = root.GetAttribute("FileName");
     script.SetIndex(newGroupIndex, fileName);
@@ -395,10 +395,10 @@ public class SE_AddDiWuManager : MonoBehaviour
     if (e.HasAttribute("RotateX"))
     {
       Quaternion rotate = new Quaternion();
-      rotate.x = float.Parse(e.GetAttribute("RotateX"));
-      rotate.y = float.Parse(e.GetAttribute("RotateY"));
-      rotate.z = float.Parse(e.GetAttribute("RotateZ"));
-      rotate.w = float.Parse(e.GetAttribute("RotateW"));
+      rotate.x = float.Parse(e.GetAttribute("RotateX"), System.Globalization.CultureInfo.InvariantCulture);
+      rotate.y = float.Parse(e.GetAttribute("RotateY"), System.Globalization.CultureInfo.InvariantCulture);
+      rotate.z = float.Parse(e.GetAttribute("RotateZ"), System.Globalization.CultureInfo.InvariantCulture);
+      rotate.w = float.Parse(e.GetAttribute("RotateW"), System.Globalization.CultureInfo.InvariantCulture);
       obj.transform.localRotation = rotate;
     }
     obj.transform.localScale = Vector3.one;
@@ -486,12 +486,12 @@ public class SE_AddDiWuManager : MonoBehaviour
       XmlElement eCollider = list_collider[0] as XmlElement;
       Vector3 vC = new Vector3();
       Vector3 vS = new Vector3();
-      vC.x = float.Parse(eCollider.GetAttribute("ColliderX"));
-      vC.y = float.Parse(eCollider.GetAttribute("ColliderY"));
-      vC.z = float.Parse(eCollider.GetAttribute("ColliderZ"));
-      vS.x = float.Parse(eCollider.GetAttribute("ColliderSizeX"));
-      vS.y = float.Parse(eCollider.GetAttribute("ColliderSizeY"));
-      vS.z = float.Parse(eCollider.GetAttribute("ColliderSizeZ"));
+      vC.x = float.Parse(eCollider.GetAttribute("ColliderX"), System.Globalization.CultureInfo.InvariantCulture);
+      vC.y = float.Parse(eCollider.GetAttribute("ColliderY"), System.Globalization.CultureInfo.InvariantCulture);
+      vC.z = float.Parse(eCollider.GetAttribute("ColliderZ"), System.Globalization.CultureInfo.InvariantCulture);
+      vS.x = float.Parse(eCollider.GetAttribute("ColliderSizeX"), System.Globalization.CultureInfo.InvariantCulture);
+      vS.y = float.Parse(eCollider.GetAttribute("ColliderSizeY"), System.Globalization.CultureInfo.InvariantCulture);
+      vS.z = float.Parse(eCollider.GetAttribute("ColliderSizeZ"), System.Globalization.CultureInfo.InvariantCulture);
 
       BoxCollider c = child.collider as BoxCollider;
       if (c != null)
@@ -507,9 +507,9 @@ public class SE_AddDiWuManager : MonoBehaviour
   Vector3 GetSavedPosition(XmlElement node)
   {
     Vector3 v = new Vector3();
-    v.x = float.Parse(node.GetAttribute("X"));
-    v.y = float.Parse(node.GetAttribute("Y"));
-    v.z = float.Parse(node.GetAttribute("Z"));
+    v.x = float.Parse(node.GetAttribute("X"), System.Globalization.CultureInfo.InvariantCulture);
+    v.y = float.Parse(node.GetAttribute("Y"), System.Globalization.CultureInfo.InvariantCulture);
+    v.z = float.Parse(node.GetAttribute("Z"), System.Globalization.CultureInfo.InvariantCulture);
     return v;
   }
 

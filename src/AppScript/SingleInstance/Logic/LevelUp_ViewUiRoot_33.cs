@@ -125,16 +125,16 @@ public class LevelUp_ViewUiRoot_33 : MonoBehaviour
 
     private void SetData_OnTheBar(NSNS_FormType eForm, int iLevel)
     {
-        float tempF_SpeedTime = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel - 1));
+        float tempF_SpeedTime = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel - 1), System.Globalization.CultureInfo.InvariantCulture);
         float tempF_SpeedTime_Rate = GodBLL.publicData.GetRate_OnSpecial(PublicData.Enum_PlayerSpecial.Common_SpeedUp_Time, tempF_SpeedTime);
         int iSpeeUpWidth = (int)(tempF_SpeedTime_Rate * (sprite_W - spWAddi) + spWAddi);
 
 
-        float tempF_Gold =float.Parse( GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.GoldBonus, iLevel - 1));
+        float tempF_Gold =float.Parse( GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.GoldBonus, iLevel - 1), System.Globalization.CultureInfo.InvariantCulture);
         float tempF_GoldRate = GodBLL.publicData.GetRate_OnSpecial(PublicData.Enum_PlayerSpecial.Common_GoldBonus, tempF_Gold);
         int iGoldWidth= (int)(tempF_GoldRate * (sprite_W - spWAddi) + spWAddi);
 
-        float tempF_SpecilRateEffectValue = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel - 1));
+        float tempF_SpecilRateEffectValue = float.Parse(GodBLL.publicData.GetRoleAttr(eForm, PublicData.Enum_RoleAttrIndex.SpecialDescribe_DataWithLevel, iLevel - 1), System.Globalization.CultureInfo.InvariantCulture);
         PublicData.Enum_PlayerSpecial eSpecil = GodBLL.publicData.GetRoleSpecialType(eForm);
         float fSpecilValue_Rate = GodBLL.publicData.GetRate_OnSpecial(eSpecil, tempF_SpecilRateEffectValue);
         int iSpecilWidth = (int)(fSpecilValue_Rate * (sprite_W - spWAddi) + spWAddi);

@@ -366,7 +366,7 @@ public class MapEditorManager : MonoBehaviour
             root.Attributes.Append(attr);
 
             attr = doc.CreateAttribute("Version");
-            attr.Value = fVersion.ToString();
+            attr.Value = fVersion.ToString(System.Globalization.CultureInfo.InvariantCulture);
             root.Attributes.Append(attr);
 
             attr = doc.CreateAttribute("FileName");
@@ -382,11 +382,11 @@ public class MapEditorManager : MonoBehaviour
             root.Attributes.Append(attr);
 
 			attr = doc.CreateAttribute("GroundY");
-			attr.Value = transGround.position.y.ToString();
+			attr.Value = transGround.position.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
             root.Attributes.Append(attr);
 
 			attr = doc.CreateAttribute("GroundZ");
-			attr.Value = transGround.position.z.ToString();
+			attr.Value = transGround.position.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
             root.Attributes.Append(attr);
 
             attr = doc.CreateAttribute("BeiZhu");
@@ -495,7 +495,7 @@ public class MapEditorManager : MonoBehaviour
 		listNode = listInfo.ToList();
 
 		//先写版本号大不标识 后面的同理
-		writer.Write(fVersion.ToString());
+		writer.Write(fVersion.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		writer.Write((short)iMapLength);
 		//写入默认场景
 		writer.Write(scriptInfo.roadEnvironment.ToString());
@@ -623,7 +623,7 @@ public class MapEditorManager : MonoBehaviour
             doc.Load(xmlPath);
 			XmlElement root = doc.SelectSingleNode("Root") as XmlElement;
 
-			float fTempVersion = float.Parse(root.GetAttribute("Version"));
+			float fTempVersion = float.Parse(root.GetAttribute("Version"), System.Globalization.CultureInfo.InvariantCulture);
 
 			//AllInfo信息
 			scriptInfo.Deserialize(root);

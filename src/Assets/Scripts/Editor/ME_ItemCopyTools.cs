@@ -159,29 +159,29 @@ public class ME_ItemCopyTools : MonoBehaviour
     public static void SavePosition(XmlDocument doc, XmlElement root, Vector3 position)
     {
         XmlAttribute attributeActive = doc.CreateAttribute("X");
-        attributeActive.Value = position.x.ToString();
+        attributeActive.Value = position.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("Y");
-        attributeActive.Value = position.y.ToString();
+        attributeActive.Value = position.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("Z");
-        attributeActive.Value = position.z.ToString();
+        attributeActive.Value = position.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attributeActive);
     }
 
     public static void SaveRotation(XmlDocument doc, XmlElement root, Quaternion rotate)
     {
         XmlAttribute attributeActive = doc.CreateAttribute("RotateX");
-        attributeActive.Value = rotate.x.ToString();
+        attributeActive.Value = rotate.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("RotateY");
-        attributeActive.Value = rotate.y.ToString();
+        attributeActive.Value = rotate.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("RotateZ");
-        attributeActive.Value = rotate.z.ToString();
+        attributeActive.Value = rotate.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("RotateW");
-        attributeActive.Value = rotate.w.ToString();
+        attributeActive.Value = rotate.w.ToString(System.Globalization.CultureInfo.InvariantCulture);
         root.Attributes.Append(attributeActive);
     }
 
@@ -200,7 +200,7 @@ public class ME_ItemCopyTools : MonoBehaviour
         attributeActive.Value = objPrefab.name;
         chunk.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("Distance");
-        attributeActive.Value = distance.ToString();
+        attributeActive.Value = distance.ToString(System.Globalization.CultureInfo.InvariantCulture);
         chunk.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("Num");
         attributeActive.Value = num.ToString();
@@ -212,7 +212,7 @@ public class ME_ItemCopyTools : MonoBehaviour
         chunk.Attributes.Append(attributeActive);
 
         attributeActive = doc.CreateAttribute("ChildY");
-        attributeActive.Value = list[0].transform.position.y.ToString();
+        attributeActive.Value = list[0].transform.position.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         chunk.Attributes.Append(attributeActive);
         attributeActive = doc.CreateAttribute("StartNum");
         attributeActive.Value = iStartNum.ToString();
@@ -292,7 +292,7 @@ public class ME_ItemCopyTools : MonoBehaviour
         this.transGround = transGround;
         string strValue = root.GetAttribute("PrefabName");
         objPrefab = ME_ItemListManager.GetPrefab(strValue);
-        distance = float.Parse(root.GetAttribute("Distance"));
+        distance = float.Parse(root.GetAttribute("Distance"), System.Globalization.CultureInfo.InvariantCulture);
         num = int.Parse(root.GetAttribute("Num"));
 
         if (root.HasAttribute("StartNum"))
@@ -300,7 +300,7 @@ public class ME_ItemCopyTools : MonoBehaviour
             iStartNum = int.Parse(root.GetAttribute("StartNum"));
         }
 
-        float cy = float.Parse(root.GetAttribute("ChildY"));
+        float cy = float.Parse(root.GetAttribute("ChildY"), System.Globalization.CultureInfo.InvariantCulture);
         Vector3 pos = new Vector3();
         pos.y = cy;
 

@@ -225,7 +225,7 @@ namespace dradevan.Tools
             {
                 return num;
             }
-            string str = num.ToString();
+            string str = num.ToString(System.Globalization.CultureInfo.InvariantCulture);
             string[] arr = str.Split('.');
             if (arr.Length <= 1)
             {
@@ -235,7 +235,7 @@ namespace dradevan.Tools
             strTemp = arr[1].Substring(0, Math.Min(weishu, arr[1].Length));
             str = string.Empty;
             str = arr[0] + "." + strTemp;
-            return float.Parse(str);
+            return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static int GetPlayerPrefsState(string key)

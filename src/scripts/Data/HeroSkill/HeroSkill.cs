@@ -30,7 +30,7 @@ public class HeroSkill : EffectParent
             int j = GodBLL.GetTypeName(GodBLL.roleTypeInGame);
             int num = (j+1) * 100 + 1;
             string str = GodBLL.publicData.GetWeaponData(num, i - 1, 9);
-            fSkillDamage = float.Parse(str);
+            fSkillDamage = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
             AdditionalDamageByHero();
         }
     }

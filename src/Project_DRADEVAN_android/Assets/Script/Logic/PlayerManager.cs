@@ -391,13 +391,13 @@ public partial class PlayerManager : MonoBehaviour
 
         //通用
         iMaxEnergy = 100f;
-        fSkillBuff_Continous = float.Parse(GodBLL.publicData.GetRoleAttr(iType, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel - 1));
+        fSkillBuff_Continous = float.Parse(GodBLL.publicData.GetRoleAttr(iType, PublicData.Enum_RoleAttrIndex.SpeedUp_Time, iLevel - 1), System.Globalization.CultureInfo.InvariantCulture);
         iMaxAnger = 9f;
           
         float fSpecial_CD_Reduce = GodBLL.publicData.GetData_ByRoleSpecial(GodBLL.formType_NSNS, PublicData.Enum_PlayerSpecial.Special_CD_Reduce);
         iMaxAnger -= fSpecial_CD_Reduce;
 
-        this.fSpeedAfterSkill = float.Parse(GodBLL.publicData.GetRoleAttr(iType, PublicData.Enum_RoleAttrIndex.SkillSpeed, 0));        
+        this.fSpeedAfterSkill = float.Parse(GodBLL.publicData.GetRoleAttr(iType, PublicData.Enum_RoleAttrIndex.SkillSpeed, 0), System.Globalization.CultureInfo.InvariantCulture);        
     }
    
 

@@ -22,7 +22,7 @@ public class wwwMgr : MonoBehaviour
                 var json = Json.jsonDecode(str) as Hashtable;
                 string name = json["name"].ToString();
                 int age = int.Parse(json["age"].ToString());
-                float money = float.Parse(json["money"].ToString());
+                float money = float.Parse(json["money"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
             };
     }
 

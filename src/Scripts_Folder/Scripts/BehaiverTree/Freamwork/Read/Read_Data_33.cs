@@ -142,8 +142,8 @@ public class Read_Data_33
 		node.text_piaoZi = row[8];
 		node.num = int.Parse(row[9]);
 		node.jinbi_up = Array.ConvertAll(row[10].Split('*'), int.Parse);
-		node.timeDelay = Array.ConvertAll(row[11].Split('*'), float.Parse);
-		node.timeDelay_LevelUp = float.Parse(row[12]);
+		node.timeDelay = Array.ConvertAll(row[11].Split('*'), s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
+		node.timeDelay_LevelUp = float.Parse(row[12], System.Globalization.CultureInfo.InvariantCulture);
 		node.times_shiyong = int.Parse(row[13]);
 		node.roleType_level = row[14];
 		node.id_libao = row[15].Length == 0 ? new string[0] : row[15].Split('*');
