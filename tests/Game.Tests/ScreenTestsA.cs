@@ -183,4 +183,14 @@ public class ScreenTestsA : TestScene
         Assert.Equal(0, GodBLL.publicData.attrJinBi);
         Assert.Contains("升1级增加[-][00ff00]" + (node.node.timeDelay - fTime) + "[-]", strLine);    // 说的是升级真加的秒数
     }
+
+    // 旧版本的存档: 装过的标记在, 后加的道具没存升级等级: 主菜单 (道具的感叹号) 和道具升级照常, 都是 1 级
+    [Fact]
+    public void AnOlderSaveWithoutTheItemLevelsShowsTheMenuAndTheUpgrades()
+    {
+        PlayerPrefs.SetString(ConstValue.strKey, "HAVE");
+        WithoutExceptions(() => { ToMainMenu(); Cmd("click " + strMenu + "ClickDaoJu"); Frames(2); });
+        Assert.Equal(GodBLL.publicData.list_DaoJu_ShengJi.Count, Object.FindObjectsOfType<DaoJuNode_LevelUp>().Length);
+        Assert.All(Object.FindObjectsOfType<DaoJuNode_LevelUp>(), n => Assert.Equal(1, n.node.levelCurr));
+    }
 }
