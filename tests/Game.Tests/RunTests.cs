@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,6 +18,24 @@ public class RunTests : TestScene
         Assert.Equal(Enum_PlayerCurrentRoad.Left, pm.playerCurrentRoad);
         Assert.True(pm.transform.position.x < pos.x);
         Assert.True(pm.transform.position.z > pos.z);
+    }
+
+    // 小数点是逗号的设备 (如法语): 关卡和物件组文件 (版本号 "1.10") 照样读进来, 英雄在路上跑, 路上有物件
+    [Fact]
+    public void OnACommaLocaleTheStageLoadsAndTheHeroRuns()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = " ";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            PlayerManager pm = StartRun();
+            Frames(30);
+            Assert.InRange(pm.transform.position.y, 0f, 0.01f);
+            Assert.NotEmpty(Object.FindObjectsOfType<ItemNode>());
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     // 路上第一个这种物件的触发器, 路径 (touch 用)
