@@ -74,9 +74,9 @@ namespace dradevan.Item {
         }
 
         /// <summary>
-        /// 隔一段时间后回收物体到缓存池
+        /// 不回收的物体: 没死的Boss, 幻境的眼睛 (强制删除时都回收)
         /// </summary>
-        public static void AddNode2BuffByTime(ItemNode node, float delayTime,bool forceDelete) {
+        static bool IsKept(ItemNode node, bool forceDelete) {
             if (node.type == Enum_ItemType.Enemy && (!forceDelete)) {
                 switch (node.enemyType) {
                     case Enum_EnemyType.Boss_ZhutianTongzi:
@@ -92,13 +92,23 @@ namespace dradevan.Item {
                     case Enum_EnemyType.Endless_Boss_DuMoJiang2:
                     case Enum_EnemyType.Endless_Boss_DuMoJiang3:
                         if (!node.isBossDead) {
-                            return;
+                            return true;
                         }
                         break;
 
                     case Enum_EnemyType.HJ_Eye:
-                        return;
+                        return true;
                 }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 隔一段时间后回收物体到缓存池
+        /// </summary>
+        public static void AddNode2BuffByTime(ItemNode node, float delayTime,bool forceDelete) {
+            if (IsKept(node, forceDelete)) {
+                return;
             }
 
             ObjectManager.Destroy(strPoolName, node.transform, ins.transBuffParent, delayTime);
@@ -108,28 +118,8 @@ namespace dradevan.Item {
         /// 回收物体到缓存池
         /// </summary>
         public static void AddNode2Buff(ItemNode node,bool destroyNow,bool forceDelete) {
-            if (node.type == Enum_ItemType.Enemy && (!forceDelete)) {
-                switch (node.enemyType) {
-                    case Enum_EnemyType.Boss_ZhutianTongzi:
-                    case Enum_EnemyType.Boss_DuMoJiang:
-                    case Enum_EnemyType.Boss_ZhutianTongzi2:
-                    case Enum_EnemyType.Boss_ZhutianTongzi3:
-                    case Enum_EnemyType.Boss_DuMoJiang2:
-                    case Enum_EnemyType.Boss_DuMoJiang3:
-                    case Enum_EnemyType.Endless_Boss_ZhutianTongzi:
-                    case Enum_EnemyType.Endless_Boss_ZhutianTongzi2:
-                    case Enum_EnemyType.Endless_Boss_ZhutianTongzi3:
-                    case Enum_EnemyType.Endless_Boss_DuMoJiang:
-                    case Enum_EnemyType.Endless_Boss_DuMoJiang2:
-                    case Enum_EnemyType.Endless_Boss_DuMoJiang3:
-                        if (!node.isBossDead) {
-                            return;
-                        }
-                        break;
-
-                    case Enum_EnemyType.HJ_Eye:
-                        return;
-                }
+            if (IsKept(node, forceDelete)) {
+                return;
             }
             int iDelayTime = iDeleteWaitTime;
             if (destroyNow) {
