@@ -511,14 +511,7 @@ public class GameUIRootBLL : MonoBehaviour
                     {
                         #region
                         //  出现倒数计时
-                        if (PlayerManager.ins.bJieliProcessing)
-                        {
-                            objEndlessCountDown.SetActive(false);
-                        }
-                        else
-                        {
-                            objEndlessCountDown.SetActive(true);
-                        }
+                        objEndlessCountDown.SetActive(true);
 
                         iTweenPrevSecond = (int)(fTimeGame_endless);
                         labelEndlessCountDown.spriteName = Text.arrNumName_a[iTweenPrevSecond];
