@@ -942,11 +942,11 @@ public partial class PlayerManager : MonoBehaviour
         }
         if ((bBorder))
         {
-            ChangeMatShader(GameMainBLL.ins.shaderBase);
+            ChangeMatShader(GameMainBLL.ins.shaderBorder);
         }
         else
         {
-            ChangeMatShader(GameMainBLL.ins.shaderBorder);
+            ChangeMatShader(GameMainBLL.ins.shaderBase);
         }
 
     }  
