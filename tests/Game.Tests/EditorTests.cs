@@ -390,6 +390,20 @@ public class EditorTests : TestScene
         Assert.InRange(PlayerManager.ins.transform.position.y, 0f, 0.01f);
     }
 
+    // 答题模式的关卡, Inspector 里 QTE 次数填得比距离多: 照样存下, 试玩时跑的是填了距离的那个 QTE
+    [Fact]
+    public void QTEStageWithFewerDistancesThanQTEsIsSavedAndTestPlays()
+    {
+        StartStageEditorWithTwoGroups();
+        foreach (string line in new string[] { "set SE_Manager/scriptStageData SE_StageData enumStageMode 答题模式",
+            "set SE_Manager/scriptStageData SE_StageData iQTETime 2", "set SE_Manager/scriptStageData SE_StageData listQTEDistance 100" })
+            Assert.Equal("", Cmd(line));
+        NameStage("QTEStage");
+        TestPlay();
+        Assert.Equal("QTEStage", GameMainBLL.ins.strStageName);
+        Assert.Equal(100, Assert.Single(GameMainBLL.ins.listQTEDistance));
+    }
+
     // 存一个物件组再读回来: 同样的物件、跑道、事件
     [Fact]
     public void ItemGroupIsSavedAndLoadedBack()

@@ -102,10 +102,10 @@ public class SE_StageData : MonoBehaviour
             root.Attributes.Append(atr);
 
             StringBuilder tempSb = new StringBuilder();
-            for (int i = 0; i < this.iQTETime; i++)
+            for (int i = 0; i < this.iQTETime && i < this.listQTEDistance.Count; i++)
             {
                 tempSb.Append(this.listQTEDistance[i]);
-                if (i + 1 < this.iQTETime)
+                if (i + 1 < this.iQTETime && i + 1 < this.listQTEDistance.Count)
                 {
                     tempSb.Append('|');
                 }
@@ -211,8 +211,8 @@ public class SE_StageData : MonoBehaviour
         w.Write((sbyte)enumStageMode);
         if(enumStageMode == Enum_StageMode.答题模式)
         {
-            w.Write((sbyte)iQTETime);
-            for (int i = 0; i < this.iQTETime; i++)
+            w.Write((sbyte)Mathf.Min(iQTETime, listQTEDistance.Count));
+            for (int i = 0; i < this.iQTETime && i < this.listQTEDistance.Count; i++)
             {
                 w.Write((short)((short)this.listQTEDistance[i]));
             }
