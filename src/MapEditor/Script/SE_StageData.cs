@@ -102,10 +102,11 @@ public class SE_StageData : MonoBehaviour
             root.Attributes.Append(atr);
 
             StringBuilder tempSb = new StringBuilder();
-            for (int i = 0; i < this.iQTETime && i < this.listQTEDistance.Count; i++)
+            int iCount = Mathf.Min(this.iQTETime, this.listQTEDistance.Count);
+            for (int i = 0; i < iCount; i++)
             {
                 tempSb.Append(this.listQTEDistance[i]);
-                if (i + 1 < this.iQTETime && i + 1 < this.listQTEDistance.Count)
+                if (i + 1 < iCount)
                 {
                     tempSb.Append('|');
                 }
@@ -211,8 +212,9 @@ public class SE_StageData : MonoBehaviour
         w.Write((sbyte)enumStageMode);
         if(enumStageMode == Enum_StageMode.答题模式)
         {
-            w.Write((sbyte)Mathf.Min(iQTETime, listQTEDistance.Count));
-            for (int i = 0; i < this.iQTETime && i < this.listQTEDistance.Count; i++)
+            int iCount = Mathf.Min(this.iQTETime, this.listQTEDistance.Count);
+            w.Write((sbyte)iCount);
+            for (int i = 0; i < iCount; i++)
             {
                 w.Write((short)((short)this.listQTEDistance[i]));
             }
